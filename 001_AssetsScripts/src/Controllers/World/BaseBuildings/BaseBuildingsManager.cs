@@ -1,0 +1,53 @@
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models.Interactive;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers.World.BaseBuildings
+{
+    /// <summary>
+    /// Keeps the list of base buildings registered with it.
+    /// </summary>
+    public class BaseBuildingsManager : MonoBehaviour
+    {
+        private GameManager _gameManager;
+        private List<BaseBuilding> _buildings = new List<BaseBuilding>();
+        private bool _initialized;
+
+        public void Initialize(GameManager gameManager)
+        {
+            _gameManager = gameManager;
+            _initialized = true;
+        }
+
+        public void AddBuilding(BaseBuilding buildingToAdd)
+        {
+            _buildings.Add(buildingToAdd);
+        }
+
+        /// <summary>
+        /// Removing a building that is not in the list only logs a warning. Nothing throws.
+        /// </summary>
+        public void RemoveBuilding(BaseBuilding buildingToRemove)
+        {
+            if(_buildings.Contains(buildingToRemove))
+            {
+                _buildings.Remove(buildingToRemove);
+            }
+            else
+            {
+                Debug.LogWarning("There is no such building to remove it from list");
+            }
+        }
+
+        public JSONObject GetSerializedData()
+        {
+            return null;
+        }
+
+        public void RestoreFromSerializedData(JSONObject jsonConstructionData)
+        {
+
+        }
+    }
+}
