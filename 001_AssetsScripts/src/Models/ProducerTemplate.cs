@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Models.Base;
 using Assets.Scripts.Tools.WorkWithFiles;
+using Range = Assets.Scripts.Models.Base.Range;
 
 namespace Assets.Scripts.Models
 {

@@ -8,6 +8,7 @@ using Assets.Scripts.Models.Base;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.ResourceProducerModels;
 using UnityEngine;
+using FactoryManager = Assets.Scripts.Models.FactoryManager;
 
 
 namespace Assets.Scripts.Controllers.World

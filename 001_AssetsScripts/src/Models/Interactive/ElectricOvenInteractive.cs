@@ -12,6 +12,7 @@ using Assets.Scripts.Models.SaveModels;
 using Assets.Scripts.UI.GameUi.GameInventory;
 using Assets.Scripts.UI.GameUi.Recipes;
 using UnityEngine;
+using ModelsManager = Assets.Scripts.Controllers.MainManagers.ModelsManager;
 
 namespace Assets.Scripts.Models.Interactive
 {

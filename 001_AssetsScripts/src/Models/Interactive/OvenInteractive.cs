@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Object = UnityEngine.Object;
+using ModelsManager = Assets.Scripts.Controllers.MainManagers.ModelsManager;
 
 namespace Assets.Scripts.Models.Interactive
 {

@@ -15,6 +15,7 @@ using Assets.Scripts.Tools.WorkWithFiles;
 using Assets.Scripts.UI.GameUi.Farming;
 using Assets.Scripts.UI.GameUi.GameInventory;
 using UnityEngine;
+using ModelsManager = Assets.Scripts.Controllers.MainManagers.ModelsManager;
 
 namespace Assets.Scripts.Controllers.World.Farming
 {

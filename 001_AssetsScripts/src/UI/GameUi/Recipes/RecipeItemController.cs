@@ -1,6 +1,7 @@
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Models;
 using UnityEngine;
+using ModelsManager = Assets.Scripts.Controllers.MainManagers.ModelsManager;
 
 namespace Assets.Scripts.UI.GameUi.Recipes
 {

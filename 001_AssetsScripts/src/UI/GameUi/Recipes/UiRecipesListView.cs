@@ -6,6 +6,7 @@ using Assets.Scripts.Models;
 using Assets.Scripts.UI.UiBaseControllers;
 
 using UnityEngine;
+using ModelsManager = Assets.Scripts.Controllers.MainManagers.ModelsManager;
 
 namespace Assets.Scripts.UI.GameUi.Recipes
 {
