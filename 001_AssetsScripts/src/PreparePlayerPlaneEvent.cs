@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.Common.Audio;
 using UnityEngine.Audio;
 
 

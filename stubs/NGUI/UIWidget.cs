@@ -11,6 +11,10 @@ public class UIWidget : UIRect
     private Color _color = Color.white;
     private bool _layoutPending = true;
 
+    public int width = 100;
+
+    public int height = 100;
+
     public Color color
     {
         get { return _color; }

@@ -12,6 +12,7 @@ namespace UnityEngine
         Q = 113,
         S = 115,
         W = 119,
-        LeftShift = 304
+        LeftShift = 304,
+        Mouse0 = 323
     }
 }

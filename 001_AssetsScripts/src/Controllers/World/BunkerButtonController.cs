@@ -3,7 +3,6 @@ using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem.StaticEnviroment;
-using Assets.Scripts.Models.WorldSavingModels;
 using Assets.Scripts.Utility;
 using DG.Tweening;
 using System;

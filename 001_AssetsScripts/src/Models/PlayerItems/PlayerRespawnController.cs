@@ -1,9 +1,6 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
-using Assets.Scripts.Controllers.Things;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Tools.Constants;
-using Assets.Scripts.UI.Base;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using System;
 using Assets.Scripts.UI.UiBaseControllers;

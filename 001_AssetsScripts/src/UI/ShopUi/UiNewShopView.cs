@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using FactoryManager = Assets.Scripts.Models.FactoryManager;
 
 
 namespace Assets.Scripts.UI.ShopUi

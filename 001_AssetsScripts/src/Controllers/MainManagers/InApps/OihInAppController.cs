@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers.MainManagers.GameReferences;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.ShopModels;
-using Assets.Scripts.Tools.TimeTools;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Assets.Scripts.Tools.WorkWithFiles;

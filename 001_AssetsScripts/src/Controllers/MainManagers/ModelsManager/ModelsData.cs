@@ -7,7 +7,6 @@ using Assets.Scripts.Models.Descriptions;
 using Assets.Scripts.Models.GameSettings;
 using Assets.Scripts.Models.GameWorldData;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Models.Items.Enums;
 using Assets.Scripts.Models.Items.SpecialItems;
 using Assets.Scripts.Tools.WorkWithFiles;
 

@@ -3,7 +3,6 @@ using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.MovementObjects;
-using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.AccessPoints;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Mechanics.HouseElevator

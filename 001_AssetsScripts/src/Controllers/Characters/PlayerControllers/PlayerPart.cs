@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Controllers.Characters.PlayerControllers
+{
+    public enum PlayerPart
+    {
+        Body,
+        Head,
+        Hands
+    }
+}

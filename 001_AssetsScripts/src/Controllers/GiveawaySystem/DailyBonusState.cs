@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Controllers.GiveawaySystem
+{
+    public enum DailyBonusState
+    {
+        Taked,
+        Now,
+        Later
+    }
+}

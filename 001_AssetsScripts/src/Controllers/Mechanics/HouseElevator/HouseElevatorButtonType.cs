@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
+{
+    public enum HouseElevatorButtonType
+    {
+        Up,
+        Down,
+        Stop
+    }
+}

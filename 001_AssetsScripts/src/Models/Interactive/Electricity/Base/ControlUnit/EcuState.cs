@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
+{
+    public enum EcuState
+    {
+        None,
+        NotEnoughFuel,
+        NotEnoughPower,
+        Working
+    }
+}

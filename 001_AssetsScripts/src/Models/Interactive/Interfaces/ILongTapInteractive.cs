@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Models.Interactive.Interfaces
+{
+    public interface ILongTapInteractive
+    {
+        void ByLongTapUse();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.Items
+{
+    public enum WeaponCategory
+    {
+        Pistol,
+        Rifle,
+        RocketLauncher
+    }
+}

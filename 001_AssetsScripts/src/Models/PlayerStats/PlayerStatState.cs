@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Models.PlayerStats
+{
+    public enum PlayerStatState
+    {
+        Normal,
+        Low,
+        Critical,
+        Zero
+    }
+}

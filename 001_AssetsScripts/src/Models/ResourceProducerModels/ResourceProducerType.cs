@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.ResourceProducerModels
+{
+    public enum ResourceProducerType
+    {
+        Tree,
+        WoodLogs,
+        Stone
+    }
+}

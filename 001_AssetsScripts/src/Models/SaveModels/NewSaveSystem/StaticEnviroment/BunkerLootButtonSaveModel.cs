@@ -1,0 +1,10 @@
+using System;
+
+namespace Assets.Scripts.Models.SaveModels.NewSaveSystem.StaticEnviroment
+{
+    public class BunkerLootButtonSaveModel : BaseSceneSaveModel
+    {
+        public DateTime LastPressedTime;
+        public int HoursToReset;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.UI.GameUi.GameDialogs
+{
+    public enum HelpScreenState
+    {
+        Categories,
+        Items,
+        SelectedItem
+    }
+}

@@ -1,0 +1,6 @@
+namespace Assets.Scripts.UI.GameUi.GameInventory
+{
+    public class FireplacePanel : UiItemConvertPanel
+    {
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using Assets.Scripts.Controllers.InventoryData;
+using Assets.Scripts.Controllers.World.Base;
+using UnityEngine;
+
+namespace Assets.Scripts.UI.GameUi.HUD
+{
+    /// <summary>
+    /// One button per quick slot; a click uses the slot's item and makes the slot the active one.
+    /// </summary>
+    public class UiQuickSlotsPanel : UiBaseWidget
+    {
+        public GameObject SlotsGrid;
+        public UILabel SlotPrefab;
+
+        private readonly List<UILabel> _slots = new List<UILabel>();
+        private int _activeSlot = -1;
+
+        private Inventory QuickSlots
+        {
+            get { return GameManager.LevelManager.Player.InventoryController.PlayerInventory.QuickSlots; }
+        }
+
+        protected override void OnInitialize()
+        {
+            for (int i = 0; i < QuickSlots.Slots.Count; i++)
+            {
+                UILabel slot = NGUITools.AddChild(SlotsGrid, SlotPrefab.gameObject).GetComponent<UILabel>();
+                UIEventListener.Get(slot.gameObject).onClick += OnSlotClicked;
+                _slots.Add(slot);
+            }
+            Refresh();
+        }
+
+        public void Refresh()
+        {
+            for (int i = 0; i < _slots.Count; i++)
+            {
+                ItemHolder holder = QuickSlots.Slots[i].PlacedItem;
+                _slots[i].text = holder != null ? Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount : string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// True while the active slot still holds an item.
+        /// </summary>
+        public bool HasActiveItem()
+        {
+            return _activeSlot >= 0 && QuickSlots.Slots[_activeSlot].PlacedItem != null;
+        }
+
+        private void OnSlotClicked(GameObject go)
+        {
+            int index = _slots.IndexOf(go.GetComponent<UILabel>());
+            ItemHolder holder = QuickSlots.Slots[index].PlacedItem;
+            if (holder == null)
+            {
+                return;
+            }
+            _activeSlot = index;
+            GameManager.LevelManager.Player.UseItem(holder);
+            Refresh();
+        }
+    }
+}
