@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.UI.MainMenuUi;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -11,14 +15,62 @@ namespace Tests
     }
 
     /// <summary>
-    /// Starts each test on a fresh engine with its own data folder, the way the host starts.
+    /// Starts each test on a fresh engine with its own data folder, the way the host starts. The
+    /// statics that a new process would start empty are emptied too.
     /// </summary>
     public static class TestGame
     {
+        public const float Frame = 1f / 30f;
+
         public static void ResetEngine()
         {
             Engine.DataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
             Engine.Reset();
+            OihInAppController.m_StoreController = null;
+            UIRoot.list.Clear();
+        }
+
+        /// <summary>
+        /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame.
+        /// </summary>
+        public static GameManager Start()
+        {
+            ResetEngine();
+            Host.Scenes.Register();
+            SceneManager.LoadScene(0);
+            Engine.Tick(Frame);
+            return UnityEngine.Object.FindObjectOfType<GameManager>();
+        }
+
+        /// <summary>
+        /// Starts the game and runs frames until the main menu is shown.
+        /// </summary>
+        public static UiMainMenuScreenView StartToMainMenu(out GameManager game)
+        {
+            game = Start();
+            return Until(() => UnityEngine.Object.FindObjectOfType<UiMainMenuScreenView>());
+        }
+
+        /// <summary>
+        /// Ticks frames until the probe gives a live object (at most 10 s of game time).
+        /// </summary>
+        public static T Until<T>(Func<T> probe) where T : UnityEngine.Object
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                T found = probe();
+                if (found != null)
+                {
+                    return found;
+                }
+                Engine.Tick(Frame);
+            }
+            throw new TimeoutException("Not found: " + typeof(T).Name);
+        }
+
+        public static void Click(GameObject button)
+        {
+            UIEventListener.Get(button).onClick(button);
         }
     }
 }

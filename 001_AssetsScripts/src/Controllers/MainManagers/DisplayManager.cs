@@ -55,6 +55,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             }
             CurrentScreen = GameResourcesManager.AddChildFromReference(UIRoot.gameObject, screenName).GetComponent<UiBaseScreenView>();
             CurrentScreen.Init(_gameManager, showParams);
+            Debug.Log("Screen shown: " + screenName);
             return CurrentScreen;
         }
 
