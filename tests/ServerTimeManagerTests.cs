@@ -73,7 +73,7 @@ namespace Tests
             var served = ServeOnce(listener, "Server: test\r\n");
 
             ServerTimeManager.GetServerTimeAsync();
-            Assert.True(served.Wait(5000));
+            Assert.True(SpinWait.SpinUntil(() => served.IsCompleted, 5000));
             Thread.Sleep(500);
             listener.Stop();
 
