@@ -1,4 +1,11 @@
+using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.GiveawaySystem;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models.PlayerItems;
+using Assets.Scripts.Models.ResourceProducerModels;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.GameDialogs;
+using Assets.Scripts.UI.GameUi.HUD;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
@@ -27,6 +34,11 @@ namespace Host
             Engine.RegisterPrefab("DailyBonusPanel", DailyBonusPanel);
             Engine.RegisterPrefab("IngameShopPanel", ShopPanel);
             Engine.RegisterPrefab("ShopInappSlot", root => root.AddComponent<ShopIapSlotController>());
+            Engine.RegisterPrefab("Player", Player);
+            Engine.RegisterPrefab("TreeBaseResSpawner", root => root.AddComponent<ResourceProducer>());
+            Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
+            Engine.RegisterPrefab("GameScreen", GameScreen);
+            Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -52,6 +64,40 @@ namespace Host
             {
                 panel.BonusPanels[i] = Add<DailyBonusController>(panel.Root, "Day" + (i + 1));
             }
+        }
+
+        /// <summary>
+        /// The camera, with the head, sits below the movement controller's pivot.
+        /// </summary>
+        private static void Player(GameObject root)
+        {
+            root.AddComponent<CharacterController>();
+            var player = root.AddComponent<PlayerViewController>();
+            var movement = root.AddComponent<PlayerMovementController>();
+            root.AddComponent<PlayerEquipmentController>();
+            movement.CameraPivot = Child(root, "CameraPivot").transform;
+            var camera = Add<Camera>(movement.CameraPivot.gameObject, "Camera");
+            camera.gameObject.AddComponent<PlayerHeadObject>().Player = player;
+        }
+
+        /// <summary>
+        /// The HUD: the panels and widgets are filled in blank; the buttons whose controllers the
+        /// code reads carry them.
+        /// </summary>
+        private static void GameScreen(GameObject root)
+        {
+            var screen = root.AddComponent<UiGameScreenView>();
+            screen.ConstructionButtons = Add<UiConstructionButtonsView>(root, "ConstructionButtons");
+            screen.ConstructionButtons.GridButton = Button(screen.ConstructionButtons, "GridButton");
+            screen.ModeButtons = Add<UiModeButtonsView>(root, "ModeButtons");
+            screen.ModeButtons.AutoAimButton = Button(screen.ModeButtons, "AutoAimButton");
+            screen.CarControl = Add<UiCarControlWidget>(root, "CarControl");
+            screen.CarControl.CarLightsButton = Button(screen.CarControl, "CarLightsButton");
+        }
+
+        private static GameObject Button(Component parent, string name)
+        {
+            return Add<ButtonController>(parent.gameObject, name).gameObject;
         }
 
         /// <summary>

@@ -1,7 +1,13 @@
 using System;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Airplanes;
+using Assets.Scripts.Controllers.World.Spawn;
+using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
+using Assets.Scripts.UI.UiHelpScripts;
 using UnityEngine;
 
 namespace Host
@@ -16,8 +22,8 @@ namespace Host
         {
             Engine.RegisterScene("CoreScene", Core);
             Engine.RegisterScene(GameManager.MainMenuScene, Level());
-            Engine.RegisterScene("GameIntroScene", Level());
-            Engine.RegisterScene("MainIsland", Level("RespawnPosition", "LootRocketZone"));
+            Engine.RegisterScene("GameIntroScene", Intro);
+            Engine.RegisterScene("MainIsland", MainIsland);
             Engine.RegisterScene("OihBunkerScene", Level("RespawnPosition"));
             Engine.RegisterScene("MapScene", Level());
             Engine.RegisterScene("FarmIsland", Level("RespawnPosition"));
@@ -39,6 +45,81 @@ namespace Host
             loader.LoaderContent = Child(loader.gameObject, "LoaderContent");
             Add<TipTextController>(loader.LoaderContent, "Tip");
             Add<UiGameVersionLabel>(loader.LoaderContent, "Version");
+        }
+
+        /// <summary>
+        /// The island: the respawn point, the loot rocket's zone, the terrain and the objects the
+        /// world managers look up.
+        /// </summary>
+        private static void MainIsland()
+        {
+            Level()();
+            new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
+            Add<TriangulateZoneApi>(null, "LootRocketZone");
+            Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
+            Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
+            Add<RealSunPlaceController>(null, "Sun");
+            var stones = Add<ResourceSpawnZonesAgregator>(null, "ResourceSpawnZones");
+            Add<ResourceProducerWorldPlacer>(stones.gameObject, "Stone").ProducerType = ResourceProducerType.Stone;
+            Add<AnimalsSpawnZonesAggregator>(null, "AnimalsSpawnZones");
+            Add<FishSpawnController>(null, "Fishes");
+            var airplanes = Add<PassingAirplaneManager>(null, "PassingAirplanes");
+            airplanes.Airplanes = new Transform[6];
+            for (int i = 0; i < airplanes.Airplanes.Length; i++)
+            {
+                airplanes.Airplanes[i] = Child(airplanes.gameObject, "Airplane" + i).transform;
+            }
+            Add<WorldGateController>(null, "WorldGate");
+            var water = Add<WaterVolumeController>(null, "Ocean");
+            water.QualityObjects = new[] { Child(water.gameObject, "Low"), Child(water.gameObject, "High") };
+            var waterBox = water.gameObject.AddComponent<BoxCollider>();
+            waterBox.isTrigger = true;
+            waterBox.center = new Vector3(0f, -5f, -300f);
+            waterBox.size = new Vector3(1000f, 10f, 400f);
+        }
+
+        /// <summary>
+        /// The cut-scene: the events controller with the events that start at once (the first is
+        /// the main one), the camera events, the three jets with their events, the departures
+        /// board and the full-screen caption.
+        /// </summary>
+        private static void Intro()
+        {
+            var events = new GameObject("ScriptedEventsController").AddComponent<ScriptedEventsController>();
+            events.StartEventIds = new[] { "PlayerCameraInsideTerminalEvent", "PlayerPlaneInitializeSceneEvent", "BackgroundJetPlaneTakeoffSceneEvent", "DeparturesBoardIntroEvent" };
+            events.SkipWidget = Add<SkipWidget>(null, "SkipWidget");
+            CameraEvent<PlayerCameraInsideTerminalEvent>();
+            CameraEvent<PlayerCameraOutsideTerminalEvent>();
+            CameraEvent<PlayerCameraInsideAircraftEvent>();
+            CameraEvent<PlayerCameraInsideAircraftDayEvent>();
+            var playerPlane = Jet("PlayerPlane");
+            playerPlane.AddComponent<PlayerPlaneInitializeSceneEvent>();
+            playerPlane.AddComponent<PreparePlayerPlaneEvent>();
+            playerPlane.AddComponent<StartTakeoffPlayerPlaneEvent>();
+            Jet("DayPlane").AddComponent<PreparePlayerDayPlaneEvent>();
+            Jet("BackgroundPlane").AddComponent<BackgroundJetPlaneTakeoffSceneEvent>();
+            var board = Add<DeparturesBoardIntroEvent>(null, "DeparturesBoard");
+            board.FakePlateSign = Child(board.gameObject, "FakePlateSign");
+            board.FakePlateSign.SetActive(false);
+            Add<FullScreenTextController>(null, "FullScreenText");
+        }
+
+        /// <summary>
+        /// The event's camera is a child whose fade object carries the fade material.
+        /// </summary>
+        private static void CameraEvent<T>() where T : ScriptedSceneEvent
+        {
+            var sceneEvent = Add<T>(null, typeof(T).Name);
+            sceneEvent.gameObject.AddComponent<Animation>();
+            var camera = Add<ScriptedCameraController>(sceneEvent.gameObject, "Camera");
+            camera.CameraFadeObject = Add<MeshRenderer>(camera.gameObject, "Fade").gameObject;
+        }
+
+        private static GameObject Jet(string name)
+        {
+            var jet = Add<JetAirplaneController>(null, name).gameObject;
+            jet.AddComponent<Animation>();
+            return jet;
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.UI.MainMenuUi;
+using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -49,6 +50,33 @@ namespace Tests
         {
             game = Start();
             return Until(() => UnityEngine.Object.FindObjectOfType<UiMainMenuScreenView>());
+        }
+
+        /// <summary>
+        /// Starts the game and a new game from the main menu, as StartNewGame(game, menu) does.
+        /// </summary>
+        public static GameManager StartNewGame()
+        {
+            GameManager game;
+            var menu = StartToMainMenu(out game);
+            StartNewGame(game, menu);
+            return game;
+        }
+
+        /// <summary>
+        /// New Game, Yes, then the skip button of each intro part as soon as it shows, until the
+        /// player stands on MainIsland.
+        /// </summary>
+        public static void StartNewGame(GameManager game, UiMainMenuScreenView menu)
+        {
+            Click(menu.MenuButtonsPanel.NewGameButton);
+            Click(UnityEngine.Object.FindObjectOfType<UiConfirmDialogView>().YesButton);
+            var skip = Until(() => UnityEngine.Object.FindObjectOfType<SkipWidget>()).SkipButton;
+            for (int i = 0; i < 4; i++)
+            {
+                Click(Until(() => skip.activeSelf ? skip : null));
+            }
+            Until(() => game.LevelManager.Player);
         }
 
         /// <summary>

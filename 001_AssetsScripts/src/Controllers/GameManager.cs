@@ -116,6 +116,7 @@ namespace Assets.Scripts.Controllers
                 LevelManager.InitLevelAfterLevelSceneLoaded(sceneName);
                 if (LevelManager.Player != null)
                 {
+                    LevelManager.Player.LinkPlayerUi();
                     DataManager.SaveLoadManager.InitGameSaveData();
                 }
             }

@@ -7,11 +7,13 @@ namespace Assets.Scripts.UI.GameUi
     /// <summary>
     /// The in-game screen. Its screen mode picks the HUD widgets that show: "HUD_Simple",
     /// "HUD_Weapon", "HUD_Groundplaced" and "HUD_Car" show their sets; "HUD_Sleep", "HUD_Map" and
-    /// "HUD_Empty" show none, and "HUD_Death" also opens the death dialog.
+    /// "HUD_Empty" show none, and "HUD_Death" also opens the death dialog. The options button opens
+    /// the pause menu.
     /// </summary>
     public class UiGameScreenView : UiBaseScreenView
     {
         public const string DeadDialog = "DeadDialogView";
+        public const string OptionsDialog = "IngameOptionsView";
 
         public UiPlayerPanelView PlayerPanel;
         public CraftPanel CraftPanel;
@@ -30,6 +32,7 @@ namespace Assets.Scripts.UI.GameUi
         public UiResourceIncomeWidget ResourceIncome;
         public UiScreenEffectsController ScreenEffects;
         public UiJoystickController Joystick;
+        public UnityEngine.GameObject OptionsButton;
 
         private UiBaseWidget[] _modeWidgets;
         private Dictionary<string, UiBaseWidget[]> _screenModes;
@@ -46,6 +49,7 @@ namespace Assets.Scripts.UI.GameUi
             ResourceIncome.Initialize(GameManager);
             ResourceIncome.Disable();
             Joystick.Init(GameManager);
+            UIEventListener.Get(OptionsButton).onClick += go => GameManager.DisplayManager.ShowDialogView(OptionsDialog);
 
             _screenModes = new Dictionary<string, UiBaseWidget[]>
             {

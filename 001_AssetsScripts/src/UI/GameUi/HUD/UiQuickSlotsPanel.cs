@@ -7,6 +7,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
 {
     /// <summary>
     /// One button per quick slot; a click uses the slot's item and makes the slot the active one.
+    /// The buttons are redrawn when the quick slots change.
     /// </summary>
     public class UiQuickSlotsPanel : UiBaseWidget
     {
@@ -34,10 +35,19 @@ namespace Assets.Scripts.UI.GameUi.HUD
 
         public void Refresh()
         {
+            QuickSlots.ChangedAndNeedsRefresh = false;
             for (int i = 0; i < _slots.Count; i++)
             {
                 ItemHolder holder = QuickSlots.Slots[i].PlacedItem;
                 _slots[i].text = holder != null ? Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount : string.Empty;
+            }
+        }
+
+        protected override void OnUpdate(float timeDelta)
+        {
+            if (QuickSlots.ChangedAndNeedsRefresh)
+            {
+                Refresh();
             }
         }
 
