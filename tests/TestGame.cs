@@ -23,9 +23,15 @@ namespace Tests
     {
         public const float Frame = 1f / 30f;
 
-        public static void ResetEngine()
+        /// <summary>
+        /// With keepData the data folder stays, as when the program starts again.
+        /// </summary>
+        public static void ResetEngine(bool keepData = false)
         {
-            Engine.DataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+            if (!keepData)
+            {
+                Engine.DataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+            }
             Engine.Reset();
             OihInAppController.m_StoreController = null;
             UIRoot.list.Clear();
@@ -34,9 +40,9 @@ namespace Tests
         /// <summary>
         /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame.
         /// </summary>
-        public static GameManager Start()
+        public static GameManager Start(bool keepData = false)
         {
-            ResetEngine();
+            ResetEngine(keepData);
             Host.Scenes.Register();
             SceneManager.LoadScene(0);
             Engine.Tick(Frame);
@@ -46,9 +52,9 @@ namespace Tests
         /// <summary>
         /// Starts the game and runs frames until the main menu is shown.
         /// </summary>
-        public static UiMainMenuScreenView StartToMainMenu(out GameManager game)
+        public static UiMainMenuScreenView StartToMainMenu(out GameManager game, bool keepData = false)
         {
-            game = Start();
+            game = Start(keepData);
             return Until(() => UnityEngine.Object.FindObjectOfType<UiMainMenuScreenView>());
         }
 
