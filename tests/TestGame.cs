@@ -5,6 +5,7 @@ using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -29,6 +30,8 @@ namespace Tests
             Engine.Reset();
             OihInAppController.m_StoreController = null;
             UIRoot.list.Clear();
+            Advertisement.StandInResult = ShowResult.Finished;
+            Advertisement.StandInReady = true;
         }
 
         /// <summary>
