@@ -6,6 +6,7 @@ using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.GameUi.HUD;
+using Assets.Scripts.UI.GameUi.Recipes;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
@@ -39,6 +40,12 @@ namespace Host
             Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab("RecipesListDialogView", root => Dialog<UiRecipesListView>(root));
+            Engine.RegisterPrefab("RecipeItem", root =>
+            {
+                root.AddComponent<RecipeItemController>();
+                root.AddComponent<UIDragScrollView>();
+            });
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();

@@ -5,6 +5,7 @@ using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -49,7 +50,7 @@ namespace Host
 
         /// <summary>
         /// The island: the respawn point, the loot rocket's zone, the terrain and the objects the
-        /// world managers look up.
+        /// world managers look up; the stations stand in a row behind the spawn.
         /// </summary>
         private static void MainIsland()
         {
@@ -76,6 +77,23 @@ namespace Host
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -5f, -300f);
             waterBox.size = new Vector3(1000f, 10f, 400f);
+            Station<FireplaceInteractive>("Fireplace", 40f).StrengthPoints = 100f;
+            Station<FurnaceInteractive>("Furnace", 44f).StrengthPoints = 100f;
+            Station<OvenInteractive>("Oven", 48f).StrengthPoints = 100f;
+            Station<RepairbenchController>("RepairBench", 52f).StrengthPoints = 100f;
+            Station<SimpleMoveableHitable>("Crate", 36f).StrengthPoints = 20f;
+        }
+
+        /// <summary>
+        /// A station (or prop) with the box the player aims at and the body carrying toggles.
+        /// </summary>
+        private static T Station<T>(string name, float x) where T : Component
+        {
+            var station = Add<T>(null, name);
+            station.transform.position = new Vector3(x, 1f, 10f);
+            station.gameObject.AddComponent<BoxCollider>();
+            station.gameObject.AddComponent<Rigidbody>();
+            return station;
         }
 
         /// <summary>

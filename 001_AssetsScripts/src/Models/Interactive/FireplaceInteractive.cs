@@ -46,6 +46,7 @@ namespace Assets.Scripts.Models.Interactive
             FuelInventory = new Inventory();
 
             FuelInventory.Init(1);
+            _maxHp = StrengthPoints;
             _processStatus = new ItemProcessStatus();
             // One log lasts 20 seconds of Time.deltaTime. The other values are exposed to the
             // panel through GetWorkStatus.

@@ -340,6 +340,7 @@ namespace Assets.Scripts.Models.Interactive
                 {"startable_object", this}
             }) as OvenPanel;
             _panel.SetInventories(FuelInventory, SourceInventory, DestinationInventory);
+            _panel.OnHelpCliked -= ShowHelpRecipeDialog;
             _panel.OnHelpCliked += ShowHelpRecipeDialog;
             // Marked dirty so the panel redraws the slots on open.
             SourceInventory.ChangedAndNeedsRefresh = true;

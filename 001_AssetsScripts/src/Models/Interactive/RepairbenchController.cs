@@ -112,7 +112,10 @@ namespace Assets.Scripts.Models.Interactive
         private void OnSourceInventoryChanged()
         {
             _currentRepairRecipe.Clear();
-            _panel.ShowRecipe(null);
+            if (_panel != null)
+            {
+                _panel.ShowRecipe(null);
+            }
 
             ItemHolder itemHolder = SourceInventory.Slots[0].PlacedItem;
             if (itemHolder != null && itemHolder.Amount > 0)
@@ -131,7 +134,10 @@ namespace Assets.Scripts.Models.Interactive
                             // Truncation can give 0, so each ingredient always costs at least 1.
                             _currentRepairRecipe[ingedient] = _currentRepairRecipe[ingedient] != 0 ? _currentRepairRecipe[ingedient] : 1;
                         }
-                        _panel.ShowRecipe(_currentRepairRecipe);
+                        if (_panel != null)
+                        {
+                            _panel.ShowRecipe(_currentRepairRecipe);
+                        }
                     }
                 }
             }

@@ -20,7 +20,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
         public UILabel DestinationLabel;
         public UILabel StatusLabel;
         public UILabel SkipPriceLabel;
-        public UIBasicSprite ProgressSprite;
+        public UISprite ProgressSprite;
         public GameObject StartButton;
         public GameObject StopButton;
         public GameObject SkipButton;
@@ -53,7 +53,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
         }
 
         /// <summary>
-        /// Redraws the inventories that changed since the last refresh, then the progress.
+        /// Redraws the inventories, whose amounts a station may change in place, then the progress.
         /// </summary>
         public virtual void Refresh()
         {
@@ -83,7 +83,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         private static void RefreshInventory(Inventory inventory, UILabel label)
         {
-            if (inventory == null || !inventory.ChangedAndNeedsRefresh)
+            if (inventory == null)
             {
                 return;
             }

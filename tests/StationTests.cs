@@ -1,0 +1,225 @@
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Characters.PlayerControllers;
+using Assets.Scripts.Controllers.InventoryData;
+using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.Recipes;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The stations stand in a row on MainIsland. The player steps up to one and presses E; items
+    /// go into a station's slots as a drop from the bag puts them there.
+    /// </summary>
+    [Collection("Engine")]
+    public class StationTests
+    {
+        private static void Press(KeyCode key)
+        {
+            Input.SetKey(key, true);
+            Engine.Tick(TestGame.Frame);
+            Input.SetKey(key, false);
+            Engine.Tick(TestGame.Frame);
+        }
+
+        private static PlayerViewController StandBefore(GameManager game, Component station)
+        {
+            var player = game.LevelManager.Player;
+            player.CachedTransform.position = station.transform.position - new Vector3(0f, 0f, 2f);
+            player.PlayerMovementController.ResetPrevPosition();
+            return player;
+        }
+
+        private static UiPlayerPanelView Open(GameManager game, Component station)
+        {
+            var player = StandBefore(game, station);
+            Press(KeyCode.E);
+            return player.PlayerUiController.GameScreenView.PlayerPanel;
+        }
+
+        private static void Put(Inventory inventory, string item, int amount)
+        {
+            inventory.Add(ItemHolderFactory.GetItem(item, amount));
+        }
+
+        [Fact]
+        public void FireplaceBurnsOneLogIn20SecondsAndGoesOutWhenTheWoodIsGone()
+        {
+            var game = TestGame.StartNewGame();
+            var fireplace = Object.FindObjectOfType<FireplaceInteractive>();
+            var panel = Open(game, fireplace).FireplacePanel;
+            TestGame.Click(panel.StartButton);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+
+            Put(fireplace.FuelInventory, "wood", 3);
+            TestGame.Click(panel.StartButton);
+            Engine.Run(19f);
+            Assert.Equal("item-wood x2", panel.FuelLabel.text.Trim());
+            Assert.Equal("ui-station_working", panel.StatusLabel.text);
+            Assert.True(fireplace.LightGameObject.activeSelf && fireplace.SmokeParticles.isPlaying);
+            Engine.Run(2f);
+            Assert.Equal("item-wood x1", panel.FuelLabel.text.Trim());
+            Engine.Run(38f);
+            Assert.True(fireplace.WoodlogsGameObject.activeSelf);
+            Engine.Run(2f);
+            Assert.Equal(string.Empty, panel.FuelLabel.text);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+            Assert.False(fireplace.LightGameObject.activeSelf || fireplace.SmokeParticles.isPlaying);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void FurnaceSmeltsOreOverItsTimeAndSkipFinishesItForCoins()
+        {
+            var game = TestGame.StartNewGame();
+            var furnace = Object.FindObjectOfType<FurnaceInteractive>();
+            var panel = Open(game, furnace).FurnacePanel;
+            Put(furnace.FuelInventory, "wood", 3);
+            Put(furnace.SourceInventory, "iron_ore", 2);
+            TestGame.Click(panel.StartButton);
+            Engine.Run(29f);
+            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Engine.Run(2f);
+            Assert.Equal("item-iron x1", panel.DestinationLabel.text.Trim());
+            Assert.Equal(string.Empty, panel.SourceLabel.text);
+            Engine.Run(9f);
+            Assert.Equal("7", panel.SkipPriceLabel.text);
+
+            game.GameMoney.WriteMoney(20, 20);
+            TestGame.Click(panel.SkipButton);
+
+            Assert.Equal(13, game.GameMoney.GetMoneyAmount());
+            Assert.Equal("item-iron x2", panel.DestinationLabel.text.Trim());
+            Assert.Equal("ui-station_working", panel.StatusLabel.text);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void SkipNeedsMoreCoinsThanItsPriceAndNothingStartsWithoutWood()
+        {
+            var game = TestGame.StartNewGame();
+            var furnace = Object.FindObjectOfType<FurnaceInteractive>();
+            var panel = Open(game, furnace).FurnacePanel;
+            Put(furnace.SourceInventory, "iron_ore", 1);
+            TestGame.Click(panel.StartButton);
+            Engine.Run(1f);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+
+            Put(furnace.FuelInventory, "wood", 1);
+            TestGame.Click(panel.StartButton);
+            Engine.Run(14f);
+            TestGame.Click(panel.SkipButton);
+            Assert.Equal(0, game.GameMoney.GetMoneyAmount());
+            game.GameMoney.WriteMoney(6, 6);
+            TestGame.Click(panel.SkipButton);
+
+            Assert.Equal("6", panel.SkipPriceLabel.text);
+            Assert.Equal(6, game.GameMoney.GetMoneyAmount());
+            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Assert.Equal("item-iron_ore", panel.StatusLabel.text);
+        }
+
+        [Fact]
+        public void OvenCooksEachRecipeIn120SecondsAndHelpListsTheRecipesOnce()
+        {
+            var game = TestGame.StartNewGame();
+            var oven = Object.FindObjectOfType<OvenInteractive>();
+            for (int i = 0; i < 2; i++)
+            {
+                TestGame.Click(Open(game, oven).CloseButton);
+            }
+            var panel = Open(game, oven).OvenPanel;
+            TestGame.Click(panel.HelpButton);
+
+            var recipes = Assert.Single(Object.FindObjectsOfType<UiRecipesListView>());
+            Assert.Equal(2, recipes.Grid.transform.childCount);
+            var potato = recipes.Grid.transform.GetChild(1).GetComponent<RecipeItemController>();
+            Assert.Equal("baked_potato", potato.ResultItemUiSprite.spriteName);
+            Assert.Equal("potato", potato.Source1ItemUiSprite.spriteName);
+            Assert.Equal("x2", potato.Source1ItemUiLabel.text);
+            Assert.False(potato.Source2ItemUiSprite.gameObject.activeSelf);
+            TestGame.Click(recipes.CloseButton);
+
+            Put(oven.FuelInventory, "wood", 13);
+            Put(oven.SourceInventory, "raw_sea_bream", 1);
+            Put(oven.SourceInventory, "potato", 2);
+            TestGame.Click(panel.StartButton);
+            Engine.Run(119f);
+            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Engine.Run(2f);
+            Assert.Equal("item-cooked_sea_bream x1", panel.DestinationLabel.text.Trim());
+            Assert.Equal("item-baked_potato", panel.StatusLabel.text);
+            Engine.Run(120f);
+            Assert.Equal("item-cooked_sea_bream x1\nitem-baked_potato x1", panel.DestinationLabel.text.Trim().Replace("\r", ""));
+            Engine.Run(20f);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+            Assert.Equal(0, Object.FindObjectsOfType<UiRecipesListView>().Length);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void RepairBenchRepairsAWornToolWithTheMaterialsItsRecipeAsks()
+        {
+            var game = TestGame.StartNewGame();
+            var bench = Object.FindObjectOfType<RepairbenchController>();
+            var bag = game.LevelManager.Player.InventoryController.PlayerInventory;
+            bench.SourceInventory.Add(ItemHolderFactory.GetItem("hammer", 1, 0.4f));
+            var panel = Open(game, bench).RepairbenchPanel;
+            Assert.Equal("stone x1\nwood x1", panel.RecipeLabel.text.Trim().Replace("\r", ""));
+            TestGame.Click(panel.StartButton);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+
+            bag.AddItem(ItemHolderFactory.GetItem("wood", 3));
+            bag.AddItem(ItemHolderFactory.GetItem("stone", 3));
+            TestGame.Click(panel.StartButton);
+            Assert.Equal(2, bag.GetAmountResourceByName("wood"));
+            Assert.Equal(2, bag.GetAmountResourceByName("stone"));
+            Engine.Run(121f);
+
+            var repaired = bench.DestinationInventory.Slots[0].PlacedItem;
+            Assert.Equal("hammer", repaired.Item.Names[0]);
+            Assert.Equal(1f, repaired.Condition);
+            Assert.Equal(string.Empty, panel.SourceLabel.text);
+            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void StationsAndPropsAreCarriedPutDownHitAndBroken()
+        {
+            var game = TestGame.StartNewGame();
+            var crate = Object.FindObjectOfType<SimpleMoveableHitable>();
+            var player = StandBefore(game, crate);
+            Press(KeyCode.F);
+            Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
+            Input.SetKey(KeyCode.S, true);
+            Engine.Run(1f);
+            Input.SetKey(KeyCode.S, false);
+            Press(KeyCode.F);
+            Assert.Null(crate.transform.parent);
+            Assert.InRange(crate.transform.position.z, 5f, 9f);
+            Assert.Equal(0.5f, crate.transform.position.y, 3);
+            Assert.False(crate.GetComponent<Rigidbody>().isKinematic);
+
+            var hammer = ItemBasePool.GetItem("hammer");
+            crate.Hit(hammer, 2.5f);
+            Engine.Tick(TestGame.Frame);
+            Assert.Equal(0f, crate.GetHp());
+            Assert.True(crate != null);
+            crate.Hit(hammer, 1f);
+            var fireplace = Object.FindObjectOfType<FireplaceInteractive>();
+            fireplace.Hit(hammer, 1f);
+            Assert.Equal(92f, fireplace.GetHp());
+            Assert.Equal(100f, fireplace.GetMaxHp());
+            fireplace.Hit(ItemBasePool.GetItem("rocket"), 1f);
+            Engine.Tick(TestGame.Frame);
+
+            Assert.True(crate == null);
+            Assert.True(fireplace == null);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+    }
+}
