@@ -1,7 +1,13 @@
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
+using Assets.Scripts.Controllers.Explosive;
 using Assets.Scripts.Controllers.GiveawaySystem;
+using Assets.Scripts.Controllers.WeaponControllers;
 using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.PlayerItems;
+using Assets.Scripts.Models.PlayerItems.HandsControllers;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
@@ -35,10 +41,22 @@ namespace Host
             Engine.RegisterPrefab("IngameShopPanel", ShopPanel);
             Engine.RegisterPrefab("ShopInappSlot", root => root.AddComponent<ShopIapSlotController>());
             Engine.RegisterPrefab("Player", Player);
-            Engine.RegisterPrefab("TreeBaseResSpawner", root => root.AddComponent<ResourceProducer>());
-            Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
+            Engine.RegisterPrefab("TreeBaseResSpawner", root => Producer(root, ResourceProducerType.Tree));
+            Engine.RegisterPrefab("StoneRock", root => Producer(root, ResourceProducerType.Stone));
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab("NoteDialogView", root => Dialog<UiNoteDialogView>(root));
+            foreach (var inHand in new[] { "Knife", "Axe", "Spear", "Torch" })
+            {
+                Engine.RegisterPrefab(inHand, root => { });
+            }
+            foreach (var gun in new[] { "Pistol", "Rifle", "RocketLauncher" })
+            {
+                Engine.RegisterPrefab(gun, root => root.AddComponent<GunController>());
+            }
+            Engine.RegisterPrefab("Rocket", Rocket);
+            Engine.RegisterPrefab("WoodenBoxTemplate", root => root.AddComponent<GroundPlacementRuntimePlaceSelector>());
+            Engine.RegisterPrefab("WoodenBox", WoodenBox);
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -67,7 +85,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The camera, with the head, sits below the movement controller's pivot.
+        /// The camera, with the head, sits below the movement controller's pivot; the rod's hands
+        /// hold its tip ahead of the camera.
         /// </summary>
         private static void Player(GameObject root)
         {
@@ -78,6 +97,39 @@ namespace Host
             movement.CameraPivot = Child(root, "CameraPivot").transform;
             var camera = Add<Camera>(movement.CameraPivot.gameObject, "Camera");
             camera.gameObject.AddComponent<PlayerHeadObject>().Player = player;
+            var rodHands = Add<BaseHandsController>(camera.gameObject, "RodHands");
+            rodHands.transform.localPosition = new Vector3(0f, 0.5f, 2f);
+            root.GetComponent<PlayerEquipmentController>().RodHands = rodHands;
+        }
+
+        /// <summary>
+        /// A tree's or rock's producer with the box that tools hit, two units high about its pivot.
+        /// </summary>
+        private static void Producer(GameObject root, ResourceProducerType type)
+        {
+            root.AddComponent<ResourceProducer>().ProducerType = type;
+            root.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+        }
+
+        /// <summary>
+        /// The rocket's box meets what it flies into; the smoke, body and blast are blank children.
+        /// </summary>
+        private static void Rocket(GameObject root)
+        {
+            root.AddComponent<RocketController>();
+            root.AddComponent<ExplosiveObject>();
+            root.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
+        }
+
+        /// <summary>
+        /// A box standing on its pivot, as high as the player's eyes.
+        /// </summary>
+        private static void WoodenBox(GameObject root)
+        {
+            root.AddComponent<SimpleMoveableHitable>().StrengthPoints = 100f;
+            var box = root.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 0.75f, 0f);
+            box.size = new Vector3(1f, 1.5f, 1f);
         }
 
         /// <summary>

@@ -3,7 +3,9 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
+using Assets.Scripts.Controllers.World.ResourceMining.MiningTrees;
 using Assets.Scripts.Controllers.World.Spawn;
+using Assets.Scripts.Controllers.World.Underwater;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
@@ -57,12 +59,14 @@ namespace Host
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
             Add<TriangulateZoneApi>(null, "LootRocketZone");
             Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
+            Terrain.activeTerrain.terrainData.treeInstanceCount = 1;
+            Add<MiningTreeMarker>(null, "Tree").transform.position = new Vector3(40f, 0f, 28f);
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
             var stones = Add<ResourceSpawnZonesAgregator>(null, "ResourceSpawnZones");
             Add<ResourceProducerWorldPlacer>(stones.gameObject, "Stone").ProducerType = ResourceProducerType.Stone;
             Add<AnimalsSpawnZonesAggregator>(null, "AnimalsSpawnZones");
-            Add<FishSpawnController>(null, "Fishes");
+            Add<FishController>(Add<FishSpawnController>(null, "Fishes").gameObject, "Fish").transform.position = new Vector3(34f, 0f, 29f);
             var airplanes = Add<PassingAirplaneManager>(null, "PassingAirplanes");
             airplanes.Airplanes = new Transform[6];
             for (int i = 0; i < airplanes.Airplanes.Length; i++)
@@ -76,6 +80,10 @@ namespace Host
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -5f, -300f);
             waterBox.size = new Vector3(1000f, 10f, 400f);
+            var pond = Add<WaterVolumeController>(null, "Pond").gameObject.AddComponent<BoxCollider>();
+            pond.isTrigger = true;
+            pond.center = new Vector3(34.5f, -2f, 29f);
+            pond.size = new Vector3(5f, 5f, 6f);
         }
 
         /// <summary>

@@ -28,6 +28,19 @@ namespace UnityEngine
             return Physics.IntersectBox(ray, bounds, out distance);
         }
 
+        internal virtual bool Overlaps(Bounds box)
+        {
+            var a = bounds;
+            return a.Min.x <= box.Max.x && a.Max.x >= box.Min.x && a.Min.y <= box.Max.y && a.Max.y >= box.Min.y && a.Min.z <= box.Max.z && a.Max.z >= box.Min.z;
+        }
+
+        internal virtual Vector3 ClosestPoint(Vector3 point)
+        {
+            var min = bounds.Min;
+            var max = bounds.Max;
+            return new Vector3(Mathf.Clamp(point.x, min.x, max.x), Mathf.Clamp(point.y, min.y, max.y), Mathf.Clamp(point.z, min.z, max.z));
+        }
+
         /// <summary>World box of a local box (center, size) under this transform's position, rotation and scale.</summary>
         internal Bounds WorldBox(Vector3 center, Vector3 size)
         {

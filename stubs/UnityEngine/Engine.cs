@@ -78,6 +78,7 @@ namespace UnityEngine
                 }
             }
             SendToStarted("Update");
+            Physics.Step();
             foreach (Coroutine coroutine in _coroutines.ToArray())
             {
                 if (coroutine.ReadyInUpdate() && !coroutine._owner._destroyed && coroutine._owner._gameObject.activeInHierarchy)

@@ -56,6 +56,45 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>
+        /// Run by the frame loop after Update: the collider of each non-kinematic body that comes to
+        /// overlap another non-trigger collider sends OnCollisionEnter to the body's object.
+        /// </summary>
+        internal static void Step()
+        {
+            foreach (var body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                var own = body.GetComponent<Collider>();
+                var touching = new System.Collections.Generic.HashSet<Collider>();
+                if (!body.isKinematic && own != null && own.enabled && !own.isTrigger && body.gameObject.activeInHierarchy)
+                {
+                    foreach (var other in Object.FindObjectsOfType<Collider>())
+                    {
+                        if (!other.enabled || other.isTrigger || !other.gameObject.activeInHierarchy || IsUnder(other.transform, body.transform) || !other.Overlaps(own.bounds))
+                            continue;
+                        touching.Add(other);
+                        if (!body.Contacts.Contains(other))
+                            Enter(body.gameObject, own.bounds.center, other);
+                    }
+                }
+                body.Contacts = touching;
+            }
+        }
+
+        /// <summary>The contact is the point of the other collider nearest the body's centre.</summary>
+        private static void Enter(GameObject go, Vector3 center, Collider other)
+        {
+            var point = other.ClosestPoint(center);
+            var normal = center - point;
+            var collision = new Collision(new ContactPoint(point, normal == Vector3.zero ? Vector3.up : normal.normalized));
+            foreach (var component in go._components.ToArray())
+            {
+                var behaviour = component as MonoBehaviour;
+                if ((object)behaviour != null && !behaviour._destroyed && behaviour.enabled)
+                    Engine.SendMessage(behaviour, "OnCollisionEnter", collision);
+            }
+        }
+
         /// <summary>Distance along the ray to where it enters the box; false if it misses or starts inside.</summary>
         internal static bool IntersectBox(Ray ray, Bounds box, out float distance)
         {

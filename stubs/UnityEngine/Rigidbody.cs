@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Rigidbody (the engine is not rebuilt).
 namespace UnityEngine
 {
-    /// <summary>Plain data: bodies are not simulated.</summary>
+    /// <summary>Bodies are not moved; the frame loop tells a body's object when its collider meets another (Physics.Step).</summary>
     public class Rigidbody : Component
     {
         public Rigidbody()
@@ -12,5 +12,7 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
 
         public bool useGravity { get; set; }
+
+        internal System.Collections.Generic.HashSet<Collider> Contacts = new System.Collections.Generic.HashSet<Collider>();
     }
 }

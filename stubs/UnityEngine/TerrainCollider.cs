@@ -20,6 +20,16 @@ namespace UnityEngine
             return terrain != null ? terrain.transform.position.y + terrain.SampleHeight(transform.position) : transform.position.y;
         }
 
+        internal override bool Overlaps(Bounds box)
+        {
+            return box.Min.y <= GroundHeight();
+        }
+
+        internal override Vector3 ClosestPoint(Vector3 point)
+        {
+            return new Vector3(point.x, GroundHeight(), point.z);
+        }
+
         internal override bool Intersect(Ray ray, out float distance)
         {
             distance = 0f;

@@ -77,11 +77,11 @@ namespace Assets.Scripts.Controllers.World
                         _player.PlayerUiController.ShowItemAddedText(res);
 
                         //achievs
-                        if (res.Item.Names.Contains("Wood"))
+                        if (res.Item.Names.Contains("wood"))
                         {
                             GameManager.DataManager.SocialManager.AchievementsController.Increment(AchievementType.Lumberjack, res.Amount);
                         }
-                        else if (res.Item.Names.Contains("Stone"))
+                        else if (res.Item.Names.Contains("stone"))
                         {
                             GameManager.DataManager.SocialManager.AchievementsController.Increment(AchievementType.Miner, res.Amount);
                         }

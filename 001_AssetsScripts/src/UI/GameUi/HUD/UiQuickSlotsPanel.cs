@@ -39,7 +39,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
             for (int i = 0; i < _slots.Count; i++)
             {
                 ItemHolder holder = QuickSlots.Slots[i].PlacedItem;
-                _slots[i].text = holder != null ? Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount : string.Empty;
+                _slots[i].text = !QuickSlots.Slots[i].IsEmpty ? Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount : string.Empty;
             }
         }
 
@@ -56,19 +56,14 @@ namespace Assets.Scripts.UI.GameUi.HUD
         /// </summary>
         public bool HasActiveItem()
         {
-            return _activeSlot >= 0 && QuickSlots.Slots[_activeSlot].PlacedItem != null;
+            return _activeSlot >= 0 && !QuickSlots.Slots[_activeSlot].IsEmpty;
         }
 
         private void OnSlotClicked(GameObject go)
         {
             int index = _slots.IndexOf(go.GetComponent<UILabel>());
-            ItemHolder holder = QuickSlots.Slots[index].PlacedItem;
-            if (holder == null)
-            {
-                return;
-            }
             _activeSlot = index;
-            GameManager.LevelManager.Player.UseItem(holder);
+            GameManager.LevelManager.Player.UseItem(QuickSlots.Slots[index].IsEmpty ? null : QuickSlots.Slots[index].PlacedItem);
             Refresh();
         }
     }

@@ -1,0 +1,307 @@
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Characters.PlayerControllers;
+using Assets.Scripts.Controllers.InventoryData;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models.DropableItems;
+using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.PlayerItems.ItemControllers;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.GameDialogs;
+using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Engine")]
+    public class ItemTests
+    {
+        private GameManager _game;
+        private PlayerViewController _player;
+        private UiGameScreenView _screen;
+
+        private PlayerInventory Inventory
+        {
+            get { return _player.InventoryController.PlayerInventory; }
+        }
+
+        /// <summary>
+        /// A new game; the items given join the knife and the water in the quick slots, one each
+        /// (a repeated item stacks).
+        /// </summary>
+        private void StartWith(params string[] quickItems)
+        {
+            _game = TestGame.StartNewGame();
+            _player = _game.LevelManager.Player;
+            _screen = (UiGameScreenView)_game.DisplayManager.CurrentScreen;
+            foreach (var item in quickItems)
+            {
+                Inventory.QuickSlots.Add(ItemHolderFactory.GetItem(item, 1));
+            }
+        }
+
+        private void Select(int slot)
+        {
+            TestGame.Click(_screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(slot).gameObject);
+        }
+
+        private BaseItemController Hands
+        {
+            get { return _player.PlayerEquipmentController.GetCurrentItemController(); }
+        }
+
+        private static void Press(KeyCode key, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Hold(key, TestGame.Frame);
+            }
+        }
+
+        private static void Hold(KeyCode key, float seconds)
+        {
+            Input.SetKey(key, true);
+            Engine.Run(seconds);
+            Input.SetKey(key, false);
+            Engine.Tick(TestGame.Frame);
+        }
+
+        [Fact]
+        public void QuickSlotsTakeItemsInHandAndConsumablesAreUsedUp()
+        {
+            StartWith();
+
+            Select(0);
+            Assert.IsType<MeleeItemController>(Hands);
+            Assert.Equal("knife", Hands.SelectedItem.Item.Names[0]);
+            Assert.NotNull(_player.PlayerEquipmentController.MeleeHands.InstantiatedWeapon);
+            Select(1);
+            Assert.Equal(4, Inventory.QuickSlots.GetAmountResourceByName("water_bottle"));
+            Assert.Equal(1, Inventory.BagInventory.GetAmountResourceByName("empty_bottle"));
+            Assert.Equal("knife", Hands.SelectedItem.Item.Names[0]);
+            Select(2);
+            Assert.IsType<EmptyItemController>(Hands);
+            Assert.Empty(_game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void TheLeftoverIsDroppedWhenTheInventoryIsFull()
+        {
+            StartWith();
+            while (Inventory.AddItem(ItemHolderFactory.GetItem("spear", 1)))
+            {
+            }
+
+            Select(1);
+
+            Assert.Equal(0, Inventory.GetAmountResourceByName("empty_bottle"));
+            Assert.Equal("empty_bottle", Object.FindObjectOfType<GroundPlacedItem>().ItemHolder.Item.Names[0]);
+        }
+
+        [Fact]
+        public void ATreeHitGivesWoodWearsTheToolTrainsAndCountsForTheAchievement()
+        {
+            StartWith("spear", "axe");
+            Engine.Run(5.5f);
+            var tree = Object.FindObjectOfType<ResourceProducer>();
+            int wood = tree.Products.Sum(p => p.Value);
+            float strength = _player.PlayerStatsController.Skills.UpgradableStats["Strength"].CurrentValue;
+
+            Select(2);
+            Press(KeyCode.E);
+            Engine.Run(1f);
+            Assert.Equal("wrong_mining_instrument", _screen.ScreenCenter.InfoLog.LogLabel.text);
+            Assert.Equal(wood, tree.Products.Sum(p => p.Value));
+            Select(3);
+            Press(KeyCode.E);
+            Engine.Run(0.5f);
+
+            int got = Inventory.GetAmountResourceByName("wood");
+            Assert.InRange(got, 2, wood);
+            Assert.Equal(wood - got, tree.Products.Sum(p => p.Value));
+            Assert.Equal("+" + got, _screen.ResourceIncome.ResChangedAmount.text);
+            Assert.Equal(0.98f, Hands.SelectedItem.Condition, 3);
+            Assert.True(_player.PlayerStatsController.Skills.UpgradableStats["Strength"].CurrentValue > strength);
+            TestGame.Click(_screen.OptionsButton);
+            TestGame.Click(Object.FindObjectOfType<UiIngameOptionsView>().SaveButton);
+            TestGame.Click(Object.FindObjectOfType<UiConfirmDialogView>().YesButton);
+            Assert.Equal(got, _game.DataManager.SocialManager.Platform.AchievementSteps["Lumberjack"]);
+        }
+
+        [Fact]
+        public void AWornToolLeavesTheHandsAndCannotBeTakenAgain()
+        {
+            StartWith();
+            Inventory.QuickSlots.Add(ItemHolderFactory.GetItem("axe", 1, 0.06f));
+            Engine.Run(5.5f);
+
+            Select(2);
+            Press(KeyCode.E);
+            Engine.Run(0.5f);
+
+            Assert.Equal(0.04f, Inventory.QuickSlots.Slots[2].PlacedItem.Condition, 3);
+            Assert.IsType<EmptyItemController>(Hands);
+            Select(2);
+            Assert.IsType<EmptyItemController>(Hands);
+        }
+
+        [Fact]
+        public void TheTorchBurnsDownWhileHeldAndGoesOut()
+        {
+            StartWith("torch");
+            Select(2);
+
+            Engine.Run(50f);
+            Assert.Equal(0.5f, Hands.SelectedItem.Condition, 1);
+            Engine.Run(46f);
+            Assert.IsType<EmptyItemController>(Hands);
+            Select(2);
+            Assert.IsType<EmptyItemController>(Hands);
+        }
+
+        [Fact]
+        public void GunsReloadFromTheAmmoAndShootOneRoundAShot()
+        {
+            StartWith("pistol", "rifle");
+            Inventory.AddItem(ItemHolderFactory.GetItem("pistol_ammo", 10));
+            Inventory.AddItem(ItemHolderFactory.GetItem("rifle_ammo", 7));
+            Select(2);
+            var pistol = (FireWeaponItemHolder)Hands.SelectedItem;
+
+            Press(KeyCode.E);
+            Assert.Equal(0, pistol.AmmoAmount);
+            Press(KeyCode.Q);
+            Engine.Run(1.6f);
+            Assert.Equal(8, pistol.AmmoAmount);
+            Assert.Equal(2, Inventory.GetAmountResourceByName("pistol_ammo"));
+            Press(KeyCode.E, 3);
+            Assert.Equal(5, pistol.AmmoAmount);
+            Press(KeyCode.Q);
+            Engine.Run(1.6f);
+            Assert.Equal(7, pistol.AmmoAmount);
+            Assert.Equal(0, Inventory.GetAmountResourceByName("pistol_ammo"));
+
+            Select(3);
+            var rifle = (FireWeaponItemHolder)Hands.SelectedItem;
+            Press(KeyCode.Q);
+            Engine.Run(2.5f);
+            Assert.Equal(0, rifle.AmmoAmount);
+            Engine.Run(0.6f);
+            Assert.Equal(5, rifle.AmmoAmount);
+            Assert.Equal(2, Inventory.GetAmountResourceByName("rifle_ammo"));
+        }
+
+        [Fact]
+        public void ARocketFliesExplodesOnImpactBreaksWhatIsNearAndGoesBackToThePool()
+        {
+            StartWith("wooden_box", "rocket_launcher");
+            Inventory.AddItem(ItemHolderFactory.GetItem("rocket", 2));
+            Select(2);
+            Press(KeyCode.E);
+            var box = Object.FindObjectOfType<SimpleMoveableHitable>();
+            Hold(KeyCode.S, 0.75f);
+            Select(3);
+            Press(KeyCode.Q);
+            Engine.Run(1.1f);
+
+            Assert.Equal(1, Inventory.GetAmountResourceByName("rocket"));
+            Press(KeyCode.E);
+            var rocket = Object.FindObjectOfType<RocketController>();
+            Assert.InRange(rocket.transform.position.z, 23f, 26f);
+            Assert.True(box != null);
+            Engine.Run(0.3f);
+            Assert.InRange(rocket.transform.position.z, 26.5f, 28f);
+            Assert.True(box == null);
+            Engine.Run(3f);
+            Assert.True(rocket.IsFree);
+            Press(KeyCode.E);
+            Assert.True(rocket.IsFree);
+            Press(KeyCode.Q);
+            Engine.Run(1.1f);
+            Press(KeyCode.E);
+            Assert.False(rocket.IsFree);
+            Assert.Single(Object.FindObjectsOfType<RocketController>());
+            Assert.Equal(0, Inventory.GetAmountResourceByName("rocket"));
+        }
+
+        /// <summary>
+        /// The line ends on the ground at the spawn; a step left brings it over the pond.
+        /// </summary>
+        [Fact]
+        public void PullingBeforeABiteCatchesNothingAndPullingOnABiteLandsTheFish()
+        {
+            StartWith("fishing_rod");
+            Select(2);
+            var fishes = _game.LevelManager.FishSpawnController;
+            var rodHands = _player.PlayerEquipmentController.RodHands.HandsAnimation;
+            Press(KeyCode.E, 3);
+            Hold(KeyCode.A, 1f);
+            Assert.False(rodHands.IsPlaying("Custom"));
+            Press(KeyCode.E, 3);
+            Assert.Equal(10, fishes.FishSpawnCount);
+
+            TestGame.Until(() => rodHands.IsPlaying("Custom") ? rodHands : null);
+            for (int i = 0; i < 60 && fishes.FishSpawnCount == 10; i++)
+            {
+                Press(KeyCode.E);
+            }
+            Assert.Equal(0, Inventory.GetAmountResourceByName("raw_sea_bream"));
+            Engine.Run(1.1f);
+
+            Assert.Equal(9, fishes.FishSpawnCount);
+            Assert.Equal(1, Inventory.GetAmountResourceByName("raw_sea_bream"));
+        }
+
+        [Fact]
+        public void APlacedBoxTurnsAndSnapsThenCanBeCarriedAndPutDown()
+        {
+            StartWith("wooden_box", "wooden_box");
+            Select(2);
+            Hold(KeyCode.D, 0.1f);
+            var template = Object.FindObjectOfType<GroundPlacementRuntimePlaceSelector>();
+            Assert.Equal(new Vector3(40f, 0f, 27f), template.transform.position);
+            TestGame.Click(_screen.ConstructionButtons.RotateItemButton);
+            TestGame.Click(_screen.ConstructionButtons.GridButton);
+            Engine.Tick(TestGame.Frame);
+            Assert.Equal(_player.CachedTransform.position.x, template.transform.position.x);
+
+            var spot = template.transform.position;
+            Press(KeyCode.E);
+            var box = Object.FindObjectOfType<SimpleMoveableHitable>();
+            Assert.Equal(spot, box.transform.position);
+            Assert.Equal(15f, box.transform.rotation.eulerAngles.y, 1);
+            Assert.Equal(1, Inventory.QuickSlots.Slots[2].PlacedItem.Amount);
+
+            Press(KeyCode.F);
+            Assert.IsType<GrabItemController>(Hands);
+            Hold(KeyCode.A, 0.5f);
+            Assert.Equal(38f, box.transform.position.x, 1);
+            Press(KeyCode.F);
+            Hold(KeyCode.D, 0.5f);
+            Assert.Equal(38f, box.transform.position.x, 1);
+            Assert.Null(box.transform.parent);
+            Assert.True(box.GetComponent<Collider>().enabled);
+            Assert.IsType<EmptyItemController>(Hands);
+        }
+
+        [Fact]
+        public void ANoteIsReadAndABlueprintIsLearnedOnce()
+        {
+            StartWith("note_1", "blueprint_oven", "blueprint_oven");
+
+            Select(2);
+            var note = Object.FindObjectOfType<UiNoteDialogView>();
+            Assert.Equal("note_1-title", note.TitleLabel.text);
+            Assert.Equal("note_1-text", note.SubtitleLabel.text);
+            Select(3);
+            Select(3);
+
+            Assert.Equal(1, Inventory.QuickSlots.Slots[3].PlacedItem.Amount);
+            Assert.Equal(new[] { "oven" }, _player.PlayerStatsController.BlueprintsData.LearnedBlueprints);
+            Assert.Equal("item-oven\n", _screen.CraftPanel.LearnedItemsLabel.text);
+        }
+    }
+}
