@@ -3,7 +3,9 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
+using Assets.Scripts.Controllers.World.ResourceMining.MiningTrees;
 using Assets.Scripts.Controllers.World.Spawn;
+using Assets.Scripts.Controllers.World.Underwater;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.ResourceProducerModels;
@@ -58,12 +60,14 @@ namespace Host
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
             Add<TriangulateZoneApi>(null, "LootRocketZone");
             Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
+            Terrain.activeTerrain.terrainData.treeInstanceCount = 1;
+            Add<MiningTreeMarker>(null, "Tree").transform.position = new Vector3(40f, 0f, 28f);
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
             var stones = Add<ResourceSpawnZonesAgregator>(null, "ResourceSpawnZones");
             Add<ResourceProducerWorldPlacer>(stones.gameObject, "Stone").ProducerType = ResourceProducerType.Stone;
             Add<AnimalsSpawnZonesAggregator>(null, "AnimalsSpawnZones");
-            Add<FishSpawnController>(null, "Fishes");
+            Add<FishController>(Add<FishSpawnController>(null, "Fishes").gameObject, "Fish").transform.position = new Vector3(34f, 0f, 29f);
             var airplanes = Add<PassingAirplaneManager>(null, "PassingAirplanes");
             airplanes.Airplanes = new Transform[6];
             for (int i = 0; i < airplanes.Airplanes.Length; i++)
@@ -82,6 +86,10 @@ namespace Host
             Station<OvenInteractive>("Oven", 48f).StrengthPoints = 100f;
             Station<RepairbenchController>("RepairBench", 52f).StrengthPoints = 100f;
             Station<SimpleMoveableHitable>("Crate", 36f).StrengthPoints = 20f;
+            var pond = Add<WaterVolumeController>(null, "Pond").gameObject.AddComponent<BoxCollider>();
+            pond.isTrigger = true;
+            pond.center = new Vector3(34.5f, -2f, 29f);
+            pond.size = new Vector3(5f, 5f, 6f);
         }
 
         /// <summary>

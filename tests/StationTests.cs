@@ -191,7 +191,7 @@ namespace Tests
         public void StationsAndPropsAreCarriedPutDownHitAndBroken()
         {
             var game = TestGame.StartNewGame();
-            var crate = Object.FindObjectOfType<SimpleMoveableHitable>();
+            var crate = GameObject.Find("Crate").GetComponent<SimpleMoveableHitable>();
             var player = StandBefore(game, crate);
             Press(KeyCode.F);
             Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
