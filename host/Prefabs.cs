@@ -6,6 +6,7 @@ using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.GameUi.HUD;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
@@ -39,6 +40,9 @@ namespace Host
             Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab("WorldMapPanel", root => Dialog<WorldMapDialogView>(root));
+            Engine.RegisterPrefab("DoorWithCodeDialogView", root => Dialog<DoorWithCodeDialogView>(root));
+            Engine.RegisterPrefab("IngameLoadSaveView", root => Dialog<UiIngameLoadSaveView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();

@@ -1,8 +1,10 @@
 using System;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.Mechanics;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
+using Assets.Scripts.Controllers.World.Boats;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Models.ResourceProducerModels;
@@ -24,11 +26,10 @@ namespace Host
             Engine.RegisterScene(GameManager.MainMenuScene, Level());
             Engine.RegisterScene("GameIntroScene", Intro);
             Engine.RegisterScene("MainIsland", MainIsland);
-            Engine.RegisterScene("OihBunkerScene", Level("RespawnPosition"));
+            Engine.RegisterScene("OihBunkerScene", Bunker);
             Engine.RegisterScene("MapScene", Level());
-            Engine.RegisterScene("FarmIsland", Level("RespawnPosition"));
-            Engine.RegisterScene("HarborIsland", Level("RespawnPosition"));
-            Engine.RegisterScene("LootIsland", Level("RespawnPosition"));
+            Engine.RegisterScene("HarborIsland", Island);
+            Engine.RegisterScene("LootIsland", Island);
             Prefabs.Register();
         }
 
@@ -70,12 +71,59 @@ namespace Host
                 airplanes.Airplanes[i] = Child(airplanes.gameObject, "Airplane" + i).transform;
             }
             Add<WorldGateController>(null, "WorldGate");
+            Interactive<BoatController>("Boat", new Vector3(40f, 1f, 27f));
+            BunkerDoor("MainIslandBunkerDoor", "OihBunkerScene", new Vector3(44f, 1f, 27f)).Password = "1234";
             var water = Add<WaterVolumeController>(null, "Ocean");
             water.QualityObjects = new[] { Child(water.gameObject, "Low"), Child(water.gameObject, "High") };
             var waterBox = water.gameObject.AddComponent<BoxCollider>();
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -5f, -300f);
             waterBox.size = new Vector3(1000f, 10f, 400f);
+        }
+
+        /// <summary>
+        /// Another island: the respawn point, the loot rocket's zone, the ground and the boat in front
+        /// of the respawn point.
+        /// </summary>
+        private static void Island()
+        {
+            Level()();
+            new GameObject("RespawnPosition").transform.position = new Vector3(20f, 1f, 20f);
+            Add<TriangulateZoneApi>(null, "LootRocketZone");
+            Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
+            Interactive<BoatController>("Boat", new Vector3(20f, 1f, 22f));
+        }
+
+        /// <summary>
+        /// The bunker: the respawn point, the floor and the open door back out in front of it.
+        /// </summary>
+        private static void Bunker()
+        {
+            Level()();
+            new GameObject("RespawnPosition").transform.position = new Vector3(20f, 1f, 20f);
+            var floor = Add<BoxCollider>(null, "Floor");
+            floor.center = new Vector3(20f, 0f, 20f);
+            floor.size = new Vector3(20f, 0.1f, 20f);
+            BunkerDoor("BunkerExitDoor", "MainIsland", new Vector3(20f, 1f, 22f)).IsOpen = true;
+        }
+
+        /// <summary>
+        /// An object the player uses when its box is in front of the camera.
+        /// </summary>
+        private static T Interactive<T>(string name, Vector3 position) where T : Component
+        {
+            var interactive = Add<T>(null, name);
+            interactive.gameObject.AddComponent<BoxCollider>();
+            interactive.transform.position = position;
+            return interactive;
+        }
+
+        private static BunkerDoor BunkerDoor(string worldId, string sceneName, Vector3 position)
+        {
+            var door = Interactive<BunkerDoor>("BunkerDoor", position);
+            door.GetComponent<GlobalIDComponent>().WorldId = worldId;
+            door.GetComponent<TeleportToScene>().SceneName = sceneName;
+            return door;
         }
 
         /// <summary>

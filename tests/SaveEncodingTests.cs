@@ -14,7 +14,7 @@ namespace Tests
             var saved = StringCompression.Compress(AES.Encrypt(json, "SAVE_ENCRYPTION_KEY_PLACEHOLDER"));
 
             Assert.NotEqual(json, saved);
-            Assert.Equal(json, AES.Decrypt(StringCompression.Decompress(saved), ""));
+            Assert.Equal(json, AES.Decrypt(StringCompression.Decompress(saved), "SAVE_ENCRYPTION_KEY_PLACEHOLDER"));
             Assert.NotEqual(AES.Encrypt(json, "key"), AES.Encrypt(json, "key"));
         }
     }

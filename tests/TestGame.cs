@@ -23,20 +23,21 @@ namespace Tests
     {
         public const float Frame = 1f / 30f;
 
-        public static void ResetEngine()
+        public static void ResetEngine(string dataPath = null)
         {
-            Engine.DataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+            Engine.DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
             Engine.Reset();
             OihInAppController.m_StoreController = null;
             UIRoot.list.Clear();
         }
 
         /// <summary>
-        /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame.
+        /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame. A restart
+        /// passes the data folder of the run before.
         /// </summary>
-        public static GameManager Start()
+        public static GameManager Start(string dataPath = null)
         {
-            ResetEngine();
+            ResetEngine(dataPath);
             Host.Scenes.Register();
             SceneManager.LoadScene(0);
             Engine.Tick(Frame);

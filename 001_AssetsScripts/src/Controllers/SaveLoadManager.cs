@@ -74,6 +74,7 @@ namespace Assets.Scripts.Controllers
         public const int SCENE_INTRO = 2;
         public const int SCENE_MAIN_ISLAND = 3;
         public static int SaveVersion = 2;
+        private const string SaveEncryptionKey = "SAVE_ENCRYPTION_KEY_PLACEHOLDER";
         private GameManager _gameManager;
         public Assets.Scripts.Models.SaveModels.SaveModel GameWorldSaveModel;
         private LoadManagerState _state;
@@ -113,12 +114,12 @@ namespace Assets.Scripts.Controllers
             if (_gameManager.ReferencesManager.HaveSavedGameForDebug)
             {
                 string loadString = _gameManager.ReferencesManager.GetReference(MainManagers.GameReferences.ReferencesNames.SaveGameTest);
-                saveAesString = Tools.WorkWithFiles.AES.Decrypt(loadString, "");
+                saveAesString = Tools.WorkWithFiles.AES.Decrypt(loadString, SaveEncryptionKey);
             }
             else if (!string.IsNullOrEmpty(_gameManager.GameServerApi.User.SaveData))
             {
                 string loadString = Network.StringCompression.Decompress(_gameManager.GameServerApi.User.SaveData);                                
-                saveAesString = Tools.WorkWithFiles.AES.Decrypt(loadString, "");
+                saveAesString = Tools.WorkWithFiles.AES.Decrypt(loadString, SaveEncryptionKey);
             }  
 
 
@@ -241,7 +242,7 @@ namespace Assets.Scripts.Controllers
 
 
                 _gameManager.GameServerApi.User.SaveData = Network.StringCompression.Compress(
-                              Tools.WorkWithFiles.AES.Encrypt(gameModelJson, "SAVE_ENCRYPTION_KEY_PLACEHOLDER"));
+                              Tools.WorkWithFiles.AES.Encrypt(gameModelJson, SaveEncryptionKey));
                 _gameManager.GameServerApi.User.IsDirty = true;
             }
         }

@@ -49,7 +49,7 @@ namespace Assets.Scripts.Controllers.MainManagers
 
         public void SaveLocalAchievements()
         {
-            var json = new JSONObject();
+            var json = new JSONObject("{}");
             foreach (var pair in _steps)
             {
                 json.AddField(pair.Key.ToString(), pair.Value);

@@ -269,7 +269,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         public void InitLevelAfterLevelSceneLoaded(string levelName)
         {
             
-            if (levelName ==  "MainIsland")
+            if (levelName ==  "MainIsland" || levelName == "HarborIsland" || levelName == "LootIsland")
             {
                 _gameManager.DataManager.Analytics.LogScreen("GameStart");
                 var respawnPointGo = GameObject.Find("RespawnPosition");
@@ -333,7 +333,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             var model = new SceneSaveModel();
             model.SceneName = SelectedScene;
             
-            if (SelectedScene == "MainIsland")
+            if (SelectedScene == "MainIsland" || SelectedScene == "HarborIsland" || SelectedScene == "LootIsland")
             {
                 model.Cars = TransportManager.GetItemsToSerialize();
                 model.GardenBeds = FarmingManager.GetItemsToSerialize();

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Controllers.World
             foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
             {
                 var initializable = behaviour as IInitializable;
-                if (initializable != null)
+                if (initializable != null && behaviour.GetComponentInParent<GameManager>() == null)
                 {
                     initializable.Init(gameManager);
                 }

@@ -5,13 +5,11 @@ using System.Text;
 namespace Assets.Scripts.Tools.WorkWithFiles
 {
     /// <summary>
-    /// AES-256 with a key hashed from the given text; an empty key means the game's own key. The
-    /// random IV travels in front of the cipher bytes, all as Base64.
+    /// AES-256 with a key hashed from the given text. The random IV travels in front of the cipher
+    /// bytes, all as Base64.
     /// </summary>
     public static class AES
     {
-        private const string DefaultKey = "SAVE_ENCRYPTION_KEY_PLACEHOLDER";
-
         public static string Encrypt(string plainText, string key)
         {
             using (Aes aes = Create(key))
@@ -47,7 +45,7 @@ namespace Assets.Scripts.Tools.WorkWithFiles
             Aes aes = Aes.Create();
             using (SHA256 sha = SHA256.Create())
             {
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(string.IsNullOrEmpty(key) ? DefaultKey : key));
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
             }
             return aes;
         }

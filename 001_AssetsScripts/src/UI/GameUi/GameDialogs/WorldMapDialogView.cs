@@ -78,11 +78,10 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
             {
                 string islandID = GetCurrentScene();
 
-                // The MainIsland icon loads and compares against the scene name "FarmIsland".
                 // Clicking the island already loaded matches no branch and keeps the map open.
-                if (go == MainIsland && islandID != "FarmIsland")
+                if (go == MainIsland && islandID != "MainIsland")
                 {
-                    LoadIsland("FarmIsland");
+                    LoadIsland("MainIsland");
                     AnimatedClose();
                 }
                 else if (go == HarborIsland && islandID != "HarborIsland")
@@ -113,10 +112,6 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
             return GameManager.LevelManager.SelectedScene;
         }
 
-        /// <summary>
-        /// SelectedScene is updated before TravelToScene starts the change. RefreshPosition and the
-        /// same-island check read it.
-        /// </summary>
         private void LoadIsland(string islandName)
         {
             var saveLoadManager = GameManager.DataManager.SaveLoadManager;
@@ -124,7 +119,6 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
             GameManager.DisplayManager.LoaderScreen.Show();
             GameManager.DisplayManager.LoaderScreen.ShowPlayerId(GameManager.GameServerApi.User.UserName);
 
-            GameManager.LevelManager.SelectedScene = islandName;
             saveLoadManager.TravelToScene(islandName);
         }
 
