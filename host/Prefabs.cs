@@ -13,6 +13,7 @@ using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.GameUi.HUD;
 using Assets.Scripts.UI.GameUi.Recipes;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
@@ -64,6 +65,9 @@ namespace Host
             Engine.RegisterPrefab("Rocket", Rocket);
             Engine.RegisterPrefab("WoodenBoxTemplate", root => root.AddComponent<GroundPlacementRuntimePlaceSelector>());
             Engine.RegisterPrefab("WoodenBox", WoodenBox);
+            Engine.RegisterPrefab("WorldMapPanel", root => Dialog<WorldMapDialogView>(root));
+            Engine.RegisterPrefab("DoorWithCodeDialogView", root => Dialog<DoorWithCodeDialogView>(root));
+            Engine.RegisterPrefab("IngameLoadSaveView", root => Dialog<UiIngameLoadSaveView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();

@@ -41,7 +41,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame.
+        /// The host's start: its scenes and prefabs, scene 0 loaded by the first frame. A restart
+        /// passes the data folder of the run before.
         /// </summary>
         public static GameManager Start(bool keepData = false)
         {
