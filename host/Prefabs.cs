@@ -1,11 +1,17 @@
+using System.Collections.Generic;
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.GiveawaySystem;
+using Assets.Scripts.Controllers.Map;
 using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Models.PlayerItems;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
+using Assets.Scripts.UI.GameUi.Farming;
 using Assets.Scripts.UI.GameUi.HUD;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
@@ -39,6 +45,14 @@ namespace Host
             Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab("GardenBed", GardenBed);
+            Engine.RegisterPrefab("potato", root => { });
+            Engine.RegisterPrefab("LootRocket", root => root.AddComponent<LootRocketController>());
+            Engine.RegisterPrefab("DoorWithCodeDialogView", DoorWithCodeDialog);
+            for (int i = 1; i <= 4; i++)
+            {
+                Engine.RegisterPrefab("TopDownCloud" + i, root => root.AddComponent<MapCloudController>());
+            }
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -93,6 +107,32 @@ namespace Host
             screen.ModeButtons.AutoAimButton = Button(screen.ModeButtons, "AutoAimButton");
             screen.CarControl = Add<UiCarControlWidget>(root, "CarControl");
             screen.CarControl.CarLightsButton = Button(screen.CarControl, "CarLightsButton");
+            screen.PlayerPanel = Add<UiPlayerPanelView>(root, "PlayerPanel");
+            screen.PlayerPanel.GardenBedPanel = Add<GardenBedPanel>(screen.PlayerPanel.gameObject, "GardenBedPanel");
+            screen.PlayerPanel.GardenBedPanel.ProgressSprite = Add<UISprite>(screen.PlayerPanel.GardenBedPanel.gameObject, "Progress");
+        }
+
+        /// <summary>
+        /// The bed, with a box the player's ray meets and two places for the plants.
+        /// </summary>
+        private static void GardenBed(GameObject root)
+        {
+            root.AddComponent<BoxCollider>();
+            root.AddComponent<GardenBedController>().PlantPlaces = new List<GameObject> { Child(root, "Place1"), Child(root, "Place2") };
+        }
+
+        /// <summary>
+        /// The code dialog with its keypad keys, 0 to 9.
+        /// </summary>
+        private static void DoorWithCodeDialog(GameObject root)
+        {
+            var dialog = Dialog<DoorWithCodeDialogView>(root);
+            for (int i = 0; i < 10; i++)
+            {
+                var key = Add<KeypadButton>(dialog.Root, "Key" + i);
+                key.View = dialog;
+                key.Symbol = (char)('0' + i);
+            }
         }
 
         private static GameObject Button(Component parent, string name)

@@ -1,10 +1,20 @@
 using System;
+using System.Collections.Generic;
+using Assets.Scripts.Ai.SimpleNPC;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.Map;
+using Assets.Scripts.Controllers.Mechanics;
+using Assets.Scripts.Controllers.Mechanics.HouseElevator;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
+using Assets.Scripts.Controllers.World.BaseBuildings;
+using Assets.Scripts.Controllers.World.Loot;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.Items;
+using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -24,8 +34,8 @@ namespace Host
             Engine.RegisterScene(GameManager.MainMenuScene, Level());
             Engine.RegisterScene("GameIntroScene", Intro);
             Engine.RegisterScene("MainIsland", MainIsland);
-            Engine.RegisterScene("OihBunkerScene", Level("RespawnPosition"));
-            Engine.RegisterScene("MapScene", Level());
+            Engine.RegisterScene("OihBunkerScene", Bunker);
+            Engine.RegisterScene("MapScene", Map);
             Engine.RegisterScene("FarmIsland", Level("RespawnPosition"));
             Engine.RegisterScene("HarborIsland", Level("RespawnPosition"));
             Engine.RegisterScene("LootIsland", Level("RespawnPosition"));
@@ -55,7 +65,7 @@ namespace Host
         {
             Level()();
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
-            Add<TriangulateZoneApi>(null, "LootRocketZone");
+            Corners(Add<TriangulateZoneApi>(null, "LootRocketZone"), new Vector3(-100f, 1f, 100f), new Vector3(0f, 1f, 100f), new Vector3(0f, 1f, 200f));
             Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
@@ -76,6 +86,105 @@ namespace Host
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -5f, -300f);
             waterBox.size = new Vector3(1000f, 10f, 400f);
+            WorldObjects();
+        }
+
+        /// <summary>
+        /// The island's world objects, each with a box the player's ray meets: a base building,
+        /// a loot point, a code door and the bunker door, the elevator in its shaft of two floors
+        /// with its buttons, and the NPC zone around the respawn point.
+        /// </summary>
+        private static void WorldObjects()
+        {
+            Place(Add<BaseBuilding>(null, "house"), 60f);
+            var loot = Add<LootPoint>(null, "LootPoint");
+            loot.GetComponent<GlobalIDComponent>().WorldId = "loot_point";
+            var box = Place(Add<LootInventoryBox>(loot.gameObject, "Box"), 64f);
+            box.RewardItemNames = new List<string> { "wood", "stone" };
+            box.RewardItemAmounts = new List<int> { 5, 3 };
+            Door(Add<DoorWithCode>(null, "CodeDoor"), 68f, "1234");
+            Door(Add<BunkerDoor>(null, "BunkerDoor"), 72f, "0451").GetComponent<TeleportToScene>().SceneName = "OihBunkerScene";
+
+            var foundation = Place(Add<ConstructionObject>(null, "ElevatorFoundation"), 80f);
+            foundation.gameObject.AddComponent<GlobalIDComponent>().WorldId = foundation.name;
+            var floor = foundation;
+            for (int i = 1; i <= 2; i++)
+            {
+                var placer = Add<ConstructionPartPlacer>(floor.gameObject, "ShaftPlace");
+                placer.ConnectableObjects.Add(ConstructionObjectType.ElevatorShaft);
+                floor = Add<ConstructionObject>(placer.gameObject, "Shaft" + i);
+                floor.transform.localPosition = new Vector3(0f, 3f, 0f);
+                floor.gameObject.AddComponent<BoxCollider>();
+                floor.gameObject.AddComponent<GlobalIDComponent>().WorldId = floor.name;
+            }
+            var elevator = Add<HouseElevatorController>(foundation.gameObject, "Elevator");
+            elevator.gameObject.AddComponent<ConstructionCustomObject>();
+            elevator.gameObject.AddComponent<HouseElevatorActivator>().Elevator = elevator;
+            foreach (HouseElevatorButtonType type in Enum.GetValues(typeof(HouseElevatorButtonType)))
+            {
+                var button = Add<HouseElevatorButtonController>(elevator.gameObject, type + "Button");
+                button.transform.localPosition = new Vector3((int)type * 1.5f + 1.5f, 0f, 0f);
+                button.gameObject.AddComponent<BoxCollider>();
+                button.ButtonType = type;
+                button.Elevator = elevator;
+            }
+
+            var npcs = Add<HumanNpcSpawnZone>(null, "NpcZone");
+            Corners(npcs.gameObject.AddComponent<TriangulateZoneApi>(), new Vector3(0f, 1f, 0f), new Vector3(150f, 1f, 0f), new Vector3(150f, 1f, 100f), new Vector3(0f, 1f, 100f));
+            npcs.Npc = Add<SimpleNpc>(null, "Npc");
+        }
+
+        private static T Place<T>(T component, float x) where T : Component
+        {
+            component.transform.position = new Vector3(x, 1f, 25f);
+            component.gameObject.AddComponent<BoxCollider>();
+            return component;
+        }
+
+        private static DoorWithCode Door(DoorWithCode door, float x, string password)
+        {
+            Place(door, x).Password = password;
+            door.GetComponent<GlobalIDComponent>().WorldId = door.name;
+            return door;
+        }
+
+        /// <summary>
+        /// The zone's outline: its corner children, in order.
+        /// </summary>
+        private static void Corners(TriangulateZoneApi zone, params Vector3[] corners)
+        {
+            foreach (var corner in corners)
+            {
+                Child(zone.gameObject, "Corner").transform.position = corner;
+            }
+        }
+
+        /// <summary>
+        /// The bunker: its floor with the respawn point on it, and the alarm button.
+        /// </summary>
+        private static void Bunker()
+        {
+            Level()();
+            new GameObject("RespawnPosition").transform.position = new Vector3(0f, 1f, 0f);
+            var floor = Add<BoxCollider>(null, "Floor");
+            floor.center = new Vector3(0f, -0.5f, 0f);
+            floor.size = new Vector3(20f, 1f, 20f);
+            var button = Add<BunkerButtonController>(null, "AlarmButton");
+            button.transform.position = new Vector3(0f, 1f, 5f);
+            button.gameObject.AddComponent<BoxCollider>();
+            button.GetComponent<GlobalIDComponent>().WorldId = "alarm_button";
+        }
+
+        /// <summary>
+        /// The map: the clouds manager under its wind pivot, and the player's arrow on the map's
+        /// plane.
+        /// </summary>
+        private static void Map()
+        {
+            Add<MapCloudsManager>(Child(null, "Wind"), "Clouds");
+            var plane = Add<BoxCollider>(null, "MapPlane");
+            plane.size = new Vector3(100f, 0f, 100f);
+            Add<PlayerArrowController>(plane.gameObject, "PlayerArrow");
         }
 
         /// <summary>

@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers.World
 {
     /// <summary>
-    /// The objects the loaded scene was built with: starts every IInitializable one, and saves and
-    /// restores the state of the scene objects that have a GlobalIDComponent, by its WorldId.
+    /// The objects the loaded scene was built with: starts every IInitializable one (not the
+    /// level's managers under the GameManager), and saves and restores the state of the scene
+    /// objects that have a GlobalIDComponent, by its WorldId.
     /// </summary>
     public class EnviromentManager : MonoBehaviour
     {
@@ -18,7 +19,7 @@ namespace Assets.Scripts.Controllers.World
             foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
             {
                 var initializable = behaviour as IInitializable;
-                if (initializable != null)
+                if (initializable != null && behaviour.GetComponentInParent<GameManager>() == null)
                 {
                     initializable.Init(gameManager);
                 }

@@ -196,7 +196,8 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
             _currentFloorId = SearchCurrentFloorId();
         }
         /// <summary>
-        /// Adds a HouseElevatorFloor to the construction if it has none.
+        /// Adds a HouseElevatorFloor to the construction if it has none, with its waypoint at the
+        /// construction.
         /// </summary>
         private HouseElevatorFloor GetFloor(ConstructionObject floorObj)
         {
@@ -204,6 +205,8 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
             if (floor == null)
             {
                 floor = floorObj.gameObject.AddComponent<HouseElevatorFloor>();
+                floor.WayPoint = floorObj.gameObject.AddComponent<WayPoint>();
+                floor.Init(GameManager);
             }
 
             return floor;

@@ -1,3 +1,4 @@
+using Assets.Scripts.Controllers.MainManagers.ModelsManager;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive;
 using System.Collections.Generic;
@@ -6,7 +7,8 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers.World.BaseBuildings
 {
     /// <summary>
-    /// Keeps the list of base buildings registered with it.
+    /// Starts the scene's base buildings, each with the BaseBuildings model named as its object,
+    /// and keeps the list of base buildings registered with it.
     /// </summary>
     public class BaseBuildingsManager : MonoBehaviour
     {
@@ -17,6 +19,12 @@ namespace Assets.Scripts.Controllers.World.BaseBuildings
         public void Initialize(GameManager gameManager)
         {
             _gameManager = gameManager;
+            foreach (var building in FindObjectsOfType<BaseBuilding>())
+            {
+                building.Initialize(gameManager, ModelsData.BaseBuildingModels[building.name]);
+                building.SwitchToConstructionState();
+                AddBuilding(building);
+            }
             _initialized = true;
         }
 

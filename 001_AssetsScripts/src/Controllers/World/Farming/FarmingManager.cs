@@ -66,6 +66,7 @@ namespace Assets.Scripts.Controllers.World.Farming
                     if (!string.IsNullOrEmpty(bedModel.CurrentPlant))
                     {
                         currentWorkbench.AddPlantByName(bedModel.CurrentPlant, bedModel.StartTime, bedModel.GrowUp);
+                        currentWorkbench.IsGrowUpFinished |= bedModel.GrowUp;
                     }
                     currentWorkbench.BaseItemName = bedModel.BaseItemName;
                     _gardenBeds.Add(currentWorkbench);

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor
 {
     /// <summary>
-    /// Appends this key's Symbol to the dialog's code entry when pressed.
+    /// Appends this key's Symbol to the dialog's code entry when pressed, and has the dialog check
+    /// the entry.
     /// </summary>
     public class KeypadButton : MonoBehaviour
     {
@@ -13,6 +14,7 @@ namespace Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor
         public void OnButtonPressed()
         {
             View.AddSymbol(Symbol);
+            View.KeypadPressed();
         }
 
     }

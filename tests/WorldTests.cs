@@ -1,0 +1,291 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Ai.SimpleNPC;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Map;
+using Assets.Scripts.Controllers.Mechanics;
+using Assets.Scripts.Controllers.Mechanics.HouseElevator;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.BaseBuildings;
+using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Controllers.World.Loot;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.GameDialogs;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
+using Assets.Scripts.UI.MainMenuUi;
+using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    [Collection("Engine")]
+    public class WorldTests
+    {
+        /// <summary>
+        /// The use key, the player first stepped up to the target (if any) 1.5 m ahead of the camera.
+        /// </summary>
+        private static void Use(GameManager game, Component target)
+        {
+            Input.SetKey(KeyCode.E, true);
+            Engine.Tick(TestGame.Frame);
+            var camera = game.LevelManager.Player.PlayerCameraFxController.PlayerCamera.transform;
+            if (target != null)
+            {
+                game.LevelManager.Player.CachedTransform.position += target.transform.position - camera.position - camera.forward * 1.5f;
+            }
+            Input.SetKey(KeyCode.E, false);
+            Engine.Tick(TestGame.Frame);
+        }
+
+        private static void SaveExitAndContinue(GameManager game)
+        {
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            foreach (var button in new Func<UiIngameOptionsView, GameObject>[] { view => view.SaveButton, view => view.ExitButton })
+            {
+                TestGame.Click(screen.OptionsButton);
+                TestGame.Click(button(Object.FindObjectOfType<UiIngameOptionsView>()));
+                TestGame.Click(Object.FindObjectOfType<UiConfirmDialogView>().YesButton);
+                Engine.Run(1f);
+            }
+            TestGame.Click(TestGame.Until(() => Object.FindObjectOfType<UiMainMenuScreenView>()).MenuButtonsPanel.ContinueGameButton);
+            TestGame.Until(() => game.DisplayManager.CurrentScreen as UiGameScreenView);
+        }
+
+        /// <summary>
+        /// Places a bed from the third quick slot, opens it, puts two seeds in and starts it.
+        /// </summary>
+        private static GardenBedController PlantPotato(GameManager game, UiGameScreenView screen)
+        {
+            game.LevelManager.Player.InventoryController.PlayerInventory.QuickSlots.Add(ItemHolderFactory.GetItem("garden_bed", 1));
+            Engine.Tick(TestGame.Frame);
+            TestGame.Click(screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(2).gameObject);
+            Use(game, null);
+            var bed = Object.FindObjectOfType<GardenBedController>();
+            Use(game, bed);
+            bed.SourceInventory.Add(ItemHolderFactory.GetItem("potato_seeds", 2));
+            TestGame.Click(screen.PlayerPanel.GardenBedPanel.StartButton);
+            return bed;
+        }
+
+        private static DoorWithCodeDialogView EnterCode(string code)
+        {
+            var dialog = Object.FindObjectOfType<DoorWithCodeDialogView>();
+            foreach (var symbol in code)
+            {
+                Object.FindObjectsOfType<KeypadButton>().First(key => key.View == dialog && key.Symbol == symbol).OnButtonPressed();
+            }
+            return dialog;
+        }
+
+        [Fact]
+        public void GardenBedIsPlacedPlantedSkippedForCoinsAndRestored()
+        {
+            var game = TestGame.StartNewGame();
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            var bed = PlantPotato(game, screen);
+            Assert.Equal("item-potato", screen.PlayerPanel.GardenBedPanel.StatusLabel.text);
+
+            TestGame.Click(screen.PlayerPanel.GardenBedPanel.SkipButton);
+            Assert.Null(bed.DestinationInventory.Slots[0].PlacedItem);
+            game.GameMoney.WriteMoney(500, 500);
+            TestGame.Click(screen.PlayerPanel.GardenBedPanel.SkipButton);
+            Assert.Equal(300, game.GameMoney.GetMoneyAmount());
+
+            SaveExitAndContinue(game);
+            bed = Object.FindObjectOfType<GardenBedController>();
+            Assert.True(bed.IsGrowUpFinished);
+            Assert.Equal(3, bed.DestinationInventory.GetAmountResourceByName("potato"));
+            Assert.Equal(1, bed.DestinationInventory.GetAmountResourceByName("potato_seeds"));
+            Assert.Equal(1, bed.SourceInventory.GetAmountResourceByName("potato_seeds"));
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void PlantGrowsWithTheClockThroughItsStagesAndTheHarvestClearsTheBed()
+        {
+            var game = TestGame.StartNewGame();
+            var bed = PlantPotato(game, (UiGameScreenView)game.DisplayManager.CurrentScreen);
+            var plant = bed.PlantPlaces[0].transform.GetChild(0);
+            Assert.Equal(0.1, plant.localScale.x, 0.01);
+
+            bed.PlantTime = DateTime.Now.AddMinutes(-90);
+            Engine.Run(2.1f);
+            Assert.Equal(0.775, plant.localScale.x, 0.01);
+            Assert.Equal(50, bed.GetWorkStatus().SkipPrice);
+            Assert.Null(bed.DestinationInventory.Slots[0].PlacedItem);
+
+            bed.PlantTime = DateTime.Now.AddHours(-3);
+            Engine.Run(2.1f);
+            Assert.Equal(3, bed.DestinationInventory.GetAmountResourceByName("potato"));
+            Assert.Equal(1, bed.DestinationInventory.GetAmountResourceByName("potato_seeds"));
+
+            bed.DestinationInventory.RemoveAmountResourceByName("potato", 3);
+            Engine.Tick(TestGame.Frame);
+            Assert.Null(bed.CurrentPlant);
+            Assert.True(plant == null);
+        }
+
+        [Fact]
+        public void HammerHitsDeliverTheResourcesUntilTheHouseIsBuilt()
+        {
+            var game = TestGame.StartNewGame();
+            var house = Object.FindObjectOfType<BaseBuilding>();
+            var inventory = game.LevelManager.Player.InventoryController.PlayerInventory;
+            var label = ((UiGameScreenView)game.DisplayManager.CurrentScreen).ScreenCenter.CentralInfoLabel;
+            inventory.AddItem(ItemHolderFactory.GetItem("wood", 5));
+            inventory.AddItem(ItemHolderFactory.GetItem("stone", 3));
+            house.Hit(ItemBasePool.GetItem("knife"), 1f);
+            for (int i = 0; i < 6; i++)
+            {
+                house.Hit(ItemBasePool.GetItem("hammer"), 1f);
+            }
+            Assert.Equal("ui-building_progress: 80%", label.text);
+            Assert.Equal(0, inventory.GetAmountResourceByName("wood") + inventory.GetAmountResourceByName("stone"));
+
+            inventory.AddItem(ItemHolderFactory.GetItem("wood", 5));
+            inventory.AddItem(ItemHolderFactory.GetItem("stone", 1));
+            for (int i = 0; i < 3; i++)
+            {
+                house.Hit(ItemBasePool.GetItem("hammer"), 1f);
+            }
+            Assert.Equal("ui-building_progress: 100%", label.text);
+            Assert.Equal(3, inventory.GetAmountResourceByName("wood"));
+            Assert.True(house.BuildingRoot.activeSelf);
+        }
+
+        [Fact]
+        public void LootPointGivesItsRewardOnceAndRefillsAfterItsCooldown()
+        {
+            var game = TestGame.StartNewGame();
+            Use(game, Object.FindObjectOfType<LootInventoryBox>());
+            Use(game, Object.FindObjectOfType<LootInventoryBox>());
+            var inventory = game.LevelManager.Player.InventoryController.PlayerInventory;
+            Assert.Equal(5, inventory.GetAmountResourceByName("wood"));
+            Assert.Equal(3, inventory.GetAmountResourceByName("stone"));
+
+            SaveExitAndContinue(game);
+            Assert.Equal(2, Object.FindObjectOfType<LootInventoryBox>().Inventory.GetFreeSlotsAmount());
+            Object.FindObjectOfType<LootPoint>()._lastOpenTime = DateTime.Now.AddMinutes(-121);
+            SaveExitAndContinue(game);
+            Use(game, Object.FindObjectOfType<LootInventoryBox>());
+            Assert.Equal(10, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("wood"));
+        }
+
+        [Fact]
+        public void WrongCodeKeepsTheDoorShutAndTheRightOneOpensItForGood()
+        {
+            var game = TestGame.StartNewGame();
+            var door = GameObject.Find("CodeDoor").GetComponent<DoorWithCode>();
+            Use(game, door);
+            var dialog = EnterCode("12356");
+            Assert.Equal("1235", dialog.PasscodeUiLabel.text);
+            Assert.Equal(Color.red, dialog.PasscodeUiSprite.color);
+            Assert.False(door.IsOpen);
+
+            TestGame.Click(dialog.CloseButton);
+            Engine.Run(1f);
+            Use(game, door);
+            Assert.Equal(Color.green, EnterCode("1234").PasscodeUiSprite.color);
+            SaveExitAndContinue(game);
+            Assert.True(GameObject.Find("CodeDoor").GetComponent<DoorWithCode>().IsOpen);
+        }
+
+        [Fact]
+        public void BunkerAlarmCallsALootRocketThatLandsInTheZoneBackOnTheIsland()
+        {
+            var game = TestGame.StartNewGame();
+            Use(game, Object.FindObjectOfType<BunkerDoor>());
+            TestGame.Click(EnterCode("0451").EnterButton);
+            Use(game, TestGame.Until(() => Object.FindObjectOfType<BunkerButtonController>()));
+            Engine.Run(1f);
+            Assert.Equal("OihBunkerScene", SceneManager.GetActiveScene().name);
+            Assert.True(game.LevelManager.Player.PlayerStatsController.NeedSpawnLootRocket);
+
+            game.DataManager.SaveLoadManager.TravelToScene("MainIsland");
+            var rocket = TestGame.Until(() => Object.FindObjectOfType<LootRocketController>());
+            Assert.False(game.LevelManager.Player.PlayerStatsController.NeedSpawnLootRocket);
+            Engine.Run(rocket.FlightTime + 1f);
+            var landing = rocket.transform.position;
+            Assert.True(rocket.Landed);
+            Assert.InRange(landing.x, landing.z - 200f, 0f);
+            Assert.InRange(landing.z, 100f, 200f);
+            Assert.Empty(game.DataManager.GameErrors);
+        }
+
+        [Fact]
+        public void ElevatorButtonsAndFloorCallsMoveTheCabin()
+        {
+            var game = TestGame.StartNewGame();
+            var elevator = Object.FindObjectOfType<HouseElevatorController>();
+            var buttons = Object.FindObjectsOfType<HouseElevatorButtonController>();
+            Use(game, buttons.First(b => b.ButtonType == HouseElevatorButtonType.Up));
+            Engine.Run(4f);
+            Assert.Equal(7f, elevator.transform.position.y, 3);
+            Assert.Equal(HouseElevatorState.Stop, elevator.State);
+
+            Use(game, GameObject.Find("Shaft1").transform);
+            Engine.Run(2f);
+            Assert.Equal(4f, elevator.transform.position.y, 3);
+            Use(game, buttons.First(b => b.ButtonType == HouseElevatorButtonType.Down));
+            Engine.Run(2f);
+            Assert.Equal(1f, elevator.transform.position.y, 3);
+        }
+
+        [Fact]
+        public void MapShowsThePlayerArrowAndDriftingCloudsAndClosesBackToTheGame()
+        {
+            var game = TestGame.StartNewGame();
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            game.LevelManager.Player.CachedTransform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            TestGame.Click(screen.ModeButtons.MapButton);
+            var clouds = TestGame.Until(() => Object.FindObjectOfType<MapCloudsManager>());
+            Engine.Run(0.2f);
+            var arrow = Object.FindObjectOfType<PlayerArrowController>().transform;
+            Assert.Equal("HUD_Map", screen.ScreenMode);
+            Assert.Equal(40f / 3826f * 50f, arrow.localPosition.x, 3);
+            Assert.Equal(90f, arrow.localEulerAngles.y, 1);
+            var cloud = clouds.Clouds[0].transform.position;
+            Engine.Tick(TestGame.Frame);
+            Assert.NotEqual(cloud, clouds.Clouds[0].transform.position);
+
+            TestGame.Click(screen.MapPanel.CloseButton);
+            Assert.Equal("HUD_Simple", screen.ScreenMode);
+            Assert.False(game.LevelManager.Player.PlayerMovementController.Locked);
+            Assert.False(clouds.MapCamera.enabled);
+            Assert.Equal("Main Camera", Camera.main.name);
+        }
+
+        [Fact]
+        public void NpcZonePlacesItsPatrollingNpcAwayFromThePlayer()
+        {
+            var game = TestGame.StartNewGame();
+            var npc = Object.FindObjectOfType<SimpleNpc>();
+            var start = npc.CachedTransform.position;
+            Assert.InRange(start.x, 0f, 150f);
+            Assert.InRange(start.z, 0f, 100f);
+            Assert.True((start - game.LevelManager.Player.CachedTransform.position).magnitude >= 50f);
+            Assert.InRange(npc.AiBrain.PatrolWaypoints.Count, 5, 14);
+            Engine.Run(1f);
+            Assert.NotEqual(start, npc.CachedTransform.position);
+        }
+
+        [Fact]
+        public void ClustersFarFromThePlayerTurnOffAndComeBackNearThem()
+        {
+            var game = TestGame.StartNewGame();
+            var space = game.LevelManager.GameSpaceManager;
+            Assert.Single(space.GetActiveClusters().Single().MineSources);
+            game.LevelManager.Player.CachedTransform.position = new Vector3(1000f, 1f, 1000f);
+            Engine.Tick(TestGame.Frame);
+            Assert.Empty(space.GetActiveClusters());
+            game.LevelManager.Player.CachedTransform.position = new Vector3(40f, 1f, 25f);
+            Engine.Tick(TestGame.Frame);
+            Assert.Single(space.GetActiveClusters());
+        }
+    }
+}
