@@ -1,15 +1,24 @@
 using System;
+using System.Collections.Generic;
+using Assets.Scripts.Ai.SimpleNPC;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.Map;
 using Assets.Scripts.Controllers.Mechanics;
+using Assets.Scripts.Controllers.Mechanics.HouseElevator;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
-using Assets.Scripts.Controllers.World.ResourceMining.MiningTrees;
+using Assets.Scripts.Controllers.World.BaseBuildings;
 using Assets.Scripts.Controllers.World.Boats;
+using Assets.Scripts.Controllers.World.Loot;
+using Assets.Scripts.Controllers.World.ResourceMining.MiningTrees;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Underwater;
 using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Items;
+using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -30,7 +39,7 @@ namespace Host
             Engine.RegisterScene("GameIntroScene", Intro);
             Engine.RegisterScene("MainIsland", MainIsland);
             Engine.RegisterScene("OihBunkerScene", Bunker);
-            Engine.RegisterScene("MapScene", Level());
+            Engine.RegisterScene("MapScene", Map);
             Engine.RegisterScene("HarborIsland", Island);
             Engine.RegisterScene("LootIsland", Island);
             Prefabs.Register();
@@ -59,7 +68,7 @@ namespace Host
         {
             Level()();
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
-            Add<TriangulateZoneApi>(null, "LootRocketZone");
+            Corners(Add<TriangulateZoneApi>(null, "LootRocketZone"), new Vector3(-100f, 1f, 100f), new Vector3(0f, 1f, 100f), new Vector3(0f, 1f, 200f));
             Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
             Terrain.activeTerrain.terrainData.treeInstanceCount = 1;
             Add<MiningTreeMarker>(null, "Tree").transform.position = new Vector3(40f, 0f, 28f);
@@ -93,6 +102,7 @@ namespace Host
             pond.isTrigger = true;
             pond.center = new Vector3(34.5f, -2f, 29f);
             pond.size = new Vector3(5f, 5f, 6f);
+            WorldObjects();
         }
 
         /// <summary>
@@ -121,7 +131,77 @@ namespace Host
         }
 
         /// <summary>
-        /// The bunker: the respawn point, the floor and the open door back out in front of it.
+        /// The island's world objects, each with a box the player's ray meets: a base building,
+        /// a loot point, a code door, the elevator in its shaft of two floors with its buttons,
+        /// and the NPC zone around the respawn point.
+        /// </summary>
+        private static void WorldObjects()
+        {
+            Place(Add<BaseBuilding>(null, "house"), 60f);
+            var loot = Add<LootPoint>(null, "LootPoint");
+            loot.GetComponent<GlobalIDComponent>().WorldId = "loot_point";
+            var box = Place(Add<LootInventoryBox>(loot.gameObject, "Box"), 64f);
+            box.RewardItemNames = new List<string> { "wood", "stone" };
+            box.RewardItemAmounts = new List<int> { 5, 3 };
+            Door(Add<DoorWithCode>(null, "CodeDoor"), 68f, "1234");
+
+            var foundation = Place(Add<ConstructionObject>(null, "ElevatorFoundation"), 80f);
+            foundation.gameObject.AddComponent<GlobalIDComponent>().WorldId = foundation.name;
+            var floor = foundation;
+            for (int i = 1; i <= 2; i++)
+            {
+                var placer = Add<ConstructionPartPlacer>(floor.gameObject, "ShaftPlace");
+                placer.ConnectableObjects.Add(ConstructionObjectType.ElevatorShaft);
+                floor = Add<ConstructionObject>(placer.gameObject, "Shaft" + i);
+                floor.transform.localPosition = new Vector3(0f, 3f, 0f);
+                floor.gameObject.AddComponent<BoxCollider>();
+                floor.gameObject.AddComponent<GlobalIDComponent>().WorldId = floor.name;
+            }
+            var elevator = Add<HouseElevatorController>(foundation.gameObject, "Elevator");
+            elevator.gameObject.AddComponent<ConstructionCustomObject>();
+            elevator.gameObject.AddComponent<HouseElevatorActivator>().Elevator = elevator;
+            foreach (HouseElevatorButtonType type in Enum.GetValues(typeof(HouseElevatorButtonType)))
+            {
+                var button = Add<HouseElevatorButtonController>(elevator.gameObject, type + "Button");
+                button.transform.localPosition = new Vector3((int)type * 1.5f + 1.5f, 0f, 0f);
+                button.gameObject.AddComponent<BoxCollider>();
+                button.ButtonType = type;
+                button.Elevator = elevator;
+            }
+
+            var npcs = Add<HumanNpcSpawnZone>(null, "NpcZone");
+            Corners(npcs.gameObject.AddComponent<TriangulateZoneApi>(), new Vector3(0f, 1f, 0f), new Vector3(150f, 1f, 0f), new Vector3(150f, 1f, 100f), new Vector3(0f, 1f, 100f));
+            npcs.Npc = Add<SimpleNpc>(null, "Npc");
+        }
+
+        private static T Place<T>(T component, float x) where T : Component
+        {
+            component.transform.position = new Vector3(x, 1f, 25f);
+            component.gameObject.AddComponent<BoxCollider>();
+            return component;
+        }
+
+        private static DoorWithCode Door(DoorWithCode door, float x, string password)
+        {
+            Place(door, x).Password = password;
+            door.GetComponent<GlobalIDComponent>().WorldId = door.name;
+            return door;
+        }
+
+        /// <summary>
+        /// The zone's outline: its corner children, in order.
+        /// </summary>
+        private static void Corners(TriangulateZoneApi zone, params Vector3[] corners)
+        {
+            foreach (var corner in corners)
+            {
+                Child(zone.gameObject, "Corner").transform.position = corner;
+            }
+        }
+
+        /// <summary>
+        /// The bunker: the respawn point, the floor, the open door back out in front of it and the
+        /// alarm button.
         /// </summary>
         private static void Bunker()
         {
@@ -131,6 +211,8 @@ namespace Host
             floor.center = new Vector3(20f, 0f, 20f);
             floor.size = new Vector3(20f, 0.1f, 20f);
             BunkerDoor("BunkerExitDoor", "MainIsland", new Vector3(20f, 1f, 22f)).IsOpen = true;
+            var button = Interactive<BunkerButtonController>("AlarmButton", new Vector3(24f, 1f, 20f));
+            button.GetComponent<GlobalIDComponent>().WorldId = "alarm_button";
         }
 
         /// <summary>
@@ -150,6 +232,18 @@ namespace Host
             door.GetComponent<GlobalIDComponent>().WorldId = worldId;
             door.GetComponent<TeleportToScene>().SceneName = sceneName;
             return door;
+        }
+
+        /// <summary>
+        /// The map: the clouds manager under its wind pivot, and the player's arrow on the map's
+        /// plane.
+        /// </summary>
+        private static void Map()
+        {
+            Add<MapCloudsManager>(Child(null, "Wind"), "Clouds");
+            var plane = Add<BoxCollider>(null, "MapPlane");
+            plane.size = new Vector3(100f, 0f, 100f);
+            Add<PlayerArrowController>(plane.gameObject, "PlayerArrow");
         }
 
         /// <summary>
