@@ -1,6 +1,7 @@
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.GiveawaySystem;
 using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.PlayerItems;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
@@ -39,6 +40,10 @@ namespace Host
             Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab(UiGameScreenView.DeadDialog, root => Dialog<UiDeadView>(root));
+            Engine.RegisterPrefab("FellAsleepDialog", root => Dialog<UiSleepView>(root));
+            Engine.RegisterPrefab("Knife", root => { });
+            Engine.RegisterPrefab(BedInteractive.SleepOnBedDialog, root => Dialog<UiSleepOnBedView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -93,6 +98,8 @@ namespace Host
             screen.ModeButtons.AutoAimButton = Button(screen.ModeButtons, "AutoAimButton");
             screen.CarControl = Add<UiCarControlWidget>(root, "CarControl");
             screen.CarControl.CarLightsButton = Button(screen.CarControl, "CarLightsButton");
+            screen.Joystick = Add<UiJoystickController>(root, "Joystick");
+            screen.Joystick.gameObject.SetActive(false);
         }
 
         private static GameObject Button(Component parent, string name)

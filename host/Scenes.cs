@@ -5,6 +5,7 @@ using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -48,15 +49,23 @@ namespace Host
         }
 
         /// <summary>
-        /// The island: the respawn point, the loot rocket's zone, the terrain and the objects the
-        /// world managers look up.
+        /// The island: the respawn point, a bed beside it, the loot rocket's zone, the ground above
+        /// the deep sea floor (the terrain) and the objects the world managers look up.
         /// </summary>
         private static void MainIsland()
         {
             Level()();
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
+            var bed = Add<BedInteractive>(null, "Bed").gameObject.AddComponent<BoxCollider>();
+            bed.center = new Vector3(38f, 0.75f, 25f);
+            bed.size = new Vector3(1f, 1.5f, 2f);
             Add<TriangulateZoneApi>(null, "LootRocketZone");
-            Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
+            var terrain = Add<Terrain>(null, "Terrain");
+            terrain.gameObject.AddComponent<TerrainCollider>();
+            terrain.Height = -50f;
+            var ground = Add<BoxCollider>(null, "IslandGround");
+            ground.center = new Vector3(0f, -25f, 200f);
+            ground.size = new Vector3(1000f, 50f, 600f);
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
             var stones = Add<ResourceSpawnZonesAgregator>(null, "ResourceSpawnZones");
@@ -74,8 +83,8 @@ namespace Host
             water.QualityObjects = new[] { Child(water.gameObject, "Low"), Child(water.gameObject, "High") };
             var waterBox = water.gameObject.AddComponent<BoxCollider>();
             waterBox.isTrigger = true;
-            waterBox.center = new Vector3(0f, -5f, -300f);
-            waterBox.size = new Vector3(1000f, 10f, 400f);
+            waterBox.center = new Vector3(0f, -25f, -300f);
+            waterBox.size = new Vector3(1000f, 50f, 400f);
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
         /// </summary>
         private const float JumpSpeed = 15f;
         private const float RunInputValue = 50f;
+        private const float FullInputValue = 100f;
         private const float LongTapTime = 0.6f;
 
         private readonly PlayerViewController _player;
@@ -50,12 +51,13 @@ namespace Assets.Scripts.Controllers.PlayerControls
         }
 
         /// <summary>
-        /// No value means the stick was let go.
+        /// No value means the stick was let go. The movement controller takes the stick as a share
+        /// of FullInputValue.
         /// </summary>
         public void LeftAccelerationChanged(Vector2? value = null)
         {
             var move = value.HasValue ? value.Value : Vector2.zero;
-            _player.PlayerMovementController.OnPlayerMove(move);
+            _player.PlayerMovementController.OnPlayerMove(move / FullInputValue);
             _player.PlayerMovementController.SetRunMode(move.y >= RunInputValue);
         }
 

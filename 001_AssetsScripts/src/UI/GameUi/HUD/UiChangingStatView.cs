@@ -46,8 +46,8 @@ namespace Assets.Scripts.UI.GameUi.HUD
 
         private void OnStatStateChanged(PlayerStatState playerStatState)
         {
-            // Low and Critical share one style.
-            if (playerStatState == PlayerStatState.Low || playerStatState == PlayerStatState.Critical)
+            // Low, Critical and Zero share one style.
+            if (playerStatState == PlayerStatState.Low || playerStatState == PlayerStatState.Critical || playerStatState == PlayerStatState.Zero)
             {
                 SetLowStyle();
             }
