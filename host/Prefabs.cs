@@ -79,6 +79,9 @@ namespace Host
             {
                 Engine.RegisterPrefab("TopDownCloud" + i, root => root.AddComponent<MapCloudController>());
             }
+            Engine.RegisterPrefab(UiGameScreenView.DeadDialog, root => Dialog<UiDeadView>(root));
+            Engine.RegisterPrefab("FellAsleepDialog", root => Dialog<UiSleepView>(root));
+            Engine.RegisterPrefab(BedInteractive.SleepOnBedDialog, root => Dialog<UiSleepOnBedView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -170,6 +173,8 @@ namespace Host
             screen.PlayerPanel = Add<UiPlayerPanelView>(root, "PlayerPanel");
             screen.PlayerPanel.GardenBedPanel = Add<GardenBedPanel>(screen.PlayerPanel.gameObject, "GardenBedPanel");
             screen.PlayerPanel.GardenBedPanel.ProgressSprite = Add<UISprite>(screen.PlayerPanel.GardenBedPanel.gameObject, "Progress");
+            screen.Joystick = Add<UiJoystickController>(root, "Joystick");
+            screen.Joystick.gameObject.SetActive(false);
         }
 
         /// <summary>

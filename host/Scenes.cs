@@ -61,16 +61,23 @@ namespace Host
         }
 
         /// <summary>
-        /// The island: the respawn point, the loot rocket's zone, the terrain and the objects the
-        /// world managers look up; the stations stand in a row behind the spawn.
+        /// The island: the respawn point, a bed beside it, the loot rocket's zone, the ground above
+        /// the deep sea floor (the terrain) and the objects the world managers look up; the
+        /// stations stand in a row behind the spawn.
         /// </summary>
         private static void MainIsland()
         {
             Level()();
             new GameObject("RespawnPosition").transform.position = new Vector3(40f, 1f, 25f);
+            Interactive<BedInteractive>("Bed", new Vector3(38f, 0.75f, 25f)).GetComponent<BoxCollider>().size = new Vector3(1f, 1.5f, 2f);
             Corners(Add<TriangulateZoneApi>(null, "LootRocketZone"), new Vector3(-100f, 1f, 100f), new Vector3(0f, 1f, 100f), new Vector3(0f, 1f, 200f));
-            Add<Terrain>(null, "Terrain").gameObject.AddComponent<TerrainCollider>();
-            Terrain.activeTerrain.terrainData.treeInstanceCount = 1;
+            var terrain = Add<Terrain>(null, "Terrain");
+            terrain.gameObject.AddComponent<TerrainCollider>();
+            terrain.Height = -50f;
+            var ground = Add<BoxCollider>(null, "IslandGround");
+            ground.center = new Vector3(0f, -25f, 200f);
+            ground.size = new Vector3(1000f, 50f, 600f);
+            terrain.terrainData.treeInstanceCount = 1;
             Add<MiningTreeMarker>(null, "Tree").transform.position = new Vector3(40f, 0f, 28f);
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
@@ -91,8 +98,8 @@ namespace Host
             water.QualityObjects = new[] { Child(water.gameObject, "Low"), Child(water.gameObject, "High") };
             var waterBox = water.gameObject.AddComponent<BoxCollider>();
             waterBox.isTrigger = true;
-            waterBox.center = new Vector3(0f, -5f, -300f);
-            waterBox.size = new Vector3(1000f, 10f, 400f);
+            waterBox.center = new Vector3(0f, -25f, -300f);
+            waterBox.size = new Vector3(1000f, 50f, 400f);
             Station<FireplaceInteractive>("Fireplace", 40f).StrengthPoints = 100f;
             Station<FurnaceInteractive>("Furnace", 44f).StrengthPoints = 100f;
             Station<OvenInteractive>("Oven", 48f).StrengthPoints = 100f;
@@ -133,7 +140,7 @@ namespace Host
         /// <summary>
         /// The island's world objects, each with a box the player's ray meets: a base building,
         /// a loot point, a code door, the elevator in its shaft of two floors with its buttons,
-        /// and the NPC zone around the respawn point.
+        /// and the NPC zone on the bare terrain east of the island's ground.
         /// </summary>
         private static void WorldObjects()
         {
@@ -170,7 +177,7 @@ namespace Host
             }
 
             var npcs = Add<HumanNpcSpawnZone>(null, "NpcZone");
-            Corners(npcs.gameObject.AddComponent<TriangulateZoneApi>(), new Vector3(0f, 1f, 0f), new Vector3(150f, 1f, 0f), new Vector3(150f, 1f, 100f), new Vector3(0f, 1f, 100f));
+            Corners(npcs.gameObject.AddComponent<TriangulateZoneApi>(), new Vector3(520f, 1f, 0f), new Vector3(670f, 1f, 0f), new Vector3(670f, 1f, 100f), new Vector3(520f, 1f, 100f));
             npcs.Npc = Add<SimpleNpc>(null, "Npc");
         }
 

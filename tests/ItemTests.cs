@@ -202,7 +202,7 @@ namespace Tests
             Select(2);
             Press(KeyCode.E);
             var box = GameObject.Find("WoodenBox(Clone)").GetComponent<SimpleMoveableHitable>();
-            Hold(KeyCode.S, 0.75f);
+            Hold(KeyCode.S, 7.5f);
             Select(3);
             Press(KeyCode.Q);
             Engine.Run(1.1f);

@@ -195,12 +195,12 @@ namespace Tests
             var player = StandBefore(game, crate);
             Press(KeyCode.F);
             Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
-            Input.SetKey(KeyCode.S, true);
+            Input.SetKey(KeyCode.A, true);
             Engine.Run(1f);
-            Input.SetKey(KeyCode.S, false);
+            Input.SetKey(KeyCode.A, false);
             Press(KeyCode.F);
             Assert.Null(crate.transform.parent);
-            Assert.InRange(crate.transform.position.z, 5f, 9f);
+            Assert.InRange(crate.transform.position.x, 31f, 34f);
             Assert.Equal(0.5f, crate.transform.position.y, 3);
             Assert.False(crate.GetComponent<Rigidbody>().isKinematic);
 

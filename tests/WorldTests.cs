@@ -266,7 +266,7 @@ namespace Tests
             var game = TestGame.StartNewGame();
             var npc = Object.FindObjectOfType<SimpleNpc>();
             var start = npc.CachedTransform.position;
-            Assert.InRange(start.x, 0f, 150f);
+            Assert.InRange(start.x, 520f, 670f);
             Assert.InRange(start.z, 0f, 100f);
             Assert.True((start - game.LevelManager.Player.CachedTransform.position).magnitude >= 50f);
             Assert.InRange(npc.AiBrain.PatrolWaypoints.Count, 5, 14);
