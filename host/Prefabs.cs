@@ -5,6 +5,8 @@ using Assets.Scripts.Models.PlayerItems;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
+using Assets.Scripts.UI.GameUi.Electricity;
+using Assets.Scripts.UI.GameUi.GameInventory;
 using Assets.Scripts.UI.GameUi.HUD;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
@@ -39,6 +41,10 @@ namespace Host
             Engine.RegisterPrefab("StoneRock", root => root.AddComponent<ResourceProducer>().ProducerType = ResourceProducerType.Stone);
             Engine.RegisterPrefab("GameScreen", GameScreen);
             Engine.RegisterPrefab(UiGameScreenView.OptionsDialog, root => Dialog<UiIngameOptionsView>(root));
+            Engine.RegisterPrefab("ECUDialogView", root => Dialog<ElectricalControlUnitDialogView>(root));
+            Engine.RegisterPrefab("ElectricSwitchDialogView", root => Dialog<ElectricSwitchDialogView>(root));
+            Engine.RegisterPrefab("ElectricConsumerDialogView", root => Dialog<ElectricConsumerDialogView>(root));
+            Engine.RegisterPrefab("RgbLampConsumerDialogView", root => Dialog<RgbLampDialogView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -93,6 +99,9 @@ namespace Host
             screen.ModeButtons.AutoAimButton = Button(screen.ModeButtons, "AutoAimButton");
             screen.CarControl = Add<UiCarControlWidget>(root, "CarControl");
             screen.CarControl.CarLightsButton = Button(screen.CarControl, "CarLightsButton");
+            screen.PlayerPanel = Add<UiPlayerPanelView>(root, "PlayerPanel");
+            screen.PlayerPanel.ElectricOvenPanel = Add<ElectricOvenPanel>(screen.PlayerPanel.gameObject, "ElectricOvenPanel");
+            screen.PlayerPanel.ElectricOvenPanel.ProgressSprite = Add<UISprite>(screen.PlayerPanel.ElectricOvenPanel.gameObject, "ProgressSprite");
         }
 
         private static GameObject Button(Component parent, string name)

@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.ZoneSystem;
+using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Interactive.Electricity;
+using Assets.Scripts.Models.Interactive.Electricity.Base;
+using Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -76,6 +81,50 @@ namespace Host
             waterBox.isTrigger = true;
             waterBox.center = new Vector3(0f, -5f, -300f);
             waterBox.size = new Vector3(1000f, 10f, 400f);
+            Electricity();
+        }
+
+        /// <summary>
+        /// The electricity set, in a row away from the player: a control unit, a generator and a
+        /// fuel tank, a switch, home, street and RGB lamps and the electric oven. Each can be used
+        /// and is saved under its name.
+        /// </summary>
+        private static void Electricity()
+        {
+            Part<ElectricalControlUnitInteractive>("Ecu", 0);
+            var generator = Part<ElectricGeneratorInteractive>("Generator", 1);
+            generator.Power = 100f;
+            generator.FuelConsumption = 1800f;
+            var tank = Part<FuelTankInteractive>("FuelTank", 2);
+            tank.MaxFuelAmount = 100;
+            tank.CurrentFuelCellsAmount = 100;
+            Part<ElectricSwitchComponent>("Switch", 3).gameObject.AddComponent<ElectricSwitchInteractive>();
+            Lamp<ElectricHomeLampInteractive>("HomeLamp", 4);
+            Lamp<StreetLampInteractive>("StreetLamp", 5);
+            Lamp<ElectricHomeRgbLampInteractive>("RgbLamp", 6).Colors = new List<Color> { Color.red, Color.green, Color.blue };
+            var oven = Part<ElectricSwitchComponent>("ElectricOven", 7).gameObject;
+            oven.AddComponent<ElectricConsumerComponent>().PowerConsumption = 50f;
+            oven.AddComponent<ElectricOvenInteractive>().ElectricSwitchableConsumerComponent = oven.AddComponent<ElectricSwitchableConsumerComponent>();
+        }
+
+        private static T Part<T>(string name, int place) where T : Component
+        {
+            var part = Add<T>(null, name);
+            part.transform.position = new Vector3(60f + 3f * place, 1f, 60f);
+            part.gameObject.AddComponent<BoxCollider>();
+            part.gameObject.AddComponent<GlobalIDComponent>().WorldId = name;
+            return part;
+        }
+
+        /// <summary>
+        /// A lamp's consumer draws 10; the second material of its body shows the light.
+        /// </summary>
+        private static T Lamp<T>(string name, int place) where T : Component
+        {
+            var consumer = Part<ElectricConsumerComponent>(name, place);
+            consumer.PowerConsumption = 10f;
+            Add<MeshRenderer>(consumer.gameObject, "Body").materials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
+            return consumer.gameObject.AddComponent<T>();
         }
 
         /// <summary>

@@ -21,6 +21,9 @@ namespace Assets.Scripts.Controllers.World.Technics
 
         private Dictionary<ElectricalControlUnitInteractive, ElectricalControlUnitSaveModel> _brokenEcus;
 
+        /// <summary>
+        /// Starts the control units, generators and fuel tanks the scene was built with.
+        /// </summary>
         public void Init(GameManager gameManager)
         {
             ControlUnits = new Dictionary<string, ElectricalControlUnitInteractive>();
@@ -28,6 +31,25 @@ namespace Assets.Scripts.Controllers.World.Technics
             Generators = new List<ElectricGeneratorInteractive>();
             FuelTanks = new List<FuelTankInteractive>();
             _brokenEcus = new Dictionary<ElectricalControlUnitInteractive, ElectricalControlUnitSaveModel>();
+            foreach (ElectricitySystemPart part in FindObjectsOfType<ElectricitySystemPart>())
+            {
+                part.Init(gameManager, null);
+            }
+        }
+
+        /// <summary>
+        /// After the scene was set up and restored: a scene unit that no save model registered is a
+        /// new one.
+        /// </summary>
+        private void Start()
+        {
+            foreach (ElectricalControlUnitInteractive ecu in FindObjectsOfType<ElectricalControlUnitInteractive>())
+            {
+                if (!ControlUnits.ContainsValue(ecu))
+                {
+                    ecu.FirstInit();
+                }
+            }
         }
 
         public string GetIdForEcu()
@@ -97,26 +119,119 @@ namespace Assets.Scripts.Controllers.World.Technics
         {
             foreach (ElectricSwitchComponent line in new List<ElectricSwitchComponent>(Switches.Values))
             {
-                if (line.ParentEcu == null)
-                {
-                    ecu.AddSwitch(line);
-                }
+                Connect(ecu, line);
             }
             foreach (ElectricGeneratorInteractive generator in Generators)
             {
-                if (generator.ParentEcu == null)
-                {
-                    generator.ParentEcu = ecu;
-                    ecu.AddGenerator(generator);
-                }
+                Connect(ecu, generator);
             }
             foreach (FuelTankInteractive tank in FuelTanks)
             {
-                if (tank.ParentEcu == null)
+                Connect(ecu, tank);
+            }
+        }
+
+        /// <summary>
+        /// Writes the unit's parts into its model under the WorldIds of their objects.
+        /// </summary>
+        public void SaveParts(ElectricalControlUnitInteractive ecu, ElectricalControlUnitSaveModel model)
+        {
+            model.Generators = new List<string>();
+            model.FuelTanks = new Dictionary<string, int>();
+            model.Lines = new Dictionary<string, bool>();
+            model.Consumers = new Dictionary<string, string>();
+            foreach (GlobalIDComponent part in FindObjectsOfType<GlobalIDComponent>())
+            {
+                ElectricGeneratorInteractive generator = part.GetComponent<ElectricGeneratorInteractive>();
+                FuelTankInteractive tank = part.GetComponent<FuelTankInteractive>();
+                ElectricSwitchComponent line = part.GetComponent<ElectricSwitchComponent>();
+                ElectricConsumerComponent consumer = part.GetComponent<ElectricConsumerComponent>();
+                if (generator != null && generator.ParentEcu == ecu)
                 {
-                    tank.ParentEcu = ecu;
-                    ecu.AddFuelTank(tank);
+                    model.Generators.Add(part.WorldId);
                 }
+                if (tank != null && tank.ParentEcu == ecu)
+                {
+                    model.FuelTanks[part.WorldId] = tank.CurrentFuelCellsAmount;
+                }
+                if (line != null && line.ParentEcu == ecu)
+                {
+                    model.Lines[part.WorldId] = line.State;
+                }
+                if (consumer != null && consumer.ConnectedSwitch != null && consumer.ConnectedSwitch.ParentEcu == ecu)
+                {
+                    model.Consumers[part.WorldId] = consumer.ConnectedSwitch.GetComponent<GlobalIDComponent>().WorldId;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Connects the saved parts that are still free to the unit, with their fuel, consumers and
+        /// switch states.
+        /// </summary>
+        public void RestoreParts(ElectricalControlUnitInteractive ecu, ElectricalControlUnitSaveModel model)
+        {
+            Dictionary<string, GameObject> parts = new Dictionary<string, GameObject>();
+            foreach (GlobalIDComponent part in FindObjectsOfType<GlobalIDComponent>())
+            {
+                parts[part.WorldId] = part.gameObject;
+            }
+            foreach (string generator in model.Generators)
+            {
+                Connect(ecu, parts[generator].GetComponent<ElectricGeneratorInteractive>());
+            }
+            foreach (KeyValuePair<string, int> tank in model.FuelTanks)
+            {
+                FuelTankInteractive fuelTank = parts[tank.Key].GetComponent<FuelTankInteractive>();
+                if (fuelTank.ParentEcu == null)
+                {
+                    fuelTank.CurrentFuelCellsAmount = tank.Value;
+                    Connect(ecu, fuelTank);
+                }
+            }
+            foreach (string line in model.Lines.Keys)
+            {
+                ElectricSwitchComponent lineSwitch = parts[line].GetComponent<ElectricSwitchComponent>();
+                RegisterSwitch(lineSwitch);
+                Connect(ecu, lineSwitch);
+            }
+            foreach (KeyValuePair<string, string> consumer in model.Consumers)
+            {
+                parts[consumer.Key].GetComponent<ElectricConsumerComponent>().ConnectTo(parts[consumer.Value].GetComponent<ElectricSwitchComponent>());
+            }
+            foreach (KeyValuePair<string, bool> line in model.Lines)
+            {
+                ElectricSwitchComponent lineSwitch = parts[line.Key].GetComponent<ElectricSwitchComponent>();
+                if (lineSwitch.ParentEcu == ecu)
+                {
+                    lineSwitch.Switch(line.Value, true);
+                }
+            }
+        }
+
+        private static void Connect(ElectricalControlUnitInteractive ecu, ElectricSwitchComponent line)
+        {
+            if (line.ParentEcu == null)
+            {
+                ecu.AddSwitch(line);
+            }
+        }
+
+        private static void Connect(ElectricalControlUnitInteractive ecu, ElectricGeneratorInteractive generator)
+        {
+            if (generator.ParentEcu == null)
+            {
+                generator.ParentEcu = ecu;
+                ecu.AddGenerator(generator);
+            }
+        }
+
+        private static void Connect(ElectricalControlUnitInteractive ecu, FuelTankInteractive tank)
+        {
+            if (tank.ParentEcu == null)
+            {
+                tank.ParentEcu = ecu;
+                ecu.AddFuelTank(tank);
             }
         }
     }

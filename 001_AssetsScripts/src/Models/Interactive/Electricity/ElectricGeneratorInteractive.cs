@@ -20,7 +20,6 @@ namespace Assets.Scripts.Models.Interactive.Electricity
         public override void Init(GameManager gameManager, ItemBase item)
         {
             _gameManager = gameManager;
-            SetPartTypeByItem(item);
             _gameManager.LevelManager.ElectricityManager.Generators.Add(this);
         }
 

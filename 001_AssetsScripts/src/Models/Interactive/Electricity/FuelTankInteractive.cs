@@ -19,7 +19,6 @@ namespace Assets.Scripts.Models.Interactive.Electricity
         public override void Init(GameManager gameManager, ItemBase item)
         {
             _gameManager = gameManager;
-            SetPartTypeByItem(item);
             _gameManager.LevelManager.ElectricityManager.FuelTanks.Add(this);
         }
 

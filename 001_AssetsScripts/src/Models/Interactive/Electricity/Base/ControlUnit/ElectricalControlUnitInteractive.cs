@@ -85,8 +85,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
         private bool _isInitialized;
 
         /// <summary>
-        /// Only the id, the state and the power consumption are saved. Switches, generators and
-        /// tanks are not part of this model.
+        /// The id, the state, the power consumption and the parts of the unit are saved.
         /// </summary>
         public override BaseSceneSaveModel GetModel()
         {
@@ -94,6 +93,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
             resultModel.Id = Id;
             resultModel.State = (int)State;
             resultModel.CurrentPowerConsumption = this.CurrentPowerConsumption;
+            _electricityManager.SaveParts(this, resultModel);
             return resultModel;
         }
 
@@ -129,8 +129,9 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
                 Id = model.Id;
                 _electricityManager.ControlUnits.Add(Id, this);
                 // Restores the int that GetModel stored. Going through ChangeStateTo also sets
-                // MainSwitch and the color.
+                // MainSwitch and the color; the parts follow it.
                 ChangeStateTo((EcuState)model.State);
+                _electricityManager.RestoreParts(this, model);
                 return true;
             }
             else return false;
@@ -396,7 +397,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
 
         private void OnDestroy()
         {
-            if (_electricityManager.ControlUnits.ContainsKey(Id))
+            if (_electricityManager.ControlUnits.ContainsKey(Id) && _electricityManager.ControlUnits[Id] == this)
             {
                 _electricityManager.ControlUnits.Remove(Id);
             }
