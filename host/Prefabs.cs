@@ -15,6 +15,8 @@ using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.GameUi.Farming;
+using Assets.Scripts.UI.GameUi.Electricity;
+using Assets.Scripts.UI.GameUi.GameInventory;
 using Assets.Scripts.UI.GameUi.HUD;
 using Assets.Scripts.UI.GameUi.Recipes;
 using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
@@ -82,6 +84,10 @@ namespace Host
             Engine.RegisterPrefab(UiGameScreenView.DeadDialog, root => Dialog<UiDeadView>(root));
             Engine.RegisterPrefab("FellAsleepDialog", root => Dialog<UiSleepView>(root));
             Engine.RegisterPrefab(BedInteractive.SleepOnBedDialog, root => Dialog<UiSleepOnBedView>(root));
+            Engine.RegisterPrefab("ECUDialogView", root => Dialog<ElectricalControlUnitDialogView>(root));
+            Engine.RegisterPrefab("ElectricSwitchDialogView", root => Dialog<ElectricSwitchDialogView>(root));
+            Engine.RegisterPrefab("ElectricConsumerDialogView", root => Dialog<ElectricConsumerDialogView>(root));
+            Engine.RegisterPrefab("RgbLampConsumerDialogView", root => Dialog<RgbLampDialogView>(root));
             Engine.RegisterPrefab("ShopSlot", root =>
             {
                 root.AddComponent<ShopSlotController>();
@@ -170,9 +176,6 @@ namespace Host
             screen.ModeButtons.AutoAimButton = Button(screen.ModeButtons, "AutoAimButton");
             screen.CarControl = Add<UiCarControlWidget>(root, "CarControl");
             screen.CarControl.CarLightsButton = Button(screen.CarControl, "CarLightsButton");
-            screen.PlayerPanel = Add<UiPlayerPanelView>(root, "PlayerPanel");
-            screen.PlayerPanel.GardenBedPanel = Add<GardenBedPanel>(screen.PlayerPanel.gameObject, "GardenBedPanel");
-            screen.PlayerPanel.GardenBedPanel.ProgressSprite = Add<UISprite>(screen.PlayerPanel.GardenBedPanel.gameObject, "Progress");
             screen.Joystick = Add<UiJoystickController>(root, "Joystick");
             screen.Joystick.gameObject.SetActive(false);
         }

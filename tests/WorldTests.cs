@@ -249,9 +249,10 @@ namespace Tests
             Assert.Equal("HUD_Map", screen.ScreenMode);
             Assert.Equal(40f / 3826f * 50f, arrow.localPosition.x, 3);
             Assert.Equal(90f, arrow.localEulerAngles.y, 1);
-            var cloud = clouds.Clouds[0].transform.position;
+            var cloud = clouds.Clouds.Find(c => !c.IsFree).transform;
+            var cloudPosition = cloud.position;
             Engine.Tick(TestGame.Frame);
-            Assert.NotEqual(cloud, clouds.Clouds[0].transform.position);
+            Assert.NotEqual(cloudPosition, cloud.position);
 
             TestGame.Click(screen.MapPanel.CloseButton);
             Assert.Equal("HUD_Simple", screen.ScreenMode);
