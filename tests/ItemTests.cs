@@ -53,22 +53,6 @@ namespace Tests
             get { return _player.PlayerEquipmentController.GetCurrentItemController(); }
         }
 
-        private static void Press(KeyCode key, int times = 1)
-        {
-            for (int i = 0; i < times; i++)
-            {
-                Hold(key, TestGame.Frame);
-            }
-        }
-
-        private static void Hold(KeyCode key, float seconds)
-        {
-            Input.SetKey(key, true);
-            Engine.Run(seconds);
-            Input.SetKey(key, false);
-            Engine.Tick(TestGame.Frame);
-        }
-
         [Fact]
         public void QuickSlotsTakeItemsInHandAndConsumablesAreUsedUp()
         {
@@ -111,12 +95,12 @@ namespace Tests
             float strength = _player.PlayerStatsController.Skills.UpgradableStats["Strength"].CurrentValue;
 
             Select(2);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Engine.Run(1f);
             Assert.Equal("wrong_mining_instrument", _screen.ScreenCenter.InfoLog.LogLabel.text);
             Assert.Equal(wood, tree.Products.Sum(p => p.Value));
             Select(3);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Engine.Run(0.5f);
 
             int got = Inventory.GetAmountResourceByName("wood");
@@ -139,7 +123,7 @@ namespace Tests
             Engine.Run(5.5f);
 
             Select(2);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Engine.Run(0.5f);
 
             Assert.Equal(0.04f, Inventory.QuickSlots.Slots[2].PlacedItem.Condition, 3);
@@ -171,22 +155,22 @@ namespace Tests
             Select(2);
             var pistol = (FireWeaponItemHolder)Hands.SelectedItem;
 
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Assert.Equal(0, pistol.AmmoAmount);
-            Press(KeyCode.Q);
+            TestGame.Press(KeyCode.Q);
             Engine.Run(1.6f);
             Assert.Equal(8, pistol.AmmoAmount);
             Assert.Equal(2, Inventory.GetAmountResourceByName("pistol_ammo"));
-            Press(KeyCode.E, 3);
+            TestGame.Press(KeyCode.E, 3);
             Assert.Equal(5, pistol.AmmoAmount);
-            Press(KeyCode.Q);
+            TestGame.Press(KeyCode.Q);
             Engine.Run(1.6f);
             Assert.Equal(7, pistol.AmmoAmount);
             Assert.Equal(0, Inventory.GetAmountResourceByName("pistol_ammo"));
 
             Select(3);
             var rifle = (FireWeaponItemHolder)Hands.SelectedItem;
-            Press(KeyCode.Q);
+            TestGame.Press(KeyCode.Q);
             Engine.Run(2.5f);
             Assert.Equal(0, rifle.AmmoAmount);
             Engine.Run(0.6f);
@@ -200,15 +184,15 @@ namespace Tests
             StartWith("wooden_box", "rocket_launcher");
             Inventory.AddItem(ItemHolderFactory.GetItem("rocket", 2));
             Select(2);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             var box = GameObject.Find("WoodenBox(Clone)").GetComponent<SimpleMoveableHitable>();
-            Hold(KeyCode.S, 7.5f);
+            TestGame.Hold(KeyCode.S, 7.5f);
             Select(3);
-            Press(KeyCode.Q);
+            TestGame.Press(KeyCode.Q);
             Engine.Run(1.1f);
 
             Assert.Equal(1, Inventory.GetAmountResourceByName("rocket"));
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             var rocket = Object.FindObjectOfType<RocketController>();
             Assert.InRange(rocket.transform.position.z, 23f, 26f);
             Assert.True(box != null);
@@ -217,11 +201,11 @@ namespace Tests
             Assert.True(box == null);
             Engine.Run(3f);
             Assert.True(rocket.IsFree);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Assert.True(rocket.IsFree);
-            Press(KeyCode.Q);
+            TestGame.Press(KeyCode.Q);
             Engine.Run(1.1f);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             Assert.False(rocket.IsFree);
             Assert.Single(Object.FindObjectsOfType<RocketController>());
             Assert.Equal(0, Inventory.GetAmountResourceByName("rocket"));
@@ -237,16 +221,16 @@ namespace Tests
             Select(2);
             var fishes = _game.LevelManager.FishSpawnController;
             var rodHands = _player.PlayerEquipmentController.RodHands.HandsAnimation;
-            Press(KeyCode.E, 3);
-            Hold(KeyCode.A, 1f);
+            TestGame.Press(KeyCode.E, 3);
+            TestGame.Hold(KeyCode.A, 1f);
             Assert.False(rodHands.IsPlaying("Custom"));
-            Press(KeyCode.E, 3);
+            TestGame.Press(KeyCode.E, 3);
             Assert.Equal(10, fishes.FishSpawnCount);
 
             TestGame.Until(() => rodHands.IsPlaying("Custom") ? rodHands : null);
             for (int i = 0; i < 60 && fishes.FishSpawnCount == 10; i++)
             {
-                Press(KeyCode.E);
+                TestGame.Press(KeyCode.E);
             }
             Assert.Equal(0, Inventory.GetAmountResourceByName("raw_sea_bream"));
             Engine.Run(1.1f);
@@ -260,7 +244,7 @@ namespace Tests
         {
             StartWith("wooden_box", "wooden_box");
             Select(2);
-            Hold(KeyCode.D, 0.1f);
+            TestGame.Hold(KeyCode.D, 0.1f);
             var template = Object.FindObjectOfType<GroundPlacementRuntimePlaceSelector>();
             Assert.Equal(new Vector3(40f, 0f, 27f), template.transform.position);
             TestGame.Click(_screen.ConstructionButtons.RotateItemButton);
@@ -269,18 +253,18 @@ namespace Tests
             Assert.Equal(_player.CachedTransform.position.x, template.transform.position.x);
 
             var spot = template.transform.position;
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             var box = GameObject.Find("WoodenBox(Clone)").GetComponent<SimpleMoveableHitable>();
             Assert.Equal(spot, box.transform.position);
             Assert.Equal(15f, box.transform.rotation.eulerAngles.y, 1);
             Assert.Equal(1, Inventory.QuickSlots.Slots[2].PlacedItem.Amount);
 
-            Press(KeyCode.F);
+            TestGame.Press(KeyCode.F);
             Assert.IsType<GrabItemController>(Hands);
-            Hold(KeyCode.A, 0.5f);
+            TestGame.Hold(KeyCode.A, 0.5f);
             Assert.Equal(38f, box.transform.position.x, 1);
-            Press(KeyCode.F);
-            Hold(KeyCode.D, 0.5f);
+            TestGame.Press(KeyCode.F);
+            TestGame.Hold(KeyCode.D, 0.5f);
             Assert.Equal(38f, box.transform.position.x, 1);
             Assert.Null(box.transform.parent);
             Assert.True(box.GetComponent<Collider>().enabled);

@@ -32,14 +32,6 @@ namespace Tests
             return Object.FindObjectOfType<T>();
         }
 
-        private static void Hold(KeyCode key, float seconds = TestGame.Frame)
-        {
-            Input.SetKey(key, true);
-            Engine.Run(seconds);
-            Input.SetKey(key, false);
-            Engine.Tick(TestGame.Frame);
-        }
-
         /// <summary>
         /// A drag on the right half of the screen turns the view; on the left it is the stick.
         /// </summary>
@@ -49,7 +41,7 @@ namespace Tests
             Input.SetKey(KeyCode.Mouse0, true);
             Engine.Tick(TestGame.Frame);
             Input.mousePosition += new Vector3(dx, dy, 0f);
-            Hold(KeyCode.Mouse0, seconds);
+            TestGame.Hold(KeyCode.Mouse0, seconds);
         }
 
         private static void ClickSlot(int slot)
@@ -67,13 +59,13 @@ namespace Tests
         {
             var player = NewGame();
             var at = player.CachedTransform;
-            Hold(KeyCode.W, 1f);
+            TestGame.Hold(KeyCode.W, 1f);
             Assert.InRange(at.position.z, 28.5f, 29.5f);
             Input.SetKey(KeyCode.LeftShift, true);
-            Hold(KeyCode.W, 1f);
+            TestGame.Hold(KeyCode.W, 1f);
             Input.SetKey(KeyCode.LeftShift, false);
             Assert.InRange(at.position.z, 36.2f, 37.5f);
-            Hold(KeyCode.Space, 0.3f);
+            TestGame.Hold(KeyCode.Space, 0.3f);
             Assert.True(at.position.y > 1.8f);
             Drag(1300f, 0f, 500f);
             Assert.Equal(50f, player.PlayerMovementController.RotationY);
@@ -166,10 +158,10 @@ namespace Tests
             var oxygen = Hud.LifeStats.OxygenLevelView;
             Drag(1300f, 640f, 0f);
             Input.SetKey(KeyCode.LeftShift, true);
-            Hold(KeyCode.W, 18f);
+            TestGame.Hold(KeyCode.W, 18f);
             Assert.True(player.PlayerMovementController.InWaterMode);
             Drag(1300f, 0f, -300f);
-            Hold(KeyCode.W, 2f);
+            TestGame.Hold(KeyCode.W, 2f);
             var o2 = stats.O2Level.CurrentValue;
             Engine.Run(5f);
             Assert.Equal(o2 - 20f, stats.O2Level.CurrentValue, 0);
@@ -178,7 +170,7 @@ namespace Tests
             Assert.True(stats.Health.CurrentValue < 100f);
 
             Drag(1300f, 0f, 600f);
-            Hold(KeyCode.W, 2f);
+            TestGame.Hold(KeyCode.W, 2f);
             o2 = stats.O2Level.CurrentValue;
             Engine.Run(2f);
             Assert.False(stats.IsUnderWater);
@@ -189,11 +181,11 @@ namespace Tests
         public void DeathScreenRespawnsForCoinsOrLoadsTheSave()
         {
             var player = NewGame();
-            Hold(KeyCode.W, 1f);
+            TestGame.Hold(KeyCode.W, 1f);
             TestGame.Click(Hud.OptionsButton);
             TestGame.Click(Find<UiIngameOptionsView>().SaveButton);
             TestGame.Click(Find<UiConfirmDialogView>().YesButton);
-            Hold(KeyCode.W, 1f);
+            TestGame.Hold(KeyCode.W, 1f);
             player.MakeDamage(150f);
             var dead = Find<UiDeadView>();
             TestGame.Click(dead.RespawnNowButton);
@@ -218,7 +210,7 @@ namespace Tests
             var player = NewGame();
             for (int i = 0; i < 2; i++)
             {
-                Hold(KeyCode.W, 2f);
+                TestGame.Hold(KeyCode.W, 2f);
                 TestGame.Click(Hud.OptionsButton);
                 TestGame.Click(Find<UiIngameOptionsView>().RespawnButton);
             }
@@ -237,7 +229,7 @@ namespace Tests
             for (int coins = 0; coins <= 100; coins += 100)
             {
                 _game.GameMoney.WriteMoney(coins, coins);
-                Hold(KeyCode.E);
+                TestGame.Hold(KeyCode.E);
                 var bed = Find<UiSleepOnBedView>();
                 bed.ScrollBar.value = 0.5f;
                 Assert.Equal("6/12 60", bed.HourLabel.text + " " + bed.PriceLabel.text);
@@ -249,7 +241,7 @@ namespace Tests
             Assert.Equal(40, _game.GameMoney.GetMoneyAmount());
             Assert.Equal(100f, player.PlayerStatsController.Energy.CurrentValue);
 
-            Hold(KeyCode.E);
+            TestGame.Hold(KeyCode.E);
             TestGame.Click(Find<UiSleepOnBedView>().SleepButton);
             Assert.NotEmpty(_game.GameServerApi.User.SaveData);
             TestGame.Until(() => Find<UiMainMenuScreenView>());
@@ -289,13 +281,13 @@ namespace Tests
             var player = NewGame();
             var aim = Hud.ModeButtons.AutoAimButton;
             ClickSlot(0);
-            Hold(KeyCode.E);
+            TestGame.Hold(KeyCode.E);
             var swing = Assert.IsType<MeleeAttack>(player.CurrentPlayerAction);
-            Hold(KeyCode.E);
+            TestGame.Hold(KeyCode.E);
             Assert.Same(swing, player.CurrentPlayerAction);
             Engine.Run(1f);
             player.LockMovement(true);
-            Hold(KeyCode.E);
+            TestGame.Hold(KeyCode.E);
             TestGame.Click(aim);
             Assert.Null(player.CurrentPlayerAction);
             Assert.False(player.WorldInteractionController.AutoAimMode);

@@ -15,14 +15,6 @@ namespace Tests
     [Collection("Engine")]
     public class SaveTests
     {
-        private static void Use()
-        {
-            Input.SetKey(KeyCode.E, true);
-            Engine.Tick(TestGame.Frame);
-            Input.SetKey(KeyCode.E, false);
-            Engine.Tick(TestGame.Frame);
-        }
-
         /// <summary>
         /// Strafes right until the player stands at x.
         /// </summary>
@@ -62,7 +54,7 @@ namespace Tests
         private static DoorWithCodeDialogView EnterBunkerCode(GameManager game, string code)
         {
             StrafeRightTo(game, 44f);
-            Use();
+            TestGame.Press(KeyCode.E);
             var dialog = Object.FindObjectOfType<DoorWithCodeDialogView>();
             foreach (char symbol in code)
             {
@@ -133,7 +125,7 @@ namespace Tests
             DrinkWater(game);
             StrafeRightTo(game, 48f);
             var start = game.LevelManager.Player.CachedTransform.position;
-            Use();
+            TestGame.Press(KeyCode.E);
             var map = Object.FindObjectOfType<WorldMapDialogView>();
 
             TestGame.Click(map.MainIsland);
@@ -147,7 +139,7 @@ namespace Tests
             Assert.Equal(new Vector3(20f, 1f, 20f), player.CachedTransform.position);
             Assert.Equal(4, Amount(player, "water_bottle"));
 
-            Use();
+            TestGame.Press(KeyCode.E);
             TestGame.Click(Object.FindObjectOfType<WorldMapDialogView>().MainIsland);
             player = UntilNewPlayer(game);
             Assert.Equal("MainIsland", SceneManager.GetActiveScene().name);
@@ -171,7 +163,7 @@ namespace Tests
             Assert.Equal("OihBunkerScene", SceneManager.GetActiveScene().name);
             Assert.Equal(5, Amount(player, "water_bottle"));
 
-            Use();
+            TestGame.Press(KeyCode.E);
             TestGame.Click(Object.FindObjectOfType<DoorWithCodeDialogView>().EnterButton);
             player = UntilNewPlayer(game);
             Assert.Equal("MainIsland", SceneManager.GetActiveScene().name);

@@ -17,14 +17,6 @@ namespace Tests
     [Collection("Engine")]
     public class StationTests
     {
-        private static void Press(KeyCode key)
-        {
-            Input.SetKey(key, true);
-            Engine.Tick(TestGame.Frame);
-            Input.SetKey(key, false);
-            Engine.Tick(TestGame.Frame);
-        }
-
         private static PlayerViewController StandBefore(GameManager game, Component station)
         {
             var player = game.LevelManager.Player;
@@ -36,7 +28,7 @@ namespace Tests
         private static UiPlayerPanelView Open(GameManager game, Component station)
         {
             var player = StandBefore(game, station);
-            Press(KeyCode.E);
+            TestGame.Press(KeyCode.E);
             return player.PlayerUiController.GameScreenView.PlayerPanel;
         }
 
@@ -193,12 +185,12 @@ namespace Tests
             var game = TestGame.StartNewGame();
             var crate = GameObject.Find("Crate").GetComponent<SimpleMoveableHitable>();
             var player = StandBefore(game, crate);
-            Press(KeyCode.F);
+            TestGame.Press(KeyCode.F);
             Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
             Input.SetKey(KeyCode.A, true);
             Engine.Run(1f);
             Input.SetKey(KeyCode.A, false);
-            Press(KeyCode.F);
+            TestGame.Press(KeyCode.F);
             Assert.Null(crate.transform.parent);
             Assert.InRange(crate.transform.position.x, 31f, 34f);
             Assert.Equal(0.5f, crate.transform.position.y, 3);

@@ -106,6 +106,25 @@ namespace Tests
             throw new TimeoutException("Not found: " + typeof(T).Name);
         }
 
+        /// <summary>
+        /// Holds the key down for the span of game time, then lets it go for a frame.
+        /// </summary>
+        public static void Hold(KeyCode key, float seconds = Frame)
+        {
+            Input.SetKey(key, true);
+            Engine.Run(seconds);
+            Input.SetKey(key, false);
+            Engine.Tick(Frame);
+        }
+
+        public static void Press(KeyCode key, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Hold(key);
+            }
+        }
+
         public static void Click(GameObject button)
         {
             UIEventListener.Get(button).onClick(button);
