@@ -9,6 +9,7 @@ using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Controllers.Map;
 using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Models.PlayerItems;
 using Assets.Scripts.Models.PlayerItems.HandsControllers;
 using Assets.Scripts.Models.ResourceProducerModels;
@@ -19,6 +20,7 @@ using Assets.Scripts.UI.GameUi.Electricity;
 using Assets.Scripts.UI.GameUi.GameInventory;
 using Assets.Scripts.UI.GameUi.HUD;
 using Assets.Scripts.UI.GameUi.Recipes;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs;
 using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
@@ -37,8 +39,27 @@ namespace Host
     /// </summary>
     public static class Prefabs
     {
+        /// <summary>
+        /// The pages of the help browser, blank placeholders named after their keys.
+        /// </summary>
+        private static readonly string[] HelpPages =
+        {
+            "resource_mining-stone", "resource_mining-wood", "resource_mining-meat", "resource_mining-cloth", "resource_mining-ore",
+            "resource_mining-water", "hunt-common", "hunt-paw_button", "resource_conversion-campfire", "resource_conversion-furnace",
+            "resource_conversion-well", "building-foundation", "building-walls", "building-floor", "building-destroy_elements",
+            "interaction-common", "interaction-interior", "car-common", "car-gasoline", "car-parts", "weapons-knife", "weapons-ax",
+            "weapons-crowbar", "weapons-bow", "weapons-pistol", "weapons-rifle"
+        };
+
         public static void Register()
         {
+            Engine.RegisterPrefab("GameHelpDialogView", root => Dialog<UiGameHelpView>(root).ButtonPrefab = Button(root.transform, "HelpButton"));
+            foreach (var page in HelpPages)
+            {
+                Engine.RegisterPrefab("help_" + page, root => { });
+            }
+            Engine.RegisterPrefab("ErrorsLogPanel", root => Dialog<UiIngameErrorsView>(root));
+            Engine.RegisterPrefab(OihCarController.ConditionDialog, root => Dialog<CarConditionDialogView>(root));
             Engine.RegisterPrefab("MainMenuScreen", root => root.AddComponent<UiMainMenuScreenView>());
             Engine.RegisterPrefab("ConfirmDialogView", root => Dialog<UiConfirmDialogView>(root));
             Engine.RegisterPrefab("WarningDialog", root => Dialog<UiWarningDialogView>(root));

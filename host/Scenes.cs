@@ -13,6 +13,7 @@ using Assets.Scripts.Controllers.World.Boats;
 using Assets.Scripts.Controllers.World.Loot;
 using Assets.Scripts.Controllers.World.ResourceMining.MiningTrees;
 using Assets.Scripts.Controllers.World.Spawn;
+using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Controllers.World.Underwater;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Models;
@@ -66,7 +67,7 @@ namespace Host
         /// <summary>
         /// The island: the respawn point, a bed beside it, the loot rocket's zone, the ground above
         /// the deep sea floor (the terrain) and the objects the world managers look up; the
-        /// stations stand in a row behind the spawn.
+        /// stations stand in a row behind the spawn, the car and a workbench to its left.
         /// </summary>
         private static void MainIsland()
         {
@@ -114,6 +115,8 @@ namespace Host
             pond.size = new Vector3(5f, 5f, 6f);
             WorldObjects();
             Electricity();
+            Interactive<OihCarController>("Car", new Vector3(20f, 1f, 25f));
+            Interactive<WorkbenchController>("Workbench", new Vector3(28f, 1f, 25f));
         }
 
         /// <summary>

@@ -161,6 +161,8 @@ namespace Tests
             Engine.Run(1.6f);
             Assert.Equal(8, pistol.AmmoAmount);
             Assert.Equal(2, Inventory.GetAmountResourceByName("pistol_ammo"));
+            Assert.Equal("HUD_Weapon", _screen.ScreenMode);
+            Assert.Equal("8/2", _screen.WeaponHud.AmmoWidget.AmmoLabel.text);
             TestGame.Press(KeyCode.E, 3);
             Assert.Equal(5, pistol.AmmoAmount);
             TestGame.Press(KeyCode.Q);
@@ -280,6 +282,9 @@ namespace Tests
             var note = Object.FindObjectOfType<UiNoteDialogView>();
             Assert.Equal("note_1-title", note.TitleLabel.text);
             Assert.Equal("note_1-text", note.SubtitleLabel.text);
+            TestGame.Click(note.CloseWindowButton);
+            Engine.Run(0.5f);
+            Assert.True(note == null);
             Select(3);
             Select(3);
 

@@ -17,17 +17,9 @@ namespace Tests
     [Collection("Engine")]
     public class StationTests
     {
-        private static PlayerViewController StandBefore(GameManager game, Component station)
-        {
-            var player = game.LevelManager.Player;
-            player.CachedTransform.position = station.transform.position - new Vector3(0f, 0f, 2f);
-            player.PlayerMovementController.ResetPrevPosition();
-            return player;
-        }
-
         private static UiPlayerPanelView Open(GameManager game, Component station)
         {
-            var player = StandBefore(game, station);
+            var player = TestGame.StandBefore(game, station);
             TestGame.Press(KeyCode.E);
             return player.PlayerUiController.GameScreenView.PlayerPanel;
         }
@@ -184,7 +176,7 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var crate = GameObject.Find("Crate").GetComponent<SimpleMoveableHitable>();
-            var player = StandBefore(game, crate);
+            var player = TestGame.StandBefore(game, crate);
             TestGame.Press(KeyCode.F);
             Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
             Input.SetKey(KeyCode.A, true);

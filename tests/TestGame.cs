@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
@@ -104,6 +105,17 @@ namespace Tests
                 Engine.Tick(Frame);
             }
             throw new TimeoutException("Not found: " + typeof(T).Name);
+        }
+
+        /// <summary>
+        /// Puts the player 2 m before the object, facing it along +z as the player starts.
+        /// </summary>
+        public static PlayerViewController StandBefore(GameManager game, Component target)
+        {
+            var player = game.LevelManager.Player;
+            player.CachedTransform.position = target.transform.position - new Vector3(0f, 0f, 2f);
+            player.PlayerMovementController.ResetPrevPosition();
+            return player;
         }
 
         /// <summary>

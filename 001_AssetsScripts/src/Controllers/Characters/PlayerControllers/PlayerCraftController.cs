@@ -5,14 +5,16 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 {
     /// <summary>
     /// Tracks the workbenches the player stands at; the last one reached is the one crafting
-    /// uses.
+    /// uses. The craft HUD's workbench marker shows while there is one.
     /// </summary>
     public class PlayerCraftController
     {
         private readonly List<WorkbenchController> _workbenches = new List<WorkbenchController>();
+        private readonly PlayerViewController _player;
 
         public PlayerCraftController(GameManager gameManager)
         {
+            _player = gameManager.LevelManager.Player;
         }
 
         public WorkbenchController CurrentWorkbench { get; private set; }
@@ -44,6 +46,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         private void RefreshCurrentWorkbench()
         {
             CurrentWorkbench = _workbenches.Count > 0 ? _workbenches[_workbenches.Count - 1] : null;
+            _player.PlayerUiController.GameScreenView.CraftHud.WorkbenchMarker.SetActive(CurrentWorkbench != null);
         }
     }
 }

@@ -1,16 +1,19 @@
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Models.Interactive.Interfaces;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.World.Technics
 {
     /// <summary>
-    /// A drivable car. Using it seats the player; while driven, throttle and steering from the
-    /// car controls move it, and the distance driven burns gas. With an empty tank it only rolls
-    /// to a stop.
+    /// A drivable car. Using it seats the player; a long tap shows its condition. While driven,
+    /// throttle and steering from the car controls move it, and the distance driven burns gas.
+    /// With an empty tank it only rolls to a stop.
     /// </summary>
-    public class OihCarController : MonoBehaviour, IBaseInteractive
+    public class OihCarController : MonoBehaviour, IBaseInteractive, ILongTapInteractive
     {
+        public const string ConditionDialog = "CarConditionDialogView";
+
         public GameObject CarHeadlightGo;
         public Transform DriverPlace;
         public float MaxGasLevel = 60f;
@@ -39,6 +42,12 @@ namespace Assets.Scripts.Controllers.World.Technics
             var player = pvc != null ? pvc : _gameManager.LevelManager.Player;
             player.WorldInteractionController.EnterCar(this);
             return true;
+        }
+
+        public void ByLongTapUse()
+        {
+            var dialog = (CarConditionDialogView)_gameManager.DisplayManager.ShowDialogView(ConditionDialog);
+            dialog.Refresh(this);
         }
 
         /// <summary>

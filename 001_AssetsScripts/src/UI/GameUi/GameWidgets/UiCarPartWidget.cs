@@ -10,7 +10,7 @@ namespace Assets.Scripts.UI.GameUi.GameWidgets
     {
         public UILabel NameLabel;
         public UILabel ConditionLabel;
-        public UIBasicSprite ConditionSprite;
+        public UISprite ConditionSprite;
 
         public void RefreshCarData(OihCarController carController, CarPartType partType)
         {
