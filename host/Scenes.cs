@@ -144,9 +144,7 @@ namespace Host
 
         private static T Part<T>(string name, int place) where T : Component
         {
-            var part = Add<T>(null, name);
-            part.transform.position = new Vector3(60f + 3f * place, 1f, 60f);
-            part.gameObject.AddComponent<BoxCollider>();
+            var part = Interactive<T>(name, new Vector3(60f + 3f * place, 1f, 60f));
             part.gameObject.AddComponent<GlobalIDComponent>().WorldId = name;
             return part;
         }
@@ -167,9 +165,7 @@ namespace Host
         /// </summary>
         private static T Station<T>(string name, float x) where T : Component
         {
-            var station = Add<T>(null, name);
-            station.transform.position = new Vector3(x, 1f, 10f);
-            station.gameObject.AddComponent<BoxCollider>();
+            var station = Interactive<T>(name, new Vector3(x, 1f, 10f));
             station.gameObject.AddComponent<Rigidbody>();
             return station;
         }
@@ -194,15 +190,17 @@ namespace Host
         /// </summary>
         private static void WorldObjects()
         {
-            Place(Add<BaseBuilding>(null, "house"), 60f);
+            Interactive<BaseBuilding>("house", new Vector3(60f, 1f, 25f));
             var loot = Add<LootPoint>(null, "LootPoint");
             loot.GetComponent<GlobalIDComponent>().WorldId = "loot_point";
-            var box = Place(Add<LootInventoryBox>(loot.gameObject, "Box"), 64f);
+            var box = Interactive<LootInventoryBox>("Box", new Vector3(64f, 1f, 25f), loot.gameObject);
             box.RewardItemNames = new List<string> { "wood", "stone" };
             box.RewardItemAmounts = new List<int> { 5, 3 };
-            Door(Add<DoorWithCode>(null, "CodeDoor"), 68f, "1234");
+            var door = Interactive<DoorWithCode>("CodeDoor", new Vector3(68f, 1f, 25f));
+            door.Password = "1234";
+            door.GetComponent<GlobalIDComponent>().WorldId = door.name;
 
-            var foundation = Place(Add<ConstructionObject>(null, "ElevatorFoundation"), 80f);
+            var foundation = Interactive<ConstructionObject>("ElevatorFoundation", new Vector3(80f, 1f, 25f));
             foundation.gameObject.AddComponent<GlobalIDComponent>().WorldId = foundation.name;
             var floor = foundation;
             for (int i = 1; i <= 2; i++)
@@ -229,20 +227,6 @@ namespace Host
             var npcs = Add<HumanNpcSpawnZone>(null, "NpcZone");
             Corners(npcs.gameObject.AddComponent<TriangulateZoneApi>(), new Vector3(520f, 1f, 0f), new Vector3(670f, 1f, 0f), new Vector3(670f, 1f, 100f), new Vector3(520f, 1f, 100f));
             npcs.Npc = Add<SimpleNpc>(null, "Npc");
-        }
-
-        private static T Place<T>(T component, float x) where T : Component
-        {
-            component.transform.position = new Vector3(x, 1f, 25f);
-            component.gameObject.AddComponent<BoxCollider>();
-            return component;
-        }
-
-        private static DoorWithCode Door(DoorWithCode door, float x, string password)
-        {
-            Place(door, x).Password = password;
-            door.GetComponent<GlobalIDComponent>().WorldId = door.name;
-            return door;
         }
 
         /// <summary>
@@ -275,9 +259,9 @@ namespace Host
         /// <summary>
         /// An object the player uses when its box is in front of the camera.
         /// </summary>
-        private static T Interactive<T>(string name, Vector3 position) where T : Component
+        private static T Interactive<T>(string name, Vector3 position, GameObject parent = null) where T : Component
         {
-            var interactive = Add<T>(null, name);
+            var interactive = Add<T>(parent, name);
             interactive.gameObject.AddComponent<BoxCollider>();
             interactive.transform.position = position;
             return interactive;
