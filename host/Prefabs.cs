@@ -81,7 +81,7 @@ namespace Host
                 root.AddComponent<UIDragScrollView>();
             });
             Engine.RegisterPrefab("NoteDialogView", root => Dialog<UiNoteDialogView>(root));
-            foreach (var inHand in new[] { "Knife", "Axe", "Spear", "Torch" })
+            foreach (var inHand in new[] { "Knife", "Hammer", "Axe", "Spear", "Torch", "Bow", "FishingRod" })
             {
                 Engine.RegisterPrefab(inHand, root => { });
             }
@@ -90,7 +90,15 @@ namespace Host
                 Engine.RegisterPrefab(gun, root => root.AddComponent<GunController>());
             }
             Engine.RegisterPrefab("Rocket", Rocket);
-            Engine.RegisterPrefab("WoodenBoxTemplate", root => root.AddComponent<GroundPlacementRuntimePlaceSelector>());
+            foreach (var template in new[] { "WoodenBoxTemplate", "BedTemplate", "FireplaceTemplate", "FurnaceTemplate", "OvenTemplate", "RepairBenchTemplate", "GardenBedTemplate" })
+            {
+                Engine.RegisterPrefab(template, root => root.AddComponent<GroundPlacementRuntimePlaceSelector>());
+            }
+            Engine.RegisterPrefab("Bed", root => Station<BedInteractive>(root));
+            Engine.RegisterPrefab("Fireplace", root => Station<FireplaceInteractive>(root).StrengthPoints = 100f);
+            Engine.RegisterPrefab("Furnace", root => Station<FurnaceInteractive>(root).StrengthPoints = 100f);
+            Engine.RegisterPrefab("Oven", root => Station<OvenInteractive>(root).StrengthPoints = 100f);
+            Engine.RegisterPrefab("RepairBench", root => Station<RepairbenchController>(root).StrengthPoints = 100f);
             Engine.RegisterPrefab("WoodenBox", WoodenBox);
             Engine.RegisterPrefab("WorldMapPanel", root => Dialog<WorldMapDialogView>(root));
             Engine.RegisterPrefab("IngameLoadSaveView", root => Dialog<UiIngameLoadSaveView>(root));
@@ -171,6 +179,16 @@ namespace Host
             root.AddComponent<RocketController>();
             root.AddComponent<ExplosiveObject>();
             root.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
+        }
+
+        /// <summary>
+        /// A built station with the box the player aims at and the body carrying toggles.
+        /// </summary>
+        private static T Station<T>(GameObject root) where T : Component
+        {
+            root.AddComponent<BoxCollider>();
+            root.AddComponent<Rigidbody>();
+            return root.AddComponent<T>();
         }
 
         /// <summary>

@@ -194,8 +194,8 @@ namespace Host
             var loot = Add<LootPoint>(null, "LootPoint");
             loot.GetComponent<GlobalIDComponent>().WorldId = "loot_point";
             var box = Interactive<LootInventoryBox>("Box", new Vector3(64f, 1f, 25f), loot.gameObject);
-            box.RewardItemNames = new List<string> { "wood", "stone" };
-            box.RewardItemAmounts = new List<int> { 5, 3 };
+            box.RewardItemNames = new List<string> { "wood", "stone", "iron_ore", "note_1" };
+            box.RewardItemAmounts = new List<int> { 5, 3, 2, 1 };
             var door = Interactive<DoorWithCode>("CodeDoor", new Vector3(68f, 1f, 25f));
             door.Password = "1234";
             door.GetComponent<GlobalIDComponent>().WorldId = door.name;

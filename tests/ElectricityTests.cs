@@ -150,13 +150,14 @@ namespace Tests
             GameManager game;
             var ecuDialog = PowerUp(out game);
             var oven = Find<ElectricOvenInteractive>();
-            oven.SourceInventory.Add(ItemHolderFactory.GetItem("raw_sea_bream", 2));
+            TestGame.Fish(game);
             Use(game, oven);
-            var panel = game.LevelManager.Player.PlayerUiController.GameScreenView.PlayerPanel.ElectricOvenPanel;
+            var playerPanel = game.LevelManager.Player.PlayerUiController.GameScreenView.PlayerPanel;
+            var panel = playerPanel.ElectricOvenPanel;
+            TestGame.Move(playerPanel.BagInventorySlotsPanel, "raw_sea_bream");
             TestGame.Click(panel.StartButton);
             Assert.Equal(new[] { "ui-power_on", "item-cooked_sea_bream" }, new[] { panel.PowerLabel.text, panel.StatusLabel.text });
-            Engine.Run(121f);
-            Assert.Equal(1, oven.DestinationInventory.GetAmountResourceByName("cooked_sea_bream"));
+            Engine.Run(60f);
 
             TestGame.Click(ecuDialog.PowerButton);
             float progress = oven.GetWorkStatus().CurrentResourceConversionTime;
@@ -164,8 +165,9 @@ namespace Tests
             Assert.Equal(progress, oven.GetWorkStatus().CurrentResourceConversionTime);
             Assert.Equal("ui-power_off", panel.PowerLabel.text);
             TestGame.Click(ecuDialog.PowerButton);
-            Engine.Run(120f);
-            Assert.Equal(2, oven.DestinationInventory.GetAmountResourceByName("cooked_sea_bream"));
+            Engine.Run(61f);
+            TestGame.Move(panel.DestinationSlots, "cooked_sea_bream");
+            Assert.Equal(1, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("cooked_sea_bream"));
             Assert.Empty(game.DataManager.GameErrors);
         }
 

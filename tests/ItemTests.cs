@@ -4,6 +4,7 @@ using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.DropableItems;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
@@ -29,18 +30,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// A new game; the items given join the knife and the water in the quick slots, one each
-        /// (a repeated item stacks).
+        /// A new game; the items given are bought, one each (a repeated item stacks), and moved
+        /// from the bag to join the knife and the water in the quick slots.
         /// </summary>
         private void StartWith(params string[] quickItems)
         {
             _game = TestGame.StartNewGame();
             _player = _game.LevelManager.Player;
             _screen = (UiGameScreenView)_game.DisplayManager.CurrentScreen;
-            foreach (var item in quickItems)
-            {
-                Inventory.QuickSlots.Add(ItemHolderFactory.GetItem(item, 1));
-            }
+            TestGame.Buy(_game, quickItems);
+            TestGame.ToQuickSlots(_game, quickItems.Distinct().ToArray());
         }
 
         private void Select(int slot)
@@ -150,8 +149,7 @@ namespace Tests
         public void GunsReloadFromTheAmmoAndShootOneRoundAShot()
         {
             StartWith("pistol", "rifle");
-            Inventory.AddItem(ItemHolderFactory.GetItem("pistol_ammo", 10));
-            Inventory.AddItem(ItemHolderFactory.GetItem("rifle_ammo", 7));
+            TestGame.Buy(_game, Enumerable.Repeat("pistol_ammo", 10).Concat(Enumerable.Repeat("rifle_ammo", 7)).ToArray());
             Select(2);
             var pistol = (FireWeaponItemHolder)Hands.SelectedItem;
 
@@ -184,7 +182,7 @@ namespace Tests
         public void ARocketFliesExplodesOnImpactBreaksWhatIsNearAndGoesBackToThePool()
         {
             StartWith("wooden_box", "rocket_launcher");
-            Inventory.AddItem(ItemHolderFactory.GetItem("rocket", 2));
+            TestGame.Buy(_game, "rocket", "rocket");
             Select(2);
             TestGame.Press(KeyCode.E);
             var box = GameObject.Find("WoodenBox(Clone)").GetComponent<SimpleMoveableHitable>();
@@ -276,19 +274,22 @@ namespace Tests
         [Fact]
         public void ANoteIsReadAndABlueprintIsLearnedOnce()
         {
-            StartWith("note_1", "blueprint_oven", "blueprint_oven");
+            StartWith("blueprint_oven", "blueprint_oven");
+            TestGame.StandBefore(_game, Object.FindObjectOfType<LootInventoryBox>());
+            TestGame.Press(KeyCode.E);
+            TestGame.ToQuickSlots(_game, "note_1");
 
-            Select(2);
+            Select(3);
             var note = Object.FindObjectOfType<UiNoteDialogView>();
             Assert.Equal("note_1-title", note.TitleLabel.text);
             Assert.Equal("note_1-text", note.SubtitleLabel.text);
             TestGame.Click(note.CloseWindowButton);
             Engine.Run(0.5f);
             Assert.True(note == null);
-            Select(3);
-            Select(3);
+            Select(2);
+            Select(2);
 
-            Assert.Equal(1, Inventory.QuickSlots.Slots[3].PlacedItem.Amount);
+            Assert.Equal(1, Inventory.QuickSlots.Slots[2].PlacedItem.Amount);
             Assert.Equal(new[] { "oven" }, _player.PlayerStatsController.BlueprintsData.LearnedBlueprints);
             Assert.Equal("item-oven\n", _screen.CraftPanel.LearnedItemsLabel.text);
         }

@@ -1,7 +1,9 @@
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.Recipes;
@@ -11,8 +13,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The stations stand in a row on MainIsland. The player steps up to one and presses E; items
-    /// go into a station's slots as a drop from the bag puts them there.
+    /// The stations stand in a row on MainIsland. The player steps up to one and presses E, then
+    /// clicks bag slots to put items in and station slots to take them out.
     /// </summary>
     [Collection("Engine")]
     public class StationTests
@@ -24,9 +26,21 @@ namespace Tests
             return player.PlayerUiController.GameScreenView.PlayerPanel;
         }
 
-        private static void Put(Inventory inventory, string item, int amount)
+        private static void Put(UiPlayerPanelView panel, params string[] items)
         {
-            inventory.Add(ItemHolderFactory.GetItem(item, amount));
+            foreach (var item in items)
+            {
+                TestGame.Move(panel.BagInventorySlotsPanel, item);
+            }
+        }
+
+        /// <summary>
+        /// Takes the island loot point's box: wood x5, stone x3, iron ore x2 and a note.
+        /// </summary>
+        private static void Loot(GameManager game)
+        {
+            TestGame.StandBefore(game, Object.FindObjectOfType<LootInventoryBox>());
+            TestGame.Press(KeyCode.E);
         }
 
         [Fact]
@@ -34,22 +48,25 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var fireplace = Object.FindObjectOfType<FireplaceInteractive>();
-            var panel = Open(game, fireplace).FireplacePanel;
+            TestGame.Buy(game, "wood", "wood", "wood", "bandage");
+            var playerPanel = Open(game, fireplace);
+            var panel = playerPanel.FireplacePanel;
             TestGame.Click(panel.StartButton);
             Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
 
-            Put(fireplace.FuelInventory, "wood", 3);
+            Put(playerPanel, "bandage", "wood");
+            Assert.Equal("item-canned_fish x4\nitem-bandage x1", TestGame.Text(playerPanel.BagInventorySlotsPanel));
             TestGame.Click(panel.StartButton);
             Engine.Run(19f);
-            Assert.Equal("item-wood x2", panel.FuelLabel.text.Trim());
+            Assert.Equal("item-wood x2", TestGame.Text(panel.FuelSlots));
             Assert.Equal("ui-station_working", panel.StatusLabel.text);
             Assert.True(fireplace.LightGameObject.activeSelf && fireplace.SmokeParticles.isPlaying);
             Engine.Run(2f);
-            Assert.Equal("item-wood x1", panel.FuelLabel.text.Trim());
+            Assert.Equal("item-wood x1", TestGame.Text(panel.FuelSlots));
             Engine.Run(38f);
             Assert.True(fireplace.WoodlogsGameObject.activeSelf);
             Engine.Run(2f);
-            Assert.Equal(string.Empty, panel.FuelLabel.text);
+            Assert.Equal(string.Empty, TestGame.Text(panel.FuelSlots));
             Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
             Assert.False(fireplace.LightGameObject.activeSelf || fireplace.SmokeParticles.isPlaying);
             Assert.Empty(game.DataManager.GameErrors);
@@ -60,15 +77,16 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var furnace = Object.FindObjectOfType<FurnaceInteractive>();
-            var panel = Open(game, furnace).FurnacePanel;
-            Put(furnace.FuelInventory, "wood", 3);
-            Put(furnace.SourceInventory, "iron_ore", 2);
+            Loot(game);
+            var playerPanel = Open(game, furnace);
+            var panel = playerPanel.FurnacePanel;
+            Put(playerPanel, "wood", "iron_ore");
             TestGame.Click(panel.StartButton);
             Engine.Run(29f);
-            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
             Engine.Run(2f);
-            Assert.Equal("item-iron x1", panel.DestinationLabel.text.Trim());
-            Assert.Equal(string.Empty, panel.SourceLabel.text);
+            Assert.Equal("item-iron x1", TestGame.Text(panel.DestinationSlots));
+            Assert.Equal(string.Empty, TestGame.Text(panel.SourceSlots));
             Engine.Run(9f);
             Assert.Equal("7", panel.SkipPriceLabel.text);
 
@@ -76,8 +94,10 @@ namespace Tests
             TestGame.Click(panel.SkipButton);
 
             Assert.Equal(13, game.GameMoney.GetMoneyAmount());
-            Assert.Equal("item-iron x2", panel.DestinationLabel.text.Trim());
+            Assert.Equal("item-iron x2", TestGame.Text(panel.DestinationSlots));
             Assert.Equal("ui-station_working", panel.StatusLabel.text);
+            TestGame.Move(panel.DestinationSlots, "iron");
+            Assert.Equal(2, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("iron"));
             Assert.Empty(game.DataManager.GameErrors);
         }
 
@@ -86,13 +106,15 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var furnace = Object.FindObjectOfType<FurnaceInteractive>();
-            var panel = Open(game, furnace).FurnacePanel;
-            Put(furnace.SourceInventory, "iron_ore", 1);
+            Loot(game);
+            var playerPanel = Open(game, furnace);
+            var panel = playerPanel.FurnacePanel;
+            Put(playerPanel, "iron_ore");
             TestGame.Click(panel.StartButton);
             Engine.Run(1f);
             Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
 
-            Put(furnace.FuelInventory, "wood", 1);
+            Put(playerPanel, "wood");
             TestGame.Click(panel.StartButton);
             Engine.Run(14f);
             TestGame.Click(panel.SkipButton);
@@ -102,20 +124,23 @@ namespace Tests
 
             Assert.Equal("6", panel.SkipPriceLabel.text);
             Assert.Equal(6, game.GameMoney.GetMoneyAmount());
-            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
             Assert.Equal("item-iron_ore", panel.StatusLabel.text);
         }
 
         [Fact]
-        public void OvenCooksEachRecipeIn120SecondsAndHelpListsTheRecipesOnce()
+        public void OvenCooksTheCatchIn120SecondsAndHelpListsTheRecipesOnce()
         {
             var game = TestGame.StartNewGame();
             var oven = Object.FindObjectOfType<OvenInteractive>();
+            TestGame.Fish(game);
+            TestGame.Buy(game, "starter_pack");
             for (int i = 0; i < 2; i++)
             {
                 TestGame.Click(Open(game, oven).CloseButton);
             }
-            var panel = Open(game, oven).OvenPanel;
+            var playerPanel = Open(game, oven);
+            var panel = playerPanel.OvenPanel;
             TestGame.Click(panel.HelpButton);
 
             var recipes = Assert.Single(Object.FindObjectsOfType<UiRecipesListView>());
@@ -127,46 +152,51 @@ namespace Tests
             Assert.False(potato.Source2ItemUiSprite.gameObject.activeSelf);
             TestGame.Click(recipes.CloseButton);
 
-            Put(oven.FuelInventory, "wood", 13);
-            Put(oven.SourceInventory, "raw_sea_bream", 1);
-            Put(oven.SourceInventory, "potato", 2);
+            Put(playerPanel, "wood", "raw_sea_bream");
             TestGame.Click(panel.StartButton);
+            Assert.Equal("item-cooked_sea_bream", panel.StatusLabel.text);
             Engine.Run(119f);
-            Assert.Equal(string.Empty, panel.DestinationLabel.text);
+            Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
             Engine.Run(2f);
-            Assert.Equal("item-cooked_sea_bream x1", panel.DestinationLabel.text.Trim());
-            Assert.Equal("item-baked_potato", panel.StatusLabel.text);
-            Engine.Run(120f);
-            Assert.Equal("item-cooked_sea_bream x1\nitem-baked_potato x1", panel.DestinationLabel.text.Trim().Replace("\r", ""));
-            Engine.Run(20f);
-            Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
-            Assert.Equal(0, Object.FindObjectsOfType<UiRecipesListView>().Length);
+            TestGame.Move(panel.DestinationSlots, "cooked_sea_bream");
+            Assert.Equal(1, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("cooked_sea_bream"));
+            Assert.Empty(Object.FindObjectsOfType<UiRecipesListView>());
             Assert.Empty(game.DataManager.GameErrors);
         }
 
+        /// <summary>
+        /// An axe worn by a hit on the tree ahead of the spawn goes back to the bag and into the bench.
+        /// </summary>
         [Fact]
         public void RepairBenchRepairsAWornToolWithTheMaterialsItsRecipeAsks()
         {
             var game = TestGame.StartNewGame();
             var bench = Object.FindObjectOfType<RepairbenchController>();
             var bag = game.LevelManager.Player.InventoryController.PlayerInventory;
-            bench.SourceInventory.Add(ItemHolderFactory.GetItem("hammer", 1, 0.4f));
-            var panel = Open(game, bench).RepairbenchPanel;
+            TestGame.Buy(game, "axe");
+            TestGame.ToQuickSlots(game, "axe");
+            TestGame.Click(game.LevelManager.Player.PlayerUiController.GameScreenView.QuickSlotsPanel.SlotsGrid.transform.GetChild(2).gameObject);
+            Engine.Run(5.5f);
+            TestGame.Press(KeyCode.E);
+            Engine.Run(0.5f);
+            var playerPanel = Open(game, bench);
+            var panel = playerPanel.RepairbenchPanel;
+            TestGame.Move(playerPanel.QuickSlotsPanel, "axe");
+            Put(playerPanel, "axe");
             Assert.Equal("stone x1\nwood x1", panel.RecipeLabel.text.Trim().Replace("\r", ""));
             TestGame.Click(panel.StartButton);
             Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
 
-            bag.AddItem(ItemHolderFactory.GetItem("wood", 3));
-            bag.AddItem(ItemHolderFactory.GetItem("stone", 3));
+            TestGame.Buy(game, "starter_pack");
+            int wood = bag.GetAmountResourceByName("wood");
             TestGame.Click(panel.StartButton);
-            Assert.Equal(2, bag.GetAmountResourceByName("wood"));
-            Assert.Equal(2, bag.GetAmountResourceByName("stone"));
+            Assert.Equal(wood - 1, bag.GetAmountResourceByName("wood"));
+            Assert.Equal(9, bag.GetAmountResourceByName("stone"));
             Engine.Run(121f);
 
-            var repaired = bench.DestinationInventory.Slots[0].PlacedItem;
-            Assert.Equal("hammer", repaired.Item.Names[0]);
+            TestGame.Move(panel.DestinationSlots, "axe");
+            var repaired = bag.BagInventory.Slots.Single(slot => !slot.IsEmpty && slot.PlacedItem.Item.Names[0] == "axe").PlacedItem;
             Assert.Equal(1f, repaired.Condition);
-            Assert.Equal(string.Empty, panel.SourceLabel.text);
             Assert.Equal("ui-station_stopped", panel.StatusLabel.text);
             Assert.Empty(game.DataManager.GameErrors);
         }

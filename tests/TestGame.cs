@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.GameInventory;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
+using Assets.Scripts.UI.ShopUi;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -135,6 +142,103 @@ namespace Tests
             {
                 Hold(key);
             }
+        }
+
+        /// <summary>
+        /// Buys the coins, then each item with coins in the shop that the money HUD opens.
+        /// </summary>
+        public static void Buy(GameManager game, params string[] items)
+        {
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            Click(screen.MoneyAmount.OpenShopButton);
+            var shop = UnityEngine.Object.FindObjectOfType<UiNewShopView>();
+            StandInStore.Pay("coins_large");
+            Click(UnityEngine.Object.FindObjectsOfType<ShopIapSlotController>().Single(s => s.NameLabel.text == "shop-coins_large").BuyButton.gameObject);
+            foreach (var item in items)
+            {
+                foreach (var category in new[] { shop.MainCategoryButton, shop.ConstructionCategoryButton, shop.HouseDecorCategoryButton, shop.BlueprintsCategoryButton })
+                {
+                    Click(category);
+                    var pages = UnityEngine.Object.FindObjectsOfType<UiSlideScreenView>().Single(v => v.gameObject.activeSelf);
+                    while (pages.PrevPageButton.activeSelf)
+                    {
+                        Click(pages.PrevPageButton);
+                    }
+                    var slot = UnityEngine.Object.FindObjectsOfType<ShopSlotController>().FirstOrDefault(s => s.SlotItem.Names[0] == item);
+                    while (slot == null && pages.NextPageButton.activeSelf)
+                    {
+                        Click(pages.NextPageButton);
+                        slot = UnityEngine.Object.FindObjectsOfType<ShopSlotController>().FirstOrDefault(s => s.SlotItem.Names[0] == item);
+                    }
+                    if (slot != null)
+                    {
+                        Click(slot.BuyButton);
+                        break;
+                    }
+                }
+            }
+            Click(shop.CloseWindowButton);
+            Engine.Run(0.5f);
+        }
+
+        /// <summary>
+        /// Clicks the slot of the panel that shows the item, and lets the panels redraw.
+        /// </summary>
+        public static void Move(UiInventorySlotsPanel slots, string item)
+        {
+            Click(Slots(slots).First(l => l.text.StartsWith(ItemBasePool.GetItem(item).LocalizedName + " x")).gameObject);
+            Engine.Tick(Frame);
+        }
+
+        private static IEnumerable<UILabel> Slots(UiInventorySlotsPanel slots)
+        {
+            var grid = slots.SlotsGrid.transform;
+            return Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).GetComponent<UILabel>()).Where(l => l.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The filled slots of the panel, a line each.
+        /// </summary>
+        public static string Text(UiInventorySlotsPanel slots)
+        {
+            return string.Join("\n", Slots(slots).Select(l => l.text).Where(t => t.Length > 0));
+        }
+
+        /// <summary>
+        /// Opens the player panel with the HUD's inventory button and moves each item's stack from
+        /// the bag into the quick slots.
+        /// </summary>
+        public static void ToQuickSlots(GameManager game, params string[] items)
+        {
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            Click(screen.ModeButtons.InventoryButton);
+            foreach (var item in items)
+            {
+                Move(screen.PlayerPanel.BagInventorySlotsPanel, item);
+            }
+            Click(screen.PlayerPanel.CloseButton);
+        }
+
+        /// <summary>
+        /// Buys a rod, takes it from the third quick slot, steps left over the pond, casts and
+        /// pulls on the bite.
+        /// </summary>
+        public static void Fish(GameManager game)
+        {
+            Buy(game, "fishing_rod");
+            ToQuickSlots(game, "fishing_rod");
+            Click(((UiGameScreenView)game.DisplayManager.CurrentScreen).QuickSlotsPanel.SlotsGrid.transform.GetChild(2).gameObject);
+            var rodHands = game.LevelManager.Player.PlayerEquipmentController.RodHands.HandsAnimation;
+            var fishes = game.LevelManager.FishSpawnController;
+            int count = fishes.FishSpawnCount;
+            Hold(KeyCode.A, 1f);
+            Press(KeyCode.E, 3);
+            Until(() => rodHands.IsPlaying("Custom") ? rodHands : null);
+            for (int i = 0; i < 60 && fishes.FishSpawnCount == count; i++)
+            {
+                Press(KeyCode.E);
+            }
+            Engine.Run(1.1f);
         }
 
         public static void Click(GameObject button)

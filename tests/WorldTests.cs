@@ -57,17 +57,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// Places a bed from the third quick slot, opens it, puts two seeds in and starts it.
+        /// Buys a bed and two seeds, places the bed from the third quick slot, opens it, puts the
+        /// seeds in and starts it.
         /// </summary>
         private static GardenBedController PlantPotato(GameManager game, UiGameScreenView screen)
         {
-            game.LevelManager.Player.InventoryController.PlayerInventory.QuickSlots.Add(ItemHolderFactory.GetItem("garden_bed", 1));
-            Engine.Tick(TestGame.Frame);
+            TestGame.Buy(game, "garden_bed", "potato_seeds", "potato_seeds");
+            TestGame.ToQuickSlots(game, "garden_bed");
             TestGame.Click(screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(2).gameObject);
             Use(game, null);
             var bed = Object.FindObjectOfType<GardenBedController>();
             Use(game, bed);
-            bed.SourceInventory.Add(ItemHolderFactory.GetItem("potato_seeds", 2));
+            TestGame.Move(screen.PlayerPanel.BagInventorySlotsPanel, "potato_seeds");
             TestGame.Click(screen.PlayerPanel.GardenBedPanel.StartButton);
             return bed;
         }
@@ -90,6 +91,7 @@ namespace Tests
             var bed = PlantPotato(game, screen);
             Assert.Equal("item-potato", screen.PlayerPanel.GardenBedPanel.StatusLabel.text);
 
+            game.GameMoney.WriteMoney(100, 100);
             TestGame.Click(screen.PlayerPanel.GardenBedPanel.SkipButton);
             Assert.Null(bed.DestinationInventory.Slots[0].PlacedItem);
             game.GameMoney.WriteMoney(500, 500);
@@ -109,7 +111,8 @@ namespace Tests
         public void PlantGrowsWithTheClockThroughItsStagesAndTheHarvestClearsTheBed()
         {
             var game = TestGame.StartNewGame();
-            var bed = PlantPotato(game, (UiGameScreenView)game.DisplayManager.CurrentScreen);
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            var bed = PlantPotato(game, screen);
             var plant = bed.PlantPlaces[0].transform.GetChild(0);
             Assert.Equal(0.1, plant.localScale.x, 0.01);
 
@@ -124,8 +127,9 @@ namespace Tests
             Assert.Equal(3, bed.DestinationInventory.GetAmountResourceByName("potato"));
             Assert.Equal(1, bed.DestinationInventory.GetAmountResourceByName("potato_seeds"));
 
-            bed.DestinationInventory.RemoveAmountResourceByName("potato", 3);
+            TestGame.Move(screen.PlayerPanel.GardenBedPanel.DestinationSlots, "potato");
             Engine.Tick(TestGame.Frame);
+            Assert.Equal(3, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("potato"));
             Assert.Null(bed.CurrentPlant);
             Assert.True(plant == null);
         }
@@ -169,7 +173,7 @@ namespace Tests
             Assert.Equal(3, inventory.GetAmountResourceByName("stone"));
 
             SaveExitAndContinue(game);
-            Assert.Equal(2, Object.FindObjectOfType<LootInventoryBox>().Inventory.GetFreeSlotsAmount());
+            Assert.Equal(4, Object.FindObjectOfType<LootInventoryBox>().Inventory.GetFreeSlotsAmount());
             Object.FindObjectOfType<LootPoint>()._lastOpenTime = DateTime.Now.AddMinutes(-121);
             SaveExitAndContinue(game);
             Use(game, Object.FindObjectOfType<LootInventoryBox>());

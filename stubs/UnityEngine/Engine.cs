@@ -467,7 +467,7 @@ namespace UnityEngine
         private static void FillBlankFields(List<GameObject> built)
         {
             List<GameObject> level = new List<GameObject>(built);
-            for (int depth = 0; depth < 3; depth++)
+            for (int depth = 0; depth < 4; depth++)
             {
                 List<GameObject> made = new List<GameObject>();
                 foreach (GameObject go in level)

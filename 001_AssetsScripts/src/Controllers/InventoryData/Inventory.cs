@@ -114,6 +114,21 @@ namespace Assets.Scripts.Controllers.InventoryData
             return true;
         }
 
+        /// <summary>
+        /// Hands the slot's stack to add and empties the slot. When add has no room (returns
+        /// false), the stack stays.
+        /// </summary>
+        public bool MoveSlot(InventorySlot slot, Func<ItemHolder, bool> add)
+        {
+            if (slot.IsEmpty || !add(slot.PlacedItem))
+            {
+                return false;
+            }
+            slot.PlacedItem = null;
+            Changed();
+            return true;
+        }
+
         public int GetFreeSlotsAmount()
         {
             int amount = 0;

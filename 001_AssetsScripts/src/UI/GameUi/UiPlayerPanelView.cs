@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.UI.GameUi.Farming;
 using Assets.Scripts.UI.GameUi.GameInventory;
@@ -9,11 +10,13 @@ namespace Assets.Scripts.UI.GameUi
 {
     /// <summary>
     /// The player's panel: bag and equipment, and beside them the panel of the station in use.
-    /// Station panels are found by their class name.
+    /// Station panels are found by their class name. A click on a bag slot moves its stack into the
+    /// open station, or without one into the quick slots; a click on a quick slot moves it back.
     /// </summary>
     public class UiPlayerPanelView : UiBasePanelView
     {
         public UiInventorySlotsPanel BagInventorySlotsPanel;
+        public UiInventorySlotsPanel QuickSlotsPanel;
         public UiEquipmentPanel EquipmentPanel;
         public FireplacePanel FireplacePanel;
         public FurnacePanel FurnacePanel;
@@ -26,9 +29,17 @@ namespace Assets.Scripts.UI.GameUi
         private Dictionary<string, UiItemConvertPanel> _convertPanels;
         private UiItemConvertPanel _currentConvertPanel;
 
+        private PlayerInventory Inventory
+        {
+            get { return GameManager.LevelManager.Player.InventoryController.PlayerInventory; }
+        }
+
         protected override void OnInitialize()
         {
             BagInventorySlotsPanel.Initialize(GameManager);
+            QuickSlotsPanel.Initialize(GameManager);
+            BagInventorySlotsPanel.SlotClicked += OnBagSlotClicked;
+            QuickSlotsPanel.SlotClicked += slot => Inventory.QuickSlots.MoveSlot(slot, Inventory.BagInventory.Add);
             EquipmentPanel.Initialize(GameManager);
             _convertPanels = new Dictionary<string, UiItemConvertPanel>();
             foreach (UiItemConvertPanel panel in new UiItemConvertPanel[] { FireplacePanel, FurnacePanel, OvenPanel, ElectricOvenPanel, RepairbenchPanel, GardenBedPanel })
@@ -59,15 +70,30 @@ namespace Assets.Scripts.UI.GameUi
 
         protected override void OnShow()
         {
-            BagInventorySlotsPanel.Refresh();
+            BagInventorySlotsPanel.Show(Inventory.BagInventory);
+            QuickSlotsPanel.Show(Inventory.QuickSlots);
         }
 
         public override void OnUpdate(float deltaTime)
         {
             base.OnUpdate(deltaTime);
+            BagInventorySlotsPanel.Refresh();
+            QuickSlotsPanel.Refresh();
             if (_currentConvertPanel != null)
             {
                 _currentConvertPanel.OnUpdate(deltaTime);
+            }
+        }
+
+        private void OnBagSlotClicked(InventorySlot slot)
+        {
+            if (_currentConvertPanel != null)
+            {
+                _currentConvertPanel.PutIn(Inventory.BagInventory, slot);
+            }
+            else
+            {
+                Inventory.BagInventory.MoveSlot(slot, Inventory.QuickSlots.Add);
             }
         }
 

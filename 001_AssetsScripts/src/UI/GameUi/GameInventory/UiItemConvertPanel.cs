@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive;
@@ -15,9 +14,9 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
     /// </summary>
     public class UiItemConvertPanel : UiBasePanelView
     {
-        public UILabel FuelLabel;
-        public UILabel SourceLabel;
-        public UILabel DestinationLabel;
+        public UiInventorySlotsPanel FuelSlots;
+        public UiInventorySlotsPanel SourceSlots;
+        public UiInventorySlotsPanel DestinationSlots;
         public UILabel StatusLabel;
         public UILabel SkipPriceLabel;
         public UISprite ProgressSprite;
@@ -40,6 +39,12 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
             UIEventListener.Get(StopButton).onClick += go => RunAction(startable => startable.StopAction());
             UIEventListener.Get(SkipButton).onClick += go => RunAction(startable => startable.SkipIteration());
             UIEventListener.Get(HelpButton).onClick += OnHelpClicked;
+            FuelSlots.Initialize(GameManager);
+            SourceSlots.Initialize(GameManager);
+            DestinationSlots.Initialize(GameManager);
+            FuelSlots.SlotClicked += slot => TakeOut(FuelInventory, slot);
+            SourceSlots.SlotClicked += slot => TakeOut(SourceInventory, slot);
+            DestinationSlots.SlotClicked += slot => TakeOut(DestinationInventory, slot);
         }
 
         public void SetInventories(Inventory fuel, Inventory source, Inventory destination)
@@ -47,9 +52,9 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
             FuelInventory = fuel;
             SourceInventory = source;
             DestinationInventory = destination;
-            FuelLabel.text = fuel != null ? Describe(fuel) : string.Empty;
-            SourceLabel.text = source != null ? Describe(source) : string.Empty;
-            DestinationLabel.text = destination != null ? Describe(destination) : string.Empty;
+            FuelSlots.Show(fuel);
+            SourceSlots.Show(source);
+            DestinationSlots.Show(destination);
         }
 
         /// <summary>
@@ -57,10 +62,28 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
         /// </summary>
         public virtual void Refresh()
         {
-            RefreshInventory(FuelInventory, FuelLabel);
-            RefreshInventory(SourceInventory, SourceLabel);
-            RefreshInventory(DestinationInventory, DestinationLabel);
+            FuelSlots.Refresh();
+            SourceSlots.Refresh();
+            DestinationSlots.Refresh();
             RefreshStatus();
+        }
+
+        /// <summary>
+        /// Moves a stack of the player's bag in: wood to the fuel where the station burns fuel,
+        /// anything else to the source. What doesn't fit stays in the bag.
+        /// </summary>
+        public void PutIn(Inventory bag, InventorySlot slot)
+        {
+            Inventory target = FuelInventory != null && slot.PlacedItem.Item.Names.Contains("wood") ? FuelInventory : SourceInventory;
+            if (target != null)
+            {
+                bag.MoveSlot(slot, target.Add);
+            }
+        }
+
+        private void TakeOut(Inventory inventory, InventorySlot slot)
+        {
+            inventory.MoveSlot(slot, GameManager.LevelManager.Player.InventoryController.PlayerInventory.AddItem);
         }
 
         public override void OnUpdate(float deltaTime)
@@ -79,33 +102,6 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
                 ? Mathf.Clamp01(status.CurrentResourceConversionTime / status.FullResourceConversionTime)
                 : 0f;
             SkipPriceLabel.text = status.SkipPrice.ToString();
-        }
-
-        private static void RefreshInventory(Inventory inventory, UILabel label)
-        {
-            if (inventory == null)
-            {
-                return;
-            }
-            inventory.ChangedAndNeedsRefresh = false;
-            label.text = Describe(inventory);
-        }
-
-        /// <summary>
-        /// One line per filled slot: the item's name and amount.
-        /// </summary>
-        public static string Describe(Inventory inventory)
-        {
-            var text = new StringBuilder();
-            foreach (InventorySlot slot in inventory.Slots)
-            {
-                ItemHolder holder = slot.PlacedItem;
-                if (holder != null)
-                {
-                    text.AppendLine(Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount);
-                }
-            }
-            return text.ToString();
         }
 
         private void RunAction(Action<IStartable> action)

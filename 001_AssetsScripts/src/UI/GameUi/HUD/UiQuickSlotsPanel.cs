@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.InventoryData;
-using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.UI.GameUi.GameInventory;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.GameUi.HUD
@@ -38,8 +38,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
             QuickSlots.ChangedAndNeedsRefresh = false;
             for (int i = 0; i < _slots.Count; i++)
             {
-                ItemHolder holder = QuickSlots.Slots[i].PlacedItem;
-                _slots[i].text = !QuickSlots.Slots[i].IsEmpty ? Localization.Get(holder.Item.LocalizedName) + " x" + holder.Amount : string.Empty;
+                _slots[i].text = UiInventorySlotsPanel.SlotText(QuickSlots.Slots[i]);
             }
         }
 
