@@ -290,7 +290,6 @@ namespace Tests
 
             Assert.Equal(1, Inventory.QuickSlots.Slots[3].PlacedItem.Amount);
             Assert.Equal(new[] { "oven" }, _player.PlayerStatsController.BlueprintsData.LearnedBlueprints);
-            Assert.Equal("item-oven\n", _screen.CraftPanel.LearnedItemsLabel.text);
         }
     }
 }

@@ -17,6 +17,10 @@ namespace Assets.Scripts.Models.Items
         /// </summary>
         public Dictionary<string, int> Recipe;
         /// <summary>
+        /// Seconds a craft of the item takes.
+        /// </summary>
+        public float CraftTime;
+        /// <summary>
         /// Price in coins; null when the item is not sold.
         /// </summary>
         public int? ShopPrice;
@@ -36,6 +40,7 @@ namespace Assets.Scripts.Models.Items
             LocalizedType = ItemJsonReader.GetString(json, "localized_type", null);
             Icon = ItemJsonReader.GetString(json, "icon", string.Empty);
             Recipe = ItemJsonReader.GetDictStringInt(json, "recipe") ?? new Dictionary<string, int>();
+            CraftTime = ItemJsonReader.GetFloat(json, "craft_time", 0f);
             if (json.HasField("shop_price"))
             {
                 ShopPrice = (int)json["shop_price"].n;
