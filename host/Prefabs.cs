@@ -6,6 +6,8 @@ using Assets.Scripts.Controllers.GiveawaySystem;
 using Assets.Scripts.Controllers.WeaponControllers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.Loot;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Controllers.Map;
 using Assets.Scripts.Controllers.World.Farming;
@@ -96,7 +98,7 @@ namespace Host
             Engine.RegisterPrefab("IngameLoadSaveView", root => Dialog<UiIngameLoadSaveView>(root));
             Engine.RegisterPrefab("GardenBed", GardenBed);
             Engine.RegisterPrefab("potato", root => { });
-            Engine.RegisterPrefab("LootRocket", root => root.AddComponent<LootRocketController>());
+            Engine.RegisterPrefab("LootRocket", LootRocket);
             Engine.RegisterPrefab("DoorWithCodeDialogView", DoorWithCodeDialog);
             for (int i = 1; i <= 4; i++)
             {
@@ -211,7 +213,21 @@ namespace Host
         }
 
         /// <summary>
-        /// The code dialog with its keypad keys, 0 to 9.
+        /// The rocket carries a loot point with its box, as the island's loot points are built.
+        /// </summary>
+        private static void LootRocket(GameObject root)
+        {
+            root.AddComponent<LootRocketController>();
+            root.AddComponent<LootPoint>();
+            var box = Add<LootInventoryBox>(root, "Box");
+            box.gameObject.AddComponent<BoxCollider>();
+            box.RewardItemNames = new List<string> { "pistol_ammo", "canned_food_fish" };
+            box.RewardItemAmounts = new List<int> { 20, 3 };
+        }
+
+        /// <summary>
+        /// The code dialog with its keypad keys, 0 to 9, and the delete key; each key's click
+        /// reaches the method its button carries in the prefab.
         /// </summary>
         private static void DoorWithCodeDialog(GameObject root)
         {
@@ -221,7 +237,9 @@ namespace Host
                 var key = Add<KeypadButton>(dialog.Root, "Key" + i);
                 key.View = dialog;
                 key.Symbol = (char)('0' + i);
+                UIEventListener.Get(key.gameObject).onClick += go => go.GetComponent<KeypadButton>().OnButtonPressed();
             }
+            UIEventListener.Get(Child(root, "DeleteKey")).onClick += go => go.transform.parent.GetComponent<DoorWithCodeDialogView>().DeleteLastSymbol();
         }
 
         private static GameObject Button(Component parent, string name)

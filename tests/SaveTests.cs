@@ -48,20 +48,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Strafes right to the bunker door, uses it and types the code. The keypad's buttons reach
-        /// the dialog through AddSymbol and KeypadPressed.
+        /// Strafes right to the bunker door, uses it and clicks the code's keys.
         /// </summary>
         private static DoorWithCodeDialogView EnterBunkerCode(GameManager game, string code)
         {
             StrafeRightTo(game, 44f);
             TestGame.Press(KeyCode.E);
-            var dialog = Object.FindObjectOfType<DoorWithCodeDialogView>();
-            foreach (char symbol in code)
-            {
-                dialog.AddSymbol(symbol);
-            }
-            dialog.KeypadPressed();
-            return dialog;
+            return TestGame.EnterCode(code);
         }
 
         private static int Amount(PlayerViewController player, string itemName)

@@ -1,8 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
+using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
+using Assets.Scripts.UI.GameUi;
+using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using UnityEngine;
@@ -36,6 +41,7 @@ namespace Tests
             }
             Engine.Reset();
             OihInAppController.m_StoreController = null;
+            ServerTimeManager.CurrentServerTime = null;
             UIRoot.list.Clear();
             Advertisement.StandInResult = ShowResult.Finished;
             Advertisement.StandInReady = true;
@@ -140,6 +146,36 @@ namespace Tests
         public static void Click(GameObject button)
         {
             UIEventListener.Get(button).onClick(button);
+        }
+
+        /// <summary>
+        /// Save and Exit from the pause menu, each confirmed, then Continue from the main menu.
+        /// </summary>
+        public static void SaveExitAndContinue(GameManager game)
+        {
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            foreach (var button in new Func<UiIngameOptionsView, GameObject>[] { view => view.SaveButton, view => view.ExitButton })
+            {
+                Click(screen.OptionsButton);
+                Click(button(UnityEngine.Object.FindObjectOfType<UiIngameOptionsView>()));
+                Click(UnityEngine.Object.FindObjectOfType<UiConfirmDialogView>().YesButton);
+                Engine.Run(1f);
+            }
+            Click(Until(() => UnityEngine.Object.FindObjectOfType<UiMainMenuScreenView>()).MenuButtonsPanel.ContinueGameButton);
+            Until(() => game.DisplayManager.CurrentScreen as UiGameScreenView);
+        }
+
+        /// <summary>
+        /// Clicks the keys of the open code dialog.
+        /// </summary>
+        public static DoorWithCodeDialogView EnterCode(string code)
+        {
+            var dialog = UnityEngine.Object.FindObjectOfType<DoorWithCodeDialogView>();
+            foreach (var symbol in code)
+            {
+                Click(UnityEngine.Object.FindObjectsOfType<KeypadButton>().First(key => key.View == dialog && key.Symbol == symbol).gameObject);
+            }
+            return dialog;
         }
     }
 }

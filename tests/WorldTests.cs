@@ -42,20 +42,6 @@ namespace Tests
             Engine.Tick(TestGame.Frame);
         }
 
-        private static void SaveExitAndContinue(GameManager game)
-        {
-            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
-            foreach (var button in new Func<UiIngameOptionsView, GameObject>[] { view => view.SaveButton, view => view.ExitButton })
-            {
-                TestGame.Click(screen.OptionsButton);
-                TestGame.Click(button(Object.FindObjectOfType<UiIngameOptionsView>()));
-                TestGame.Click(Object.FindObjectOfType<UiConfirmDialogView>().YesButton);
-                Engine.Run(1f);
-            }
-            TestGame.Click(TestGame.Until(() => Object.FindObjectOfType<UiMainMenuScreenView>()).MenuButtonsPanel.ContinueGameButton);
-            TestGame.Until(() => game.DisplayManager.CurrentScreen as UiGameScreenView);
-        }
-
         /// <summary>
         /// Places a bed from the third quick slot, opens it, puts two seeds in and starts it.
         /// </summary>
@@ -72,16 +58,6 @@ namespace Tests
             return bed;
         }
 
-        private static DoorWithCodeDialogView EnterCode(string code)
-        {
-            var dialog = Object.FindObjectOfType<DoorWithCodeDialogView>();
-            foreach (var symbol in code)
-            {
-                Object.FindObjectsOfType<KeypadButton>().First(key => key.View == dialog && key.Symbol == symbol).OnButtonPressed();
-            }
-            return dialog;
-        }
-
         [Fact]
         public void GardenBedIsPlacedPlantedSkippedForCoinsAndRestored()
         {
@@ -96,7 +72,7 @@ namespace Tests
             TestGame.Click(screen.PlayerPanel.GardenBedPanel.SkipButton);
             Assert.Equal(300, game.GameMoney.GetMoneyAmount());
 
-            SaveExitAndContinue(game);
+            TestGame.SaveExitAndContinue(game);
             bed = Object.FindObjectOfType<GardenBedController>();
             Assert.True(bed.IsGrowUpFinished);
             Assert.Equal(3, bed.DestinationInventory.GetAmountResourceByName("potato"));
@@ -168,10 +144,10 @@ namespace Tests
             Assert.Equal(5, inventory.GetAmountResourceByName("wood"));
             Assert.Equal(3, inventory.GetAmountResourceByName("stone"));
 
-            SaveExitAndContinue(game);
+            TestGame.SaveExitAndContinue(game);
             Assert.Equal(2, Object.FindObjectOfType<LootInventoryBox>().Inventory.GetFreeSlotsAmount());
             Object.FindObjectOfType<LootPoint>()._lastOpenTime = DateTime.Now.AddMinutes(-121);
-            SaveExitAndContinue(game);
+            TestGame.SaveExitAndContinue(game);
             Use(game, Object.FindObjectOfType<LootInventoryBox>());
             Assert.Equal(10, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("wood"));
         }
@@ -182,25 +158,27 @@ namespace Tests
             var game = TestGame.StartNewGame();
             var door = GameObject.Find("CodeDoor").GetComponent<DoorWithCode>();
             Use(game, door);
-            var dialog = EnterCode("12356");
+            var dialog = TestGame.EnterCode("12356");
             Assert.Equal("1235", dialog.PasscodeUiLabel.text);
             Assert.Equal(Color.red, dialog.PasscodeUiSprite.color);
             Assert.False(door.IsOpen);
+            TestGame.Click(GameObject.Find("DeleteKey"));
+            Assert.Equal("123", dialog.PasscodeUiLabel.text);
 
             TestGame.Click(dialog.CloseButton);
             Engine.Run(1f);
             Use(game, door);
-            Assert.Equal(Color.green, EnterCode("1234").PasscodeUiSprite.color);
-            SaveExitAndContinue(game);
+            Assert.Equal(Color.green, TestGame.EnterCode("1234").PasscodeUiSprite.color);
+            TestGame.SaveExitAndContinue(game);
             Assert.True(GameObject.Find("CodeDoor").GetComponent<DoorWithCode>().IsOpen);
         }
 
         [Fact]
-        public void BunkerAlarmCallsALootRocketThatLandsInTheZoneBackOnTheIsland()
+        public void BunkerAlarmCallsALootRocketThatLandsInTheZoneWithLootBackOnTheIsland()
         {
             var game = TestGame.StartNewGame();
             Use(game, Object.FindObjectOfType<BunkerDoor>());
-            TestGame.Click(EnterCode("1234").EnterButton);
+            TestGame.Click(TestGame.EnterCode("1234").EnterButton);
             Use(game, TestGame.Until(() => Object.FindObjectOfType<BunkerButtonController>()));
             Engine.Run(1f);
             Assert.Equal("OihBunkerScene", SceneManager.GetActiveScene().name);
@@ -214,6 +192,8 @@ namespace Tests
             Assert.True(rocket.Landed);
             Assert.InRange(landing.x, landing.z - 200f, 0f);
             Assert.InRange(landing.z, 100f, 200f);
+            Use(game, rocket.GetComponentInChildren<LootInventoryBox>());
+            Assert.Equal(20, game.LevelManager.Player.InventoryController.PlayerInventory.GetAmountResourceByName("pistol_ammo"));
             Assert.Empty(game.DataManager.GameErrors);
         }
 

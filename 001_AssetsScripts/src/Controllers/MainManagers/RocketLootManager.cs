@@ -1,4 +1,5 @@
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.Loot;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Models.Items.SpecialItems;
 using UnityEngine;
@@ -33,6 +34,7 @@ namespace Assets.Scripts.Controllers.MainManagers {
             // the zone.
             rocketObject.transform.position = new Vector3(-261.5f, 157.6f, 3760.94f);
 
+            rocketObject.GetComponent<LootPoint>().Init(_gameManager);
             var rocket = rocketObject.GetComponent<LootRocketController>();
             rocket.MoveTo(_triangulateZoneApi.GetRandomPointVector3());
         }
