@@ -7,6 +7,7 @@ using Assets.Scripts.Models.Interactive.Electricity.Base;
 using Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit;
 using Assets.Scripts.Models.SaveModels;
 using Assets.Scripts.UI.GameUi.Electricity;
+using Assets.Scripts.UI.GameUi.Recipes;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -150,9 +151,15 @@ namespace Tests
             GameManager game;
             var ecuDialog = PowerUp(out game);
             var oven = Find<ElectricOvenInteractive>();
+            var playerPanel = game.LevelManager.Player.PlayerUiController.GameScreenView.PlayerPanel;
+            Use(game, oven);
+            TestGame.Click(playerPanel.CloseButton);
+            Engine.Run(0.5f);
             oven.SourceInventory.Add(ItemHolderFactory.GetItem("raw_sea_bream", 2));
             Use(game, oven);
-            var panel = game.LevelManager.Player.PlayerUiController.GameScreenView.PlayerPanel.ElectricOvenPanel;
+            var panel = playerPanel.ElectricOvenPanel;
+            TestGame.Click(panel.HelpButton);
+            Assert.Single(Object.FindObjectsOfType<UiRecipesListView>());
             TestGame.Click(panel.StartButton);
             Assert.Equal(new[] { "ui-power_on", "item-cooked_sea_bream" }, new[] { panel.PowerLabel.text, panel.StatusLabel.text });
             Engine.Run(121f);
@@ -213,6 +220,20 @@ namespace Tests
             Assert.Equal(Color.green, Find<ElectricHomeRgbLampInteractive>().LightObject.color);
             Assert.True(Find<StreetLampInteractive>().LightObject.gameObject.activeSelf);
             Assert.Single(game.LevelManager.ElectricityManager.ControlUnits);
+        }
+
+        /// <summary>
+        /// A unit saved working with no line on comes back from Continue running its generator.
+        /// </summary>
+        [Fact]
+        public void AUnitSavedWorkingProducesAgainAfterContinue()
+        {
+            GameManager game;
+            PowerUp(out game).AnimatedClose();
+            TestGame.SaveExitAndContinue(game);
+            Use(game, Find<ElectricalControlUnitInteractive>(), true);
+            var dialog = Find<ElectricalControlUnitDialogView>();
+            Assert.Equal(new[] { "ui-ecu_state_Working", "100/100" }, new[] { dialog.StateLabel.text, dialog.ProducePowerLabel.text });
         }
 
         /// <summary>

@@ -186,6 +186,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_panel != null)
             {
                 _panel.SetInventories(null, SourceInventory, DestinationInventory);
+                _panel.OnHelpCliked -= ShowHelpRecipeDialog;
                 _panel.OnHelpCliked += ShowHelpRecipeDialog;
                 SourceInventory.ChangedAndNeedsRefresh = true;
                 DestinationInventory.ChangedAndNeedsRefresh = true;

@@ -4,7 +4,8 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
 {
     /// <summary>
     /// Power bookkeeping for one control unit: the connected generators and the consumption of its
-    /// lines that are switched on. A unit without generators stays in state None.
+    /// lines that are switched on. A unit without generators stays in state None; a generator
+    /// joining a working unit (as a restored one) runs as the consumption needs.
     /// </summary>
     public class PowerEcuManager
     {
@@ -72,6 +73,10 @@ namespace Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit
             if (ParentEcu.State == EcuState.None)
             {
                 ParentEcu.ChangeStateTo(EcuState.NotEnoughPower);
+            }
+            if (ParentEcu.State == EcuState.Working)
+            {
+                OptimizeProducePower(CurrentPowerConsumption);
             }
         }
 
