@@ -27,18 +27,20 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
-            var player = TestGame.StandBefore(game, Object.FindObjectOfType<WorkbenchController>());
             var car = Object.FindObjectOfType<OihCarController>();
             var carPlace = car.transform.position;
+            var player = TestGame.StandBefore(game, car);
+            TestGame.Press(KeyCode.E);
             car.transform.position += Vector3.forward * 30f;
 
             var menu = OpenMenu(screen);
             Assert.Equal("HUD_Empty", screen.ScreenMode);
-            TestGame.Click(menu.RespawnButton);
-            Assert.Equal(GameObject.Find("RespawnPosition").transform.position, player.CachedTransform.position);
-            TestGame.Click(OpenMenu(screen).RespawnCarButton);
+            TestGame.Click(menu.RespawnCarButton);
             Assert.Equal(carPlace, car.transform.position);
+            Assert.Null(player.WorldInteractionController.CarController);
             Assert.Equal("HUD_Simple", screen.ScreenMode);
+            TestGame.Click(OpenMenu(screen).RespawnButton);
+            Assert.Equal(GameObject.Find("RespawnPosition").transform.position, player.CachedTransform.position);
             Engine.Run(1f);
 
             menu = OpenMenu(screen);
@@ -144,6 +146,12 @@ namespace Tests
             Assert.Equal("HUD_Simple", screen.ScreenMode);
             Assert.Equal(0f, car.Speed);
             Assert.Equal(2.5f, Vector3.Distance(car.transform.position, player.CachedTransform.position), 3);
+
+            TestGame.SaveExitAndContinue(game);
+            screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            TestGame.StandBefore(game, Object.FindObjectOfType<OihCarController>());
+            TestGame.Press(KeyCode.E);
+            Assert.Equal(Color.white, screen.CarControl.CarLightsButton.GetComponent<ButtonController>().IconSprite.color);
         }
 
         [Fact]

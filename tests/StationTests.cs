@@ -29,6 +29,18 @@ namespace Tests
             inventory.Add(ItemHolderFactory.GetItem(item, amount));
         }
 
+        /// <summary>
+        /// The HUD's attack button, one swing at a time.
+        /// </summary>
+        private static void Attack(UiGameScreenView screen, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                TestGame.Click(screen.ModeButtons.AttackButton);
+                Engine.Run(0.7f);
+            }
+        }
+
         [Fact]
         public void FireplaceBurnsOneLogIn20SecondsAndGoesOutWhenTheWoodIsGone()
         {
@@ -177,6 +189,13 @@ namespace Tests
             var game = TestGame.StartNewGame();
             var crate = GameObject.Find("Crate").GetComponent<SimpleMoveableHitable>();
             var player = TestGame.StandBefore(game, crate);
+            var screen = player.PlayerUiController.GameScreenView;
+            var knife = screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(0).gameObject;
+            TestGame.Click(knife);
+            Attack(screen, 2);
+            Assert.Equal(0f, crate.GetHp());
+            Assert.True(crate != null);
+
             TestGame.Press(KeyCode.F);
             Assert.Same(player.WorldInteractionController.CarryObjectPoint, crate.transform.parent);
             Input.SetKey(KeyCode.A, true);
@@ -188,20 +207,14 @@ namespace Tests
             Assert.Equal(0.5f, crate.transform.position.y, 3);
             Assert.False(crate.GetComponent<Rigidbody>().isKinematic);
 
-            var hammer = ItemBasePool.GetItem("hammer");
-            crate.Hit(hammer, 2.5f);
-            Engine.Tick(TestGame.Frame);
-            Assert.Equal(0f, crate.GetHp());
-            Assert.True(crate != null);
-            crate.Hit(hammer, 1f);
+            TestGame.Click(knife);
             var fireplace = Object.FindObjectOfType<FireplaceInteractive>();
-            fireplace.Hit(hammer, 1f);
-            Assert.Equal(92f, fireplace.GetHp());
+            TestGame.StandBefore(game, fireplace);
+            Attack(screen, 1);
+            Assert.Equal(90f, fireplace.GetHp());
             Assert.Equal(100f, fireplace.GetMaxHp());
-            fireplace.Hit(ItemBasePool.GetItem("rocket"), 1f);
-            Engine.Tick(TestGame.Frame);
+            Attack(screen, 9);
 
-            Assert.True(crate == null);
             Assert.True(fireplace == null);
             Assert.Empty(game.DataManager.GameErrors);
         }

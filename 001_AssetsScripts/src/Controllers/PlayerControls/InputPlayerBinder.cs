@@ -8,7 +8,8 @@ namespace Assets.Scripts.Controllers.PlayerControls
     /// Turns the player's buttons into actions. A: jump. B: inventory. X: reload. Y: grab the
     /// object in front, or put the carried one down. Use: a tap uses the object in front, or
     /// attacks when there is none; held for LongTapTime it gives the object in front its long-tap
-    /// use. The stick moves the player and runs from RunInputValue forward. The car buttons drive.
+    /// use. The attack button attacks with what the hands hold, whatever is in front. The stick
+    /// moves the player and runs from RunInputValue forward. The car buttons drive.
     /// </summary>
     public class InputPlayerBinder
     {
@@ -107,6 +108,11 @@ namespace Assets.Scripts.Controllers.PlayerControls
         public void ReloadButtonClicked(GameObject go)
         {
             _player.PlayerEquipmentController.ReloadClicked();
+        }
+
+        public void AttackButtonClicked(GameObject go)
+        {
+            _attackCommand.Run();
         }
 
         public void AutoAimButtonClicked(GameObject go)

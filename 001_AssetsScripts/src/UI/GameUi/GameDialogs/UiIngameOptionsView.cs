@@ -94,8 +94,8 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
 
         private void RespawnCarClicked(GameObject go)
         {
-            GameManager.LevelManager.TransportManager.RespawnCar();
             CurrentScreen.SwitchToPreviousScreenMode();
+            GameManager.LevelManager.TransportManager.RespawnCar();
             Close();
         }
 

@@ -64,7 +64,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
             _playerViewController.WorldInteractionController.CarController.CarHeadlightGo.activeSelf ? Color.white : Color.black;    
         }
 
-        void OnEnable()
+        protected override void OnWidgetEnable()
         {
             RefreshCarLightsButton();
         }

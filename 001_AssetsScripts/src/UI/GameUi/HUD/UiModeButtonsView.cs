@@ -11,6 +11,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
         public GameObject AutoAimButton;
         public GameObject MapButton;
         public GameObject StatsButton;
+        public GameObject AttackButton;
 
         private PlayerViewController _player;
         
@@ -31,6 +32,7 @@ namespace Assets.Scripts.UI.GameUi.HUD
             UIEventListener.Get(CraftButton).onClick += _player.InputController.InputPlayerBinder.CraftButtonClicked;
             UIEventListener.Get(MapButton).onClick += _player.InputController.InputPlayerBinder.MapButtonClicked;
             UIEventListener.Get(StatsButton).onClick += _player.InputController.InputPlayerBinder.CharacterStatsButtonClicked;
+            UIEventListener.Get(AttackButton).onClick += _player.InputController.InputPlayerBinder.AttackButtonClicked;
 
 			_aimInactive = new Color (71/255.0f, 209/255.0f, 1, 100/255.0f);
 			_aimActive = new Color (1, 40/255.0f, 40/255.0f, 100/255.0f);
