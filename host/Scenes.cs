@@ -26,6 +26,7 @@ using Assets.Scripts.Models.Interactive.Electricity.Base.ControlUnit;
 using Assets.Scripts.Models.ResourceProducerModels;
 using Assets.Scripts.UI.LoadingUi;
 using Assets.Scripts.UI.UiHelpScripts;
+using Stubs.TimeServer;
 using UnityEngine;
 
 namespace Host
@@ -47,16 +48,18 @@ namespace Host
             Engine.RegisterScene("HarborIsland", Island);
             Engine.RegisterScene("LootIsland", Island);
             Prefabs.Register();
+            Store.SetPrices();
         }
 
         /// <summary>
-        /// The GameManager object (with the RewardedVideoPlayer the ShopManager looks up) and the
-        /// UI root with the loader, whose content holds the tip and the version label.
+        /// The GameManager object (with the RewardedVideoPlayer the ShopManager looks up, and the
+        /// time server stand-in as its time server) and the UI root with the loader, whose content
+        /// holds the tip and the version label.
         /// </summary>
         private static void Core()
         {
             var manager = new GameObject("GameManager");
-            manager.AddComponent<GameManager>();
+            manager.AddComponent<GameManager>().TimeServerUrl = TimeServer.Start();
             Add<RewardedVideoPlayer>(manager, "RewardedVideoPlayer");
             var loader = Add<LoaderScreen>(Add<UIRoot>(null, "UIRoot").gameObject, "LoaderScreen");
             loader.LoaderContent = Child(loader.gameObject, "LoaderContent");

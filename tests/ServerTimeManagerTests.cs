@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using RestSharp;
 using UnityEngine;
@@ -42,26 +43,22 @@ namespace Tests
             return listener;
         }
 
+        /// <summary>
+        /// The game asks the host's time server at its start; a new game keeps that time as the
+        /// first launch.
+        /// </summary>
         [Fact]
-        public void DateHeaderSetsServerTimeAndTheLaunchSpans()
+        public void TheGameTakesTheServerTimeAtItsStartAndANewGameKeepsItAsTheFirstLaunch()
         {
-            TestGame.ResetEngine();
-            var serverTime = DateTime.Parse("Tue, 15 Dec 2026 10:00:00 GMT");
-            PlayerPrefs.SetString("LastLaunchTime", serverTime.AddHours(-2).ToString());
-            var listener = StartListener();
-            var served = ServeOnce(listener, "Date: Tue, 15 Dec 2026 10:00:00 GMT\r\n");
+            GameManager game;
+            var menu = TestGame.StartToMainMenu(out game);
+            PlayerPrefs.SetString("LastLaunchTime", DateTime.Now.AddHours(-2).ToString());
+            Assert.True(SpinWait.SpinUntil(() => ServerTimeManager.CurrentServerTime != null, 5000));
+            TestGame.StartNewGame(game, menu);
 
-            ServerTimeManager.GetServerTimeAsync();
-            for (var i = 0; i < 100 && ServerTimeManager.CurrentServerTime == null; i++)
-            {
-                Thread.Sleep(50);
-            }
-            listener.Stop();
-
-            Assert.True(served.IsCompleted);
-            Assert.Equal(serverTime, ServerTimeManager.CurrentServerTime);
-            Assert.Equal(TimeSpan.FromHours(2), ServerTimeManager.GetTimeSpanFromLastLaunch());
-            ServerTimeManager.SetFirstLaunchTime();
+            Assert.InRange((DateTime.Now - ServerTimeManager.CurrentServerTime.Value).TotalSeconds, 0, 10);
+            Assert.InRange(ServerTimeManager.GetTimeSpanFromLastLaunch().Value.TotalHours, 1.99, 2.01);
+            Assert.Equal(ServerTimeManager.CurrentServerTime.ToString(), PlayerPrefs.GetString("FirstLaunchTime"));
             Assert.Equal(TimeSpan.Zero, ServerTimeManager.GetTimeSpanFromFirstLaunch());
         }
 

@@ -60,36 +60,27 @@ namespace Tests
         [Fact]
         public void CoinOffersShowTheStorePricesAndAPaidPurchaseAddsTheCoins()
         {
-            StandInStore.Prices["coins_small"] = 0.99m;
-            StandInStore.Prices["coins_medium"] = 4.99m;
-            StandInStore.Prices["coins_large"] = 99.99m;
-            try
-            {
-                GameManager game;
-                var shop = MenuShop(out game);
-                var medium = Offer("coins_medium");
+            GameManager game;
+            var shop = MenuShop(out game);
+            var medium = Offer("coins_medium");
 
-                Assert.Equal(new[] { "500", "3000", "100000" }, Object.FindObjectsOfType<ShopIapSlotController>().Select(s => s.AmountLabel.text));
-                Assert.Equal("2520", medium.RegularAmountLabel.text);
-                Assert.Equal("+20%", medium.PlusPercentLabel.text);
-                Assert.Equal("shop-tag_popular", medium.TagLabel.text);
-                Assert.Equal("$4.99 USD", medium.BuyButton.Label.text);
+            Assert.Equal(new[] { "500", "3000", "100000" }, Object.FindObjectsOfType<ShopIapSlotController>().Select(s => s.AmountLabel.text));
+            Assert.Equal("2520", medium.RegularAmountLabel.text);
+            Assert.Equal("+20%", medium.PlusPercentLabel.text);
+            Assert.Equal("shop-tag_popular", medium.TagLabel.text);
+            Assert.Equal("$4.99 USD", medium.BuyButton.Label.text);
+            Assert.Equal("+100%", Offer("coins_large").PlusPercentLabel.text);
 
-                StandInStore.Pay("coins_large");
-                BuyCoins("coins_large");
-                StandInStore.Pay("coins_small");
-                BuyCoins("coins_small");
+            StandInStore.Pay("coins_large");
+            BuyCoins("coins_large");
+            StandInStore.Pay("coins_small");
+            BuyCoins("coins_small");
 
-                Assert.Equal(100500, game.GameMoney.GetMoneyAmount());
-                Assert.Equal("100500", shop.MoneyBalanceLabel.text);
-                Assert.Equal(2, Purchases(game).Count(p => p.StartsWith("money:StandIn.")));
-                Assert.Equal(new[] { "Richman" }, game.DataManager.SocialManager.Platform.UnlockedAchievements);
-                Assert.Contains(game.DataManager.Analytics.Tracker.Events, e => e.Category == "Purchase" && e.Label == "Android_coins_large");
-            }
-            finally
-            {
-                StandInStore.Prices.Clear();
-            }
+            Assert.Equal(100500, game.GameMoney.GetMoneyAmount());
+            Assert.Equal("100500", shop.MoneyBalanceLabel.text);
+            Assert.Equal(2, Purchases(game).Count(p => p.StartsWith("money:StandIn.")));
+            Assert.Equal(new[] { "Richman" }, game.DataManager.SocialManager.Platform.UnlockedAchievements);
+            Assert.Contains(game.DataManager.Analytics.Tracker.Events, e => e.Category == "Purchase" && e.Label == "Android_coins_large");
         }
 
         [Fact]

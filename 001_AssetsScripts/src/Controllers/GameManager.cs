@@ -9,8 +9,8 @@ namespace Assets.Scripts.Controllers
 {
     /// <summary>
     /// Carried by the core scene and kept across scene loads. Creates and connects the managers,
-    /// then loads the main menu. Scene loads go through LoadLevelOnAsync, and OnLevelWasLoaded
-    /// shows the main menu or sets up the selected level.
+    /// asks the time server for the time, then loads the main menu. Scene loads go through
+    /// LoadLevelOnAsync, and OnLevelWasLoaded shows the main menu or sets up the selected level.
     /// </summary>
     public class GameManager : MonoBehaviour
     {
@@ -26,6 +26,11 @@ namespace Assets.Scripts.Controllers
         public GameMoney GameMoney { get; private set; }
         public ShopManager ShopManager { get; private set; }
         public LevelManager LevelManager { get; private set; }
+
+        /// <summary>
+        /// The address whose Date header gives the server time; empty keeps ServerTimeManager's own.
+        /// </summary>
+        public string TimeServerUrl;
 
         private string _loadingScene;
 
@@ -59,6 +64,11 @@ namespace Assets.Scripts.Controllers
 
         private void Start()
         {
+            if (!string.IsNullOrEmpty(TimeServerUrl))
+            {
+                ServerTimeManager.Client.BaseUrl = new System.Uri(TimeServerUrl);
+            }
+            ServerTimeManager.GetServerTimeAsync();
             DisplayManager.LoaderScreen.ShowPlayerId(GameServerApi.User.UserName);
             LoadMainMenu();
         }
