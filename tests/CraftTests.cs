@@ -1,7 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Farming;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.ShopUi;
 using UnityEngine;
@@ -76,9 +75,8 @@ namespace Tests
         public void TooFewResourcesTakeNothingAndABlueprintsItemIsOfferedOnceLearned()
         {
             StartAndOpenCraftPanel();
-            var inventory = _game.LevelManager.Player.InventoryController.PlayerInventory;
-            inventory.AddItem(ItemHolderFactory.GetItem("wood", 1));
-            inventory.QuickSlots.Add(ItemHolderFactory.GetItem("blueprint_oven", 1));
+            TestGame.Buy(_game, "wood", "blueprint_oven");
+            TestGame.ToQuickSlots(_game, "blueprint_oven");
 
             Craft("knife");
             Engine.Run(3.5f);

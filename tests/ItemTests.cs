@@ -85,6 +85,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AStackThatFitsNowhereStaysInTheBagUntilAQuickSlotIsGivenBack()
+        {
+            StartWith("spear", "axe", "torch");
+            TestGame.Buy(_game, "pistol");
+            TestGame.ToQuickSlots(_game, "pistol");
+            Assert.Equal(1, Inventory.BagInventory.GetAmountResourceByName("pistol"));
+
+            TestGame.Click(_screen.ModeButtons.InventoryButton);
+            TestGame.Move(_screen.PlayerPanel.QuickSlotsPanel, "spear");
+            TestGame.Move(_screen.PlayerPanel.BagInventorySlotsPanel, "pistol");
+            Assert.Equal(new[] { 1, 0, 1 }, new[] { Inventory.BagInventory.GetAmountResourceByName("spear"), Inventory.BagInventory.GetAmountResourceByName("pistol"), Inventory.QuickSlots.GetAmountResourceByName("pistol") });
+            Assert.Equal("item-pistol x1", _screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(2).GetComponent<UILabel>().text);
+        }
+
+        [Fact]
         public void ATreeHitGivesWoodWearsTheToolTrainsAndCountsForTheAchievement()
         {
             StartWith("spear", "axe");

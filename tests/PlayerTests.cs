@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions;
@@ -5,6 +6,7 @@ using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
 using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
+using Assets.Scripts.UI.ShopUi;
 using Assets.Scripts.UI.UiHelpScripts;
 using UnityEngine;
 using Xunit;
@@ -83,16 +85,16 @@ namespace Tests
         {
             var player = NewGame();
             var stats = player.PlayerStatsController;
-            var bag = player.InventoryController.PlayerInventory.BagInventory;
             Engine.Run(600f, 1f);
             Assert.InRange(stats.Hunger.CurrentValue, 69.5f, 70.1f);
             Assert.InRange(stats.Thirst.CurrentValue, 51.5f, 52.1f);
             Assert.InRange(stats.Energy.CurrentValue, 81.7f, 82.1f);
-            player.UseItem(bag.Slots.Find(slot => slot.PlacedItem != null).PlacedItem);
+            TestGame.ToQuickSlots(_game, "canned_food_fish");
+            ClickSlot(2);
             ClickSlot(1);
             Assert.InRange(stats.Hunger.CurrentValue, 99.9f, 100f);
             Assert.InRange(stats.Thirst.CurrentValue, 76.5f, 77.1f);
-            Assert.Equal(3, bag.GetAmountResourceByName("canned_food_fish"));
+            Assert.Equal(3, player.InventoryController.PlayerInventory.GetAmountResourceByName("canned_food_fish"));
         }
 
         [Fact]
@@ -125,8 +127,14 @@ namespace Tests
             Engine.Run(1f);
             Assert.True(player.PlayerMovementController.Locked);
             Assert.Equal(hunger, stats.Hunger.CurrentValue);
-            stats.Energy.UpdateStat(0.5f);
+            TestGame.Click(Find<UiSleepView>().OpenShopButton);
+            var shop = Find<UiNewShopView>();
+            TestGame.Click(shop.WatchAdButton);
+            TestGame.Click(shop.MainCategoryButton);
+            TestGame.Click(Object.FindObjectsOfType<ShopSlotController>().Single(slot => slot.SlotItem.Names[0] == "energy_drink").BuyAndUseButton);
+            TestGame.Click(shop.CloseWindowButton);
             Engine.Run(1f);
+            Assert.Equal(5, _game.GameMoney.GetMoneyAmount());
             Assert.Equal("HUD_Simple", Hud.ScreenMode);
             Assert.False(player.PlayerMovementController.Locked);
             Assert.Null(Find<UiSleepView>());

@@ -43,18 +43,6 @@ namespace Tests
             TestGame.Press(KeyCode.E);
         }
 
-        /// <summary>
-        /// The HUD's attack button, one swing at a time.
-        /// </summary>
-        private static void Attack(UiGameScreenView screen, int times)
-        {
-            for (int i = 0; i < times; i++)
-            {
-                TestGame.Click(screen.ModeButtons.AttackButton);
-                Engine.Run(0.7f);
-            }
-        }
-
         [Fact]
         public void FireplaceBurnsOneLogIn20SecondsAndGoesOutWhenTheWoodIsGone()
         {
@@ -222,7 +210,7 @@ namespace Tests
             var screen = player.PlayerUiController.GameScreenView;
             var knife = screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(0).gameObject;
             TestGame.Click(knife);
-            Attack(screen, 2);
+            TestGame.Attack(screen, 2);
             Assert.Equal(0f, crate.GetHp());
             Assert.True(crate != null);
 
@@ -240,10 +228,10 @@ namespace Tests
             TestGame.Click(knife);
             var fireplace = Object.FindObjectOfType<FireplaceInteractive>();
             TestGame.StandBefore(game, fireplace);
-            Attack(screen, 1);
+            TestGame.Attack(screen, 1);
             Assert.Equal(90f, fireplace.GetHp());
             Assert.Equal(100f, fireplace.GetMaxHp());
-            Attack(screen, 9);
+            TestGame.Attack(screen, 9);
 
             Assert.True(fireplace == null);
             Assert.Empty(game.DataManager.GameErrors);

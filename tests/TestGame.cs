@@ -245,6 +245,18 @@ namespace Tests
             Engine.Run(1.1f);
         }
 
+        /// <summary>
+        /// The HUD's attack button, one swing at a time.
+        /// </summary>
+        public static void Attack(UiGameScreenView screen, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Click(screen.ModeButtons.AttackButton);
+                Engine.Run(0.7f);
+            }
+        }
+
         public static void Click(GameObject button)
         {
             UIEventListener.Get(button).onClick(button);

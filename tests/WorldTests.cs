@@ -116,25 +116,24 @@ namespace Tests
             var game = TestGame.StartNewGame();
             var house = Object.FindObjectOfType<BaseBuilding>();
             var inventory = game.LevelManager.Player.InventoryController.PlayerInventory;
-            var label = ((UiGameScreenView)game.DisplayManager.CurrentScreen).ScreenCenter.CentralInfoLabel;
-            inventory.AddItem(ItemHolderFactory.GetItem("wood", 5));
-            inventory.AddItem(ItemHolderFactory.GetItem("stone", 3));
-            house.Hit(ItemBasePool.GetItem("knife"), 1f);
-            for (int i = 0; i < 6; i++)
-            {
-                house.Hit(ItemBasePool.GetItem("hammer"), 1f);
-            }
+            var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            var label = screen.ScreenCenter.CentralInfoLabel;
+            TestGame.StandBefore(game, Object.FindObjectOfType<LootInventoryBox>());
+            TestGame.Press(KeyCode.E);
+            TestGame.Buy(game, "hammer");
+            TestGame.ToQuickSlots(game, "hammer");
+            TestGame.StandBefore(game, house);
+            TestGame.Click(screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(0).gameObject);
+            TestGame.Attack(screen, 1);
+            TestGame.Click(screen.QuickSlotsPanel.SlotsGrid.transform.GetChild(2).gameObject);
+            TestGame.Attack(screen, 6);
             Assert.Equal("ui-building_progress: 80%", label.text);
             Assert.Equal(0, inventory.GetAmountResourceByName("wood") + inventory.GetAmountResourceByName("stone"));
 
-            inventory.AddItem(ItemHolderFactory.GetItem("wood", 5));
-            inventory.AddItem(ItemHolderFactory.GetItem("stone", 1));
-            for (int i = 0; i < 3; i++)
-            {
-                house.Hit(ItemBasePool.GetItem("hammer"), 1f);
-            }
+            TestGame.Buy(game, "starter_pack");
+            TestGame.Attack(screen, 3);
             Assert.Equal("ui-building_progress: 100%", label.text);
-            Assert.Equal(3, inventory.GetAmountResourceByName("wood"));
+            Assert.Equal(8, inventory.GetAmountResourceByName("wood"));
             Assert.True(house.BuildingRoot.activeSelf);
         }
 
