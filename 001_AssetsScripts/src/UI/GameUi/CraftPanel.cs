@@ -18,6 +18,7 @@ namespace Assets.Scripts.UI.GameUi
         public UILabel RecipePrefab;
         public GameObject CraftButtonPrefab;
         public UILabel StatusLabel;
+        public GameObject CloseButton;
 
         private readonly Dictionary<ItemBase, GameObject> _rows = new Dictionary<ItemBase, GameObject>();
         private readonly Dictionary<GameObject, ItemBase> _craftButtons = new Dictionary<GameObject, ItemBase>();
@@ -37,6 +38,7 @@ namespace Assets.Scripts.UI.GameUi
                 _rows[item] = row.gameObject;
                 row.gameObject.SetActive(!_blueprintItems.Contains(item));
             }
+            UIEventListener.Get(CloseButton).onClick += go => Hide();
         }
 
         protected override void OnShow()
