@@ -74,9 +74,8 @@ namespace Tests
         public void TheLeftoverIsDroppedWhenTheInventoryIsFull()
         {
             StartWith();
-            while (Inventory.AddItem(ItemHolderFactory.GetItem("spear", 1)))
-            {
-            }
+            TestGame.Buy(_game, Enumerable.Repeat("spear", 22).ToArray());
+            Assert.Equal(0, Inventory.BagInventory.GetFreeSlotsAmount() + Inventory.QuickSlots.GetFreeSlotsAmount());
 
             Select(1);
 
