@@ -62,10 +62,14 @@ namespace Tests
             Assert.Equal(TimeSpan.Zero, ServerTimeManager.GetTimeSpanFromFirstLaunch());
         }
 
+        /// <summary>
+        /// The time fetch of an earlier test's game is given a second to land first.
+        /// </summary>
         [Fact]
         public void ResponseWithoutDateHeaderLeavesTimeUnset()
         {
             TestGame.ResetEngine();
+            Thread.Sleep(1000);
             var listener = StartListener();
             var served = ServeOnce(listener, "Server: test\r\n");
 
