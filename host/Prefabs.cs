@@ -184,9 +184,9 @@ namespace Host
         }
 
         /// <summary>
-        /// A built station with the box the player aims at and the body carrying toggles.
+        /// A station (or prop) with the box the player aims at and the body carrying toggles.
         /// </summary>
-        private static T Station<T>(GameObject root) where T : Component
+        public static T Station<T>(GameObject root) where T : Component
         {
             root.AddComponent<BoxCollider>();
             root.AddComponent<Rigidbody>();

@@ -164,12 +164,12 @@ namespace Host
         }
 
         /// <summary>
-        /// A station (or prop) with the box the player aims at and the body carrying toggles.
+        /// A station (or prop) in the row behind the spawn.
         /// </summary>
         private static T Station<T>(string name, float x) where T : Component
         {
-            var station = Interactive<T>(name, new Vector3(x, 1f, 10f));
-            station.gameObject.AddComponent<Rigidbody>();
+            var station = Prefabs.Station<T>(new GameObject(name));
+            station.transform.position = new Vector3(x, 1f, 10f);
             return station;
         }
 
