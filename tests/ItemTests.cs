@@ -4,7 +4,6 @@ using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Models;
 using Assets.Scripts.Models.DropableItems;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
@@ -289,8 +288,7 @@ namespace Tests
         public void ANoteIsReadAndABlueprintIsLearnedOnce()
         {
             StartWith("blueprint_oven", "blueprint_oven");
-            TestGame.StandBefore(_game, Object.FindObjectOfType<LootInventoryBox>());
-            TestGame.Press(KeyCode.E);
+            TestGame.Loot(_game);
             TestGame.ToQuickSlots(_game, "note_1");
 
             Select(3);

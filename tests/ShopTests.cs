@@ -37,14 +37,9 @@ namespace Tests
             return ((UiGameScreenView)game.DisplayManager.CurrentScreen).MoneyAmount;
         }
 
-        private static ShopIapSlotController Offer(string id)
-        {
-            return Object.FindObjectsOfType<ShopIapSlotController>().Single(s => s.NameLabel.text == "shop-" + id);
-        }
-
         private static void BuyCoins(string id)
         {
-            TestGame.Click(Offer(id).BuyButton.gameObject);
+            TestGame.Click(TestGame.Offer(id).BuyButton.gameObject);
         }
 
         private static ShopSlotController Item(string id)
@@ -62,14 +57,14 @@ namespace Tests
         {
             GameManager game;
             var shop = MenuShop(out game);
-            var medium = Offer("coins_medium");
+            var medium = TestGame.Offer("coins_medium");
 
             Assert.Equal(new[] { "500", "3000", "100000" }, Object.FindObjectsOfType<ShopIapSlotController>().Select(s => s.AmountLabel.text));
             Assert.Equal("2520", medium.RegularAmountLabel.text);
             Assert.Equal("+20%", medium.PlusPercentLabel.text);
             Assert.Equal("shop-tag_popular", medium.TagLabel.text);
             Assert.Equal("$4.99 USD", medium.BuyButton.Label.text);
-            Assert.Equal("+100%", Offer("coins_large").PlusPercentLabel.text);
+            Assert.Equal("+100%", TestGame.Offer("coins_large").PlusPercentLabel.text);
 
             StandInStore.Pay("coins_large");
             BuyCoins("coins_large");

@@ -3,7 +3,6 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Models.FactoryManager;
-using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.Recipes;
@@ -32,15 +31,6 @@ namespace Tests
             {
                 TestGame.Move(panel.BagInventorySlotsPanel, item);
             }
-        }
-
-        /// <summary>
-        /// Takes the island loot point's box: wood x5, stone x3, iron ore x2 and a note.
-        /// </summary>
-        private static void Loot(GameManager game)
-        {
-            TestGame.StandBefore(game, Object.FindObjectOfType<LootInventoryBox>());
-            TestGame.Press(KeyCode.E);
         }
 
         [Fact]
@@ -77,7 +67,7 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var furnace = Object.FindObjectOfType<FurnaceInteractive>();
-            Loot(game);
+            TestGame.Loot(game);
             var playerPanel = Open(game, furnace);
             var panel = playerPanel.FurnacePanel;
             Put(playerPanel, "wood", "iron_ore");
@@ -106,7 +96,7 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var furnace = Object.FindObjectOfType<FurnaceInteractive>();
-            Loot(game);
+            TestGame.Loot(game);
             var playerPanel = Open(game, furnace);
             var panel = playerPanel.FurnacePanel;
             Put(playerPanel, "iron_ore");

@@ -6,6 +6,7 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.GameDialogs;
@@ -157,7 +158,7 @@ namespace Tests
             Click(screen.MoneyAmount.OpenShopButton);
             var shop = UnityEngine.Object.FindObjectOfType<UiNewShopView>();
             StandInStore.Pay("coins_large");
-            Click(UnityEngine.Object.FindObjectsOfType<ShopIapSlotController>().Single(s => s.NameLabel.text == "shop-coins_large").BuyButton.gameObject);
+            Click(Offer("coins_large").BuyButton.gameObject);
             foreach (var item in items)
             {
                 foreach (var category in new[] { shop.MainCategoryButton, shop.ConstructionCategoryButton, shop.HouseDecorCategoryButton, shop.BlueprintsCategoryButton })
@@ -183,6 +184,11 @@ namespace Tests
             }
             Click(shop.CloseWindowButton);
             Engine.Run(0.5f);
+        }
+
+        public static ShopIapSlotController Offer(string id)
+        {
+            return UnityEngine.Object.FindObjectsOfType<ShopIapSlotController>().Single(s => s.NameLabel.text == "shop-" + id);
         }
 
         /// <summary>
@@ -221,6 +227,15 @@ namespace Tests
                 Move(screen.PlayerPanel.BagInventorySlotsPanel, item);
             }
             Click(screen.PlayerPanel.CloseButton);
+        }
+
+        /// <summary>
+        /// Takes the island loot point's box: wood x5, stone x3, iron ore x2 and a note.
+        /// </summary>
+        public static void Loot(GameManager game)
+        {
+            StandBefore(game, UnityEngine.Object.FindObjectOfType<LootInventoryBox>());
+            Press(KeyCode.E);
         }
 
         /// <summary>

@@ -118,8 +118,7 @@ namespace Tests
             var inventory = game.LevelManager.Player.InventoryController.PlayerInventory;
             var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
             var label = screen.ScreenCenter.CentralInfoLabel;
-            TestGame.StandBefore(game, Object.FindObjectOfType<LootInventoryBox>());
-            TestGame.Press(KeyCode.E);
+            TestGame.Loot(game);
             TestGame.Buy(game, "hammer");
             TestGame.ToQuickSlots(game, "hammer");
             TestGame.StandBefore(game, house);
