@@ -63,13 +63,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// The time fetch of an earlier test's game is given a second to land first.
+        /// The time fetch of an earlier test's game is first given its whole timeout to land or
+        /// fail.
         /// </summary>
         [Fact]
         public void ResponseWithoutDateHeaderLeavesTimeUnset()
         {
             TestGame.ResetEngine();
-            Thread.Sleep(1000);
+            Thread.Sleep(ServerTimeManager.Client.Timeout + 500);
             var listener = StartListener();
             var served = ServeOnce(listener, "Server: test\r\n");
 
