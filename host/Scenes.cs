@@ -84,8 +84,9 @@ namespace Host
             var ground = Add<BoxCollider>(null, "IslandGround");
             ground.center = new Vector3(0f, -25f, 200f);
             ground.size = new Vector3(1000f, 50f, 600f);
-            terrain.terrainData.treeInstanceCount = 1;
+            terrain.terrainData.treeInstanceCount = 2;
             Add<MiningTreeMarker>(null, "Tree").transform.position = new Vector3(40f, 0f, 28f);
+            Add<MiningTreeMarker>(null, "Tree2").transform.position = new Vector3(40f, 0f, 36f);
             Add<Camera>(Add<TOD_Sky>(null, "Sky").gameObject, "SkyCamera");
             Add<RealSunPlaceController>(null, "Sun");
             var stones = Add<ResourceSpawnZonesAgregator>(null, "ResourceSpawnZones");

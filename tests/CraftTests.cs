@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.ShopUi;
 using UnityEngine;
@@ -62,10 +63,10 @@ namespace Tests
             Assert.Equal(2, Amount("hammer"));
             Assert.False(_screen.CraftHud.CraftProgressWidget.IsEnabled());
 
+            TestGame.StandBefore(_game, Object.FindObjectOfType<WorkbenchController>());
             Craft("garden_bed");
             Engine.Run(5.1f);
             Assert.Equal(4, Amount("wood"));
-            Assert.Equal(new Vector3(40f, 1f, 26.5f), Object.FindObjectOfType<GardenBedController>().transform.position);
             TestGame.Press(KeyCode.E);
             Assert.True(_screen.PlayerPanel.GardenBedPanel.IsShowing);
             Assert.Empty(_game.DataManager.GameErrors);

@@ -128,6 +128,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEmptiedTreeGivesNoMoreWoodAndTheNextTreeWalkedToGivesItAgain()
+        {
+            StartWith();
+            Engine.Run(5.5f);
+            var tree = Object.FindObjectOfType<ResourceProducer>();
+            int wood = Inventory.GetAmountResourceByName("wood") + tree.Products.Sum(p => p.Value);
+
+            Select(0);
+            for (int i = 0; i < 5; i++)
+            {
+                TestGame.Press(KeyCode.E);
+                Engine.Run(0.5f);
+            }
+            Assert.Equal(wood, Inventory.GetAmountResourceByName("wood"));
+            TestGame.Hold(KeyCode.W, 2f);
+            Engine.Run(1.1f);
+            TestGame.Press(KeyCode.E);
+            Engine.Run(0.5f);
+            Assert.True(Inventory.GetAmountResourceByName("wood") > wood);
+        }
+
+        [Fact]
         public void AWornToolLeavesTheHandsAndCannotBeTakenAgain()
         {
             StartWith();

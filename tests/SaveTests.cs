@@ -177,13 +177,14 @@ namespace Tests
             Engine.Run(1f);
             Input.SetKey(KeyCode.W, false);
 
-            var view = (UiIngameLoadSaveView)game.DisplayManager.ShowDialogView("IngameLoadSaveView");
-            TestGame.Click(view.BackButton.gameObject);
+            TestGame.Click(((UiGameScreenView)game.DisplayManager.CurrentScreen).OptionsButton);
+            TestGame.Click(Object.FindObjectOfType<UiIngameOptionsView>().LoadButton);
+            TestGame.Click(Object.FindObjectOfType<UiIngameLoadSaveView>().BackButton.gameObject);
             Engine.Run(1f);
             Assert.Same(player, game.LevelManager.Player);
 
-            view = (UiIngameLoadSaveView)game.DisplayManager.ShowDialogView("IngameLoadSaveView");
-            TestGame.Click(view.LoadGameButton.gameObject);
+            TestGame.Click(Object.FindObjectOfType<UiIngameOptionsView>().LoadButton);
+            TestGame.Click(Object.FindObjectOfType<UiIngameLoadSaveView>().LoadGameButton.gameObject);
             player = UntilNewPlayer(game);
             Engine.Run(4f);
             Assert.Equal(saved, player.CachedTransform.position);

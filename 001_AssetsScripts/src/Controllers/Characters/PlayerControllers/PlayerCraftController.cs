@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 {
     /// <summary>
-    /// Tracks the workbenches the player stands at; the last one reached is the one crafting
-    /// uses. The craft HUD's workbench marker shows while there is one. Runs one craft at a time
+    /// Tracks the workbenches the player stands at; the last one reached is the current one.
+    /// The craft HUD's workbench marker shows while there is one. Runs one craft at a time
     /// over the item's craft time, with the HUD's progress widget showing it.
     /// </summary>
     public class PlayerCraftController
@@ -98,19 +98,15 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         }
 
         /// <summary>
-        /// A ground-placed item is built at the current workbench, else in front of the player; any
-        /// other goes into the inventory, or onto the ground when it does not fit.
+        /// A ground-placed item is built in front of the player, where it can be used; any other
+        /// goes into the inventory, or onto the ground when it does not fit.
         /// </summary>
         private void FinishCraft()
         {
             ItemBase item = _craftingItem;
             _craftingItem = null;
             ProgressWidget.Disable();
-            if (item is ItemGroundPlaced)
-            {
-                _player.CreateWorldObjectFromRecipe(item, CurrentWorkbench != null ? CurrentWorkbench.transform.position : Vector3.zero);
-            }
-            else if (!_player.InventoryController.PlayerInventory.AddItem(ItemHolderFactory.CreateItemHolder(item, 1, 1f)))
+            if (item is ItemGroundPlaced || !_player.InventoryController.PlayerInventory.AddItem(ItemHolderFactory.CreateItemHolder(item, 1, 1f)))
             {
                 _player.CreateWorldObjectFromRecipe(item, Vector3.zero);
             }

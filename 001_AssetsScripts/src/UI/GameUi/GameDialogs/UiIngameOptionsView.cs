@@ -19,6 +19,7 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
 
         public GameObject CloseWindowButton;
         public GameObject SaveButton;
+        public GameObject LoadButton;
         public GameObject ShopButton;
         public GameObject HelpButton;
         public GameObject ErrorsButton;
@@ -39,6 +40,7 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
         protected override void OnInitialize()
         {
             UIEventListener.Get(SaveButton).onClick += OnSaveClicked;
+            UIEventListener.Get(LoadButton).onClick += OnLoadClicked;
             UIEventListener.Get(ShopButton).onClick += OnShopClicked;
             UIEventListener.Get(HelpButton).onClick += OnHelpClicked;
             UIEventListener.Get(ErrorsButton).onClick += OnErrorLogButtonClicked;
@@ -90,6 +92,11 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
             GameManager.DataManager.SaveLoadManager.SaveGame(false);
             CurrentScreen.SwitchToPreviousScreenMode();
             Close();
+        }
+
+        private void OnLoadClicked(GameObject go)
+        {
+            GameManager.DisplayManager.ShowDialogView("IngameLoadSaveView", null);
         }
 
         private void RespawnCarClicked(GameObject go)
