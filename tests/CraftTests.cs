@@ -67,6 +67,7 @@ namespace Tests
             Craft("garden_bed");
             Engine.Run(5.1f);
             Assert.Equal(4, Amount("wood"));
+            Assert.Equal(new Vector3(28f, 1f, 24.5f), Object.FindObjectOfType<GardenBedController>().transform.position);
             TestGame.Press(KeyCode.E);
             Assert.True(_screen.PlayerPanel.GardenBedPanel.IsShowing);
             Assert.Empty(_game.DataManager.GameErrors);

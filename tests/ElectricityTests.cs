@@ -26,10 +26,7 @@ namespace Tests
             var camera = game.LevelManager.Player.PlayerCameraFxController.PlayerCamera.transform;
             var place = part.transform.position;
             part.transform.position = camera.position + camera.forward * 2f;
-            Input.SetKey(KeyCode.E, true);
-            Engine.Run(longTap ? 0.7f : TestGame.Frame);
-            Input.SetKey(KeyCode.E, false);
-            Engine.Tick(TestGame.Frame);
+            TestGame.Hold(KeyCode.E, longTap ? 0.7f : TestGame.Frame);
             part.transform.position = place;
             Engine.Tick(TestGame.Frame);
         }

@@ -136,16 +136,11 @@ namespace Tests
             int wood = Inventory.GetAmountResourceByName("wood") + tree.Products.Sum(p => p.Value);
 
             Select(0);
-            for (int i = 0; i < 5; i++)
-            {
-                TestGame.Press(KeyCode.E);
-                Engine.Run(0.5f);
-            }
+            TestGame.Attack(_screen, 5);
             Assert.Equal(wood, Inventory.GetAmountResourceByName("wood"));
             TestGame.Hold(KeyCode.W, 2f);
             Engine.Run(1.1f);
-            TestGame.Press(KeyCode.E);
-            Engine.Run(0.5f);
+            TestGame.Attack(_screen, 1);
             Assert.True(Inventory.GetAmountResourceByName("wood") > wood);
         }
 

@@ -173,9 +173,7 @@ namespace Tests
             var saved = player.CachedTransform.position;
             SaveFromPauseMenu(game);
             DrinkWater(game);
-            Input.SetKey(KeyCode.W, true);
-            Engine.Run(1f);
-            Input.SetKey(KeyCode.W, false);
+            TestGame.Hold(KeyCode.W, 1f);
 
             TestGame.Click(((UiGameScreenView)game.DisplayManager.CurrentScreen).OptionsButton);
             TestGame.Click(Object.FindObjectOfType<UiIngameOptionsView>().LoadButton);
