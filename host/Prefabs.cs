@@ -222,12 +222,14 @@ namespace Host
         }
 
         /// <summary>
-        /// The bed, with a box the player's ray meets and two places for the plants.
+        /// The bed, with a box the player's ray meets, two places for the plants and its strength.
         /// </summary>
         private static void GardenBed(GameObject root)
         {
             root.AddComponent<BoxCollider>();
-            root.AddComponent<GardenBedController>().PlantPlaces = new List<GameObject> { Child(root, "Place1"), Child(root, "Place2") };
+            var bed = root.AddComponent<GardenBedController>();
+            bed.PlantPlaces = new List<GameObject> { Child(root, "Place1"), Child(root, "Place2") };
+            bed.StrengthPoints = 100f;
         }
 
         /// <summary>

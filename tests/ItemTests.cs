@@ -212,7 +212,7 @@ namespace Tests
         public void ARocketFliesExplodesOnImpactBreaksWhatIsNearAndGoesBackToThePool()
         {
             StartWith("wooden_box", "rocket_launcher");
-            TestGame.Buy(_game, "rocket", "rocket");
+            TestGame.Buy(_game, "rocket", "rocket", "rocket");
             Select(2);
             TestGame.Press(KeyCode.E);
             var box = GameObject.Find("WoodenBox(Clone)").GetComponent<SimpleMoveableHitable>();
@@ -221,7 +221,7 @@ namespace Tests
             TestGame.Press(KeyCode.Q);
             Engine.Run(1.1f);
 
-            Assert.Equal(1, Inventory.GetAmountResourceByName("rocket"));
+            Assert.Equal(2, Inventory.GetAmountResourceByName("rocket"));
             TestGame.Press(KeyCode.E);
             var rocket = Object.FindObjectOfType<RocketController>();
             Assert.InRange(rocket.transform.position.z, 23f, 26f);
@@ -235,7 +235,19 @@ namespace Tests
             Assert.True(rocket.IsFree);
             TestGame.Press(KeyCode.Q);
             Engine.Run(1.1f);
+            TestGame.Hold(KeyCode.A, 1f);
+            TestGame.Drag(1300f, 0f, -5.35f);
             TestGame.Press(KeyCode.E);
+            Assert.False(rocket.IsFree);
+
+            // A step left of the tree and aimed a little below the horizon, it lands 185 m ahead
+            // after 3.7 s; its 6 s timer frees it before its explosion ends, and the next shot must
+            // not be cut short by that.
+            TestGame.Press(KeyCode.Q);
+            Engine.Run(6f);
+            Assert.True(rocket.IsFree);
+            TestGame.Press(KeyCode.E);
+            Engine.Run(1f);
             Assert.False(rocket.IsFree);
             Assert.Single(Object.FindObjectsOfType<RocketController>());
             Assert.Equal(0, Inventory.GetAmountResourceByName("rocket"));

@@ -34,18 +34,6 @@ namespace Tests
             return Object.FindObjectOfType<T>();
         }
 
-        /// <summary>
-        /// A drag on the right half of the screen turns the view; on the left it is the stick.
-        /// </summary>
-        private static void Drag(float x, float dx, float dy, float seconds = 0.5f)
-        {
-            Input.mousePosition = new Vector3(x, 500f, 0f);
-            Input.SetKey(KeyCode.Mouse0, true);
-            Engine.Tick(TestGame.Frame);
-            Input.mousePosition += new Vector3(dx, dy, 0f);
-            TestGame.Hold(KeyCode.Mouse0, seconds);
-        }
-
         private static void ClickSlot(int slot)
         {
             TestGame.Click(Hud.QuickSlotsPanel.SlotsGrid.transform.GetChild(slot).gameObject);
@@ -69,9 +57,9 @@ namespace Tests
             Assert.InRange(at.position.z, 36.2f, 37.5f);
             TestGame.Hold(KeyCode.Space, 0.3f);
             Assert.True(at.position.y > 1.8f);
-            Drag(1300f, 0f, 500f);
+            TestGame.Drag(1300f, 0f, 500f);
             Assert.Equal(50f, player.PlayerMovementController.RotationY);
-            Drag(300f, 0f, 200f, 1f);
+            TestGame.Drag(300f, 0f, 200f, 1f);
             Assert.InRange(at.position.z, 44.5f, 46f);
             Assert.Equal(100f, player.PlayerStatsController.Health.CurrentValue);
 
@@ -164,11 +152,11 @@ namespace Tests
             var player = NewGame();
             var stats = player.PlayerStatsController;
             var oxygen = Hud.LifeStats.OxygenLevelView;
-            Drag(1300f, 640f, 0f);
+            TestGame.Drag(1300f, 640f, 0f);
             Input.SetKey(KeyCode.LeftShift, true);
             TestGame.Hold(KeyCode.W, 18f);
             Assert.True(player.PlayerMovementController.InWaterMode);
-            Drag(1300f, 0f, -300f);
+            TestGame.Drag(1300f, 0f, -300f);
             TestGame.Hold(KeyCode.W, 2f);
             var o2 = stats.O2Level.CurrentValue;
             Engine.Run(5f);
@@ -177,7 +165,7 @@ namespace Tests
             Engine.Run(20f);
             Assert.True(stats.Health.CurrentValue < 100f);
 
-            Drag(1300f, 0f, 600f);
+            TestGame.Drag(1300f, 0f, 600f);
             TestGame.Hold(KeyCode.W, 2f);
             o2 = stats.O2Level.CurrentValue;
             Engine.Run(2f);
@@ -232,7 +220,7 @@ namespace Tests
         {
             var player = NewGame();
             var clock = _game.LevelManager.WorldController.GameTimeController;
-            Drag(1300f, -417f, 0f);
+            TestGame.Drag(1300f, -417f, 0f);
             player.PlayerStatsController.Energy.UpdateStat(-80f);
             for (int coins = 0; coins <= 100; coins += 100)
             {
@@ -262,7 +250,7 @@ namespace Tests
             var clock = _game.LevelManager.WorldController.GameTimeController;
             var widget = Hud.GameTime;
             Engine.Run(600f, 1f);
-            Assert.Equal("2 month-may 14 : 36 29 c", widget.DateLabel.text + " " + widget.TimeLabel.text + " " + widget.TemperatureLabel.text);
+            Assert.Equal("3 month-may 14 : 36 29 c", widget.DateLabel.text + " " + widget.TimeLabel.text + " " + widget.TemperatureLabel.text);
             Assert.Equal(clock.GetDayNightCycleSmoothPercent() * 24f, Find<TOD_Sky>().Cycle.Hour, 3);
             Engine.Run(600f, 1f);
             Assert.Equal(123, clock.GetCurrentGameDay());

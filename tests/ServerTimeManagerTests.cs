@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -44,16 +45,19 @@ namespace Tests
         }
 
         /// <summary>
-        /// The game asks the host's time server at its start; a new game keeps that time as the
-        /// first launch.
+        /// The game asks the host's time server at its start, here on a device set to the Thai
+        /// calendar; a new game keeps that time as the first launch.
         /// </summary>
         [Fact]
         public void TheGameTakesTheServerTimeAtItsStartAndANewGameKeepsItAsTheFirstLaunch()
         {
             GameManager game;
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
             var menu = TestGame.StartToMainMenu(out game);
-            PlayerPrefs.SetString("LastLaunchTime", DateTime.Now.AddHours(-2).ToString());
             Assert.True(SpinWait.SpinUntil(() => ServerTimeManager.CurrentServerTime != null, 5000));
+            CultureInfo.CurrentCulture = culture;
+            PlayerPrefs.SetString("LastLaunchTime", DateTime.Now.AddHours(-2).ToString());
             TestGame.StartNewGame(game, menu);
 
             Assert.InRange((DateTime.Now - ServerTimeManager.CurrentServerTime.Value).TotalSeconds, 0, 10);

@@ -2,6 +2,7 @@ using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.UI.GameUi;
 using Assets.Scripts.UI.GameUi.HUD;
+using Assets.Scripts.UI.MainMenuUi;
 using Assets.Scripts.UI.MainMenuUi.MainMenuDialogs;
 using Assets.Scripts.UI.ShopUi;
 using Stubs.GameServer;
@@ -97,6 +98,13 @@ namespace Tests
         {
             GameManager game;
             var shop = MenuShop(out game);
+            Advertisement.StandInReady = false;
+            TestGame.Click(shop.WatchAdButton);
+            TestGame.Click(shop.CloseWindowButton);
+            Advertisement.StandInReady = true;
+            Engine.Tick(TestGame.Frame);
+            TestGame.Click(Object.FindObjectOfType<UiMainMenuScreenView>().MenuButtonsPanel.ShopButton);
+            shop = TestGame.Until(() => Object.FindObjectOfType<UiNewShopView>());
 
             TestGame.Click(shop.WatchAdButton);
             TestGame.Click(shop.WatchAdButton);

@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SkipNeedsMoreCoinsThanItsPriceAndNothingStartsWithoutWood()
+        public void SkipIsPaidWithExactlyItsPriceAndNothingStartsWithoutWood()
         {
             var game = TestGame.StartNewGame();
             var furnace = Object.FindObjectOfType<FurnaceInteractive>();
@@ -109,13 +109,13 @@ namespace Tests
             Engine.Run(14f);
             TestGame.Click(panel.SkipButton);
             Assert.Equal(0, game.GameMoney.GetMoneyAmount());
+            Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
+            Assert.Equal("6", panel.SkipPriceLabel.text);
             game.GameMoney.WriteMoney(6, 6);
             TestGame.Click(panel.SkipButton);
 
-            Assert.Equal("6", panel.SkipPriceLabel.text);
-            Assert.Equal(6, game.GameMoney.GetMoneyAmount());
-            Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
-            Assert.Equal("item-iron_ore", panel.StatusLabel.text);
+            Assert.Equal(0, game.GameMoney.GetMoneyAmount());
+            Assert.Equal("item-iron x1", TestGame.Text(panel.DestinationSlots));
         }
 
         [Fact]

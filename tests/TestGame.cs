@@ -141,6 +141,18 @@ namespace Tests
             Engine.Tick(Frame);
         }
 
+        /// <summary>
+        /// A drag on the right half of the screen turns the view; on the left it is the stick.
+        /// </summary>
+        public static void Drag(float x, float dx, float dy, float seconds = 0.5f)
+        {
+            Input.mousePosition = new Vector3(x, 500f, 0f);
+            Input.SetKey(KeyCode.Mouse0, true);
+            Engine.Tick(Frame);
+            Input.mousePosition += new Vector3(dx, dy, 0f);
+            Hold(KeyCode.Mouse0, seconds);
+        }
+
         public static void Press(KeyCode key, int times = 1)
         {
             for (int i = 0; i < times; i++)

@@ -81,6 +81,11 @@ namespace Tests
             Assert.Equal(1, bed.DestinationInventory.GetAmountResourceByName("potato_seeds"));
             Assert.Equal(1, bed.SourceInventory.GetAmountResourceByName("potato_seeds"));
             Assert.Empty(game.DataManager.GameErrors);
+
+            Use(game, bed);
+            TestGame.Click(((UiGameScreenView)game.DisplayManager.CurrentScreen).PlayerPanel.GardenBedPanel.StartButton);
+            Engine.Tick(TestGame.Frame);
+            Assert.Equal(1, bed.PlantPlaces[0].transform.childCount);
         }
 
         [Fact]
@@ -181,8 +186,11 @@ namespace Tests
             var game = TestGame.StartNewGame();
             Use(game, Object.FindObjectOfType<BunkerDoor>());
             TestGame.Click(TestGame.EnterCode("1234").EnterButton);
-            Use(game, TestGame.Until(() => Object.FindObjectOfType<BunkerButtonController>()));
+            var button = TestGame.Until(() => Object.FindObjectOfType<BunkerButtonController>());
+            Use(game, button);
+            Use(game, null);
             Engine.Run(1f);
+            Assert.Equal(button.DisabledButtonColor, button.ButtonRenderer.materials[button.MaterialIndex].color);
             Assert.Equal("OihBunkerScene", SceneManager.GetActiveScene().name);
             Assert.True(game.LevelManager.Player.PlayerStatsController.NeedSpawnLootRocket);
 
@@ -223,6 +231,13 @@ namespace Tests
         {
             var game = TestGame.StartNewGame();
             var screen = (UiGameScreenView)game.DisplayManager.CurrentScreen;
+            TestGame.Click(screen.ModeButtons.MapButton);
+            TestGame.Click(screen.MapPanel.CloseButton);
+            Assert.Equal("HUD_Simple", screen.ScreenMode);
+            Assert.False(game.LevelManager.Player.PlayerMovementController.Locked);
+            Engine.Run(0.2f);
+            Assert.Equal("Main Camera", Camera.main.name);
+
             game.LevelManager.Player.CachedTransform.rotation = Quaternion.Euler(0f, 90f, 0f);
             TestGame.Click(screen.ModeButtons.MapButton);
             var clouds = TestGame.Until(() => Object.FindObjectOfType<MapCloudsManager>());
@@ -255,6 +270,15 @@ namespace Tests
             Assert.InRange(npc.AiBrain.PatrolWaypoints.Count, 5, 14);
             Engine.Run(1f);
             Assert.NotEqual(start, npc.CachedTransform.position);
+
+            var zone = Object.FindObjectOfType<HumanNpcSpawnZone>();
+            foreach (Transform corner in zone.transform)
+            {
+                corner.position = game.LevelManager.Player.CachedTransform.position + (corner.position - new Vector3(520f, 1f, 0f)) * 0.1f;
+            }
+            start = npc.CachedTransform.position;
+            zone.Init(game);
+            Assert.Equal(start, npc.CachedTransform.position);
         }
 
         [Fact]

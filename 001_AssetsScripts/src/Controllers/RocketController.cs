@@ -32,6 +32,8 @@ namespace Assets.Scripts.Controllers
         public void Init(GameManager gameManager, float speed, Vector3 direction)
         {
             _gameManager = gameManager;
+            // A reused rocket drops the particle stop of its last flight, which would free it again.
+            StopAllCoroutines();
 
             RocketGameObject.SetActive(true);
             RocketSmokeParticlEmitter.emit = true;

@@ -15,7 +15,8 @@ namespace Assets.Scripts.Controllers.MainManagers
         
         /// <summary>
         /// Blocks overlapping PlayAd calls. It is reset on every path that ends an attempt:
-        /// initialization not ready, no ad within the wait time, and the show result callback.
+        /// initialization not ready, no ad within the wait time, StopAd, and the show result
+        /// callback.
         /// </summary>
         private bool _tryingToStartAd;
 
@@ -40,7 +41,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         {
             if (Advertisement.isSupported && !Advertisement.isInitialized)
             {
-                var gameId = androidGameId;
+                var gameId = Application.platform == RuntimePlatform.IPhonePlayer ? iosGameId : androidGameId;
                 Advertisement.Initialize(gameId, testMode);
             }
         }
@@ -67,6 +68,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         {
             if (_playAdCoroutine != null)
                 StopCoroutine(_playAdCoroutine);
+            _tryingToStartAd = false;
         }
 
         private IEnumerator PlayAdCoroutine()

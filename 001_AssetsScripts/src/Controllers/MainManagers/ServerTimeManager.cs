@@ -1,6 +1,7 @@
 #region
 
 using System;
+using System.Globalization;
 using System.Linq;
 using RestSharp;
 using UnityEngine;
@@ -88,8 +89,11 @@ namespace Assets.Scripts.Controllers.MainManagers
                 Parameter dateParam = response.Headers.FirstOrDefault(x => x.Name == "Date");
                 if (dateParam == null || dateParam.Value == null)
                     return;
-                // Quote characters are removed before parsing.
-                DateTime.TryParse(dateParam.Value.ToString().Replace("\"", string.Empty), out serverTimeOnGUT);
+                // Quote characters are removed before parsing. The header's English day and month
+                // names are read whatever the device's culture, and a date that does not parse is
+                // left unset.
+                if (!DateTime.TryParse(dateParam.Value.ToString().Replace("\"", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.None, out serverTimeOnGUT))
+                    return;
 
                 CurrentServerTime = serverTimeOnGUT;
                 Debug.Log("GOT Google TIME");
@@ -126,7 +130,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         }
 
         /// <summary>
-        /// Returns null when the key is absent or holds an empty string.
+        /// Returns null when the key is absent or holds an empty or unreadable string.
         /// </summary>
         private static DateTime? GetLastLaunchTime()
         {
@@ -137,8 +141,10 @@ namespace Assets.Scripts.Controllers.MainManagers
                 if (!string.IsNullOrEmpty(lastLaunchDateInString))
                 {
                     DateTime lastLaunchDateInFuture;
-                    DateTime.TryParse(lastLaunchDateInString, out lastLaunchDateInFuture);
-                    return lastLaunchDateInFuture;
+                    if (DateTime.TryParse(lastLaunchDateInString, out lastLaunchDateInFuture))
+                        return lastLaunchDateInFuture;
+
+                    return null;
                 }
                 else
                 {

@@ -40,9 +40,8 @@ namespace Assets.Scripts.Controllers.Map
         }
         private void Move()
         {
-            // Moves WindSpeed units per frame along the manager's forward axis, with no deltaTime
-            // scaling.
-            CashedTransform.Translate(_cloudsManager.transform.forward * _cloudsManager.WindSpeed, Space.World);
+            // Moves WindSpeed units per second along the manager's forward axis.
+            CashedTransform.Translate(_cloudsManager.transform.forward * _cloudsManager.WindSpeed * Time.deltaTime, Space.World);
         }
         private bool IsOutOfBounds()
         {

@@ -18,9 +18,8 @@ namespace Assets.Scripts.Controllers.Map
         {
             _gameManager = gameManager;
             var box = transform.GetComponentInParent<BoxCollider>();
-            var bounds = box.bounds;
-            _textureSizeXhalf = Mathf.RoundToInt(bounds.size.x * 0.5f);
-            _textureSizeYhalf = Mathf.RoundToInt(bounds.size.z * 0.5f);
+            _textureSizeXhalf = Mathf.RoundToInt(box.size.x * 0.5f);
+            _textureSizeYhalf = Mathf.RoundToInt(box.size.z * 0.5f);
             _playerTransform = gameManager.LevelManager.Player.CachedTransform;
             transform.localEulerAngles = new Vector3(0, gameManager.LevelManager.Player.CachedTransform.rotation.eulerAngles.y,
                 0);

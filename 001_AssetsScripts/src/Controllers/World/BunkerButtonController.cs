@@ -24,6 +24,7 @@ namespace Assets.Scripts.Controllers.World
         public Color DisabledButtonColor = Color.black;
 
         private bool _state = true;
+        private bool _pressing;
         private DateTime _lastPressedTime;
         private int _hourseToReset;
         private GameManager _gameManager;
@@ -39,16 +40,17 @@ namespace Assets.Scripts.Controllers.World
         }
 
         /// <summary>
-        /// A press while the button is disabled does nothing but still reports success. The tween
-        /// pushes the button along its forward axis and back, 0.25 s each way. State, timer and
-        /// alarm change only when the whole sequence completes.
+        /// A press while the button is disabled or still moving does nothing but still reports
+        /// success. The tween pushes the button along its forward axis and back, 0.25 s each way.
+        /// State, timer and alarm change only when the whole sequence completes.
         /// </summary>
         public bool Use(PlayerViewController pvc = null)
         {
-            if (!_state)
+            if (!_state || _pressing)
             {
                 return true;
             }
+            _pressing = true;
             // The start position is captured so the second tween returns exactly to it.
             var worldNull = Button.position;
             Sequence buttonPressing = TweenManager.Sequence();
@@ -56,6 +58,7 @@ namespace Assets.Scripts.Controllers.World
             TweenManager.Add(buttonPressing, TweenManager.DoMove(Button, worldNull, 0.25f, null, 0, DG.Tweening.Ease.InOutQuad));
             buttonPressing.OnComplete(() =>
             {
+                _pressing = false;
                 _state = !_state;
                 UpdateMaterialColor();
                 // Unity's integer Random.Range excludes the upper bound, so the reset delay is 4

@@ -44,7 +44,7 @@ namespace Assets.Scripts.Controllers.World
 
         public void ManualUpdate(float deltaTime)
         {
-            IncTime();
+            IncTime(deltaTime);
         }
 
         public float GetDayNightCycleSmoothPercent()
@@ -53,9 +53,9 @@ namespace Assets.Scripts.Controllers.World
         }
 
  
-        private void IncTime()
+        private void IncTime(float deltaTime)
         {
-            _currentCycleTime += Time.deltaTime;
+            _currentCycleTime += deltaTime;
 
             // Subtracting the full cycle rather than zeroing keeps the overshoot, so no time is
             // lost at the day boundary.
@@ -63,8 +63,8 @@ namespace Assets.Scripts.Controllers.World
             {
                 _currentCycleTime -= _fullCycleTime;
                 _currentDay++;
-                // Once the count passes _daysInYear the day wraps to 0.
-                if (_currentDay > _daysInYear)
+                // The day wraps to 0 at _daysInYear, as in AddRealTimeSeconds.
+                if (_currentDay >= _daysInYear)
                 {
                     _currentDay = 0;
                 }

@@ -10,6 +10,7 @@ namespace Assets.Scripts.Controllers.World
     {
         public SimpleNpc Npc;
         public bool TestMode;
+        private const int MaxPointTries = 100;
         protected override void SpawnObjects()
         {
             // A fresh list on each spawn replaces any earlier patrol route.
@@ -36,9 +37,14 @@ namespace Assets.Scripts.Controllers.World
             {
                 var point = ZoneApi.GetRandomPointVector3();
 
-                // There is no retry limit: sampling goes on until a point passes.
+                // Sampling gives up after MaxPointTries points, and the NPC is then not placed.
+                var tries = 1;
                 while (ValidatePoint(point) == false)
                 {
+                    if (tries++ >= MaxPointTries)
+                    {
+                        return;
+                    }
                     point = ZoneApi.GetRandomPointVector3();
                 }
 

@@ -156,7 +156,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 int gameMoneyAmount = _gameManager.GameMoney.GetMoneyAmount();
-                if (gameMoneyAmount > _processStatus.SkipPrice)
+                if (gameMoneyAmount >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney(gameMoneyAmount - _processStatus.SkipPrice,
                         -_processStatus.SkipPrice);
@@ -226,6 +226,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void SetMaxHp(float newHp)
         {
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

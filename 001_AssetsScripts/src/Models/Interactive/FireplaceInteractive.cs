@@ -132,7 +132,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void SetMaxHp(float newHp)
         {
-            // This sets the current strength points, not _maxHp.
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

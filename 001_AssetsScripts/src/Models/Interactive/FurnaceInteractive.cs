@@ -101,7 +101,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 var money = _gameManager.GameMoney.GetMoneyAmount();
-                if (money > _processStatus.SkipPrice)
+                if (money >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney(money - _processStatus.SkipPrice, -_processStatus.SkipPrice);
                     FinalizeItem();
@@ -298,6 +298,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void SetMaxHp(float newHp)
         {
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

@@ -127,8 +127,7 @@ namespace Assets.Scripts.Models.Interactive
             SourceInventory.Init(SOURCE_INV_SLOTS_AMOUNT);
             DestinationInventory.Init(DEST_INV_SLOTS_AMOUNT);
 
-            // The strength set in the inspector at Init becomes the fixed maximum that GetMaxHp
-            // reports.
+            // The strength set in the inspector at Init becomes the maximum that GetMaxHp reports.
             _maxHp = StrengthPoints;
             // One wood burns for 20 seconds, and one conversion takes 120 seconds. Skipping a
             // whole conversion costs 10 coins.
@@ -173,9 +172,8 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 int coins = _gameManager.GameMoney.GetMoneyAmount();
-                // Needs strictly more coins than the price; holding exactly the price is not
-                // enough.
-                if (coins > _processStatus.SkipPrice)
+                // Holding exactly the price is enough.
+                if (coins >= _processStatus.SkipPrice)
                 {
                     // Passes the new total and the signed change.
                     _gameManager.GameMoney.WriteMoney(coins - _processStatus.SkipPrice, -_processStatus.SkipPrice);
@@ -376,10 +374,11 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// Changes current strength only; GetMaxHp still returns the value captured in Init.
+        /// Sets both the maximum that GetMaxHp reports and the current strength.
         /// </summary>
         public void SetMaxHp(float newHp)
         {
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

@@ -221,7 +221,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 int coins = _gameManager.GameMoney.GetMoneyAmount();
-                if (coins > _processStatus.SkipPrice)
+                if (coins >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney(coins - _processStatus.SkipPrice, -_processStatus.SkipPrice);
                     FinalizeItem();
@@ -333,6 +333,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void SetMaxHp(float newHp)
         {
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

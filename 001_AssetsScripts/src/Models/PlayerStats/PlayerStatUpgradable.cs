@@ -112,7 +112,7 @@ namespace Assets.Scripts.Models.PlayerStats
 
 		public float GetProgressToMax()
 		{
-			return (CurrentValue - MinValue) / MaxValue;
+			return (CurrentValue - MinValue) / (MaxValue - MinValue);
 		}
 
 		void SendNewLevelEvent()

@@ -300,7 +300,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
                 transform.rotation = Quaternion.Slerp(transform.rotation,
                     Quaternion.Euler(0, _originalRotation + RotationX, 0), 0.8f);
                 CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation,
-                    Quaternion.Euler(CameraPivot.localRotation.x - RotationY, 0, 0), 0.8f);
+                    Quaternion.Euler(-RotationY, 0, 0), 0.8f);
             }
 
             RotateSkyCamera();

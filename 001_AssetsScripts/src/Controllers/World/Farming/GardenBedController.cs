@@ -67,7 +67,6 @@ namespace Assets.Scripts.Controllers.World.Farming
             _processStatus.SkipPrice = 0;
             _processStatus.FullSkipPrice = 200;
             StopAction();
-            _maxHp = 100f;
             StrengthPoints = _maxHp;
             _isInitialized = true;
         }
@@ -179,7 +178,8 @@ namespace Assets.Scripts.Controllers.World.Farming
 
         /// <summary>
         /// The plant name must be a key in PlantTemplates, or the indexer throws. Passing growUp as
-        /// true, for a restored finished crop, spawns the meshes but starts no timer.
+        /// true, for a restored finished crop, spawns the meshes at their end size but starts no
+        /// timer.
         /// </summary>
         public void AddPlantByName(string plantName, DateTime plantTime, bool growUp = false)
         {
@@ -188,6 +188,13 @@ namespace Assets.Scripts.Controllers.World.Farming
             GameObject plant = farmingManager.GetPlantByName(plantName);
             PlantModel plantModel = ModelsManager.ModelsData.PlantTemplates[plantName];
             CurrentPlant = plantModel;
+            // The meshes of a finished crop still waiting in the output slots make way for the new
+            // plant.
+            foreach (GameObject go in _plantsGameObjects)
+            {
+                Destroy(go);
+            }
+            _plantsGameObjects.Clear();
             // A single plant sits at the central point. Otherwise one copy goes on each entry of
             // PlantPlaces, each with a random yaw.
             if (plantModel.IsSingle)
@@ -195,7 +202,7 @@ namespace Assets.Scripts.Controllers.World.Farming
                 GameObject newGo = Instantiate(plant);
                 newGo.transform.parent = PlantPlaceCentral.transform;
                 newGo.transform.localPosition = Vector3.zero;
-                newGo.transform.localScale = Vector3.one;
+                newGo.transform.localScale = growUp ? plantModel.EndSize : Vector3.one;
                 newGo.transform.rotation = Quaternion.Euler(0.0f, UnityEngine.Random.Range(0, 360), 0.0f);
                 _plantsGameObjects.Add(newGo);
             }
@@ -206,7 +213,7 @@ namespace Assets.Scripts.Controllers.World.Farming
                     GameObject newGo = Instantiate(plant);
                     newGo.transform.parent = go.transform;
                     newGo.transform.localPosition = Vector3.zero;
-                    newGo.transform.localScale = Vector3.one;
+                    newGo.transform.localScale = growUp ? plantModel.EndSize : Vector3.one;
                     newGo.transform.rotation = Quaternion.Euler(0.0f, 
                         UnityEngine.Random.Range(0, 360), 0.0f);
                     _plantsGameObjects.Add(newGo);
@@ -353,6 +360,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 
         public void SetMaxHp(float newHp)
         {
+            _maxHp = newHp;
             StrengthPoints = newHp;
         }
 

@@ -60,9 +60,9 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             }
             else if (Colors != null && Colors.Count > 0)
             {
-                // Both start gray, and _lastColor then becomes Colors[0], so the next power-on
-                // shows the first palette colour.
-                _lampMaterial.color = LightObject.color = _lastColor = Color.gray;
+                // Both start gray unless already powered, and _lastColor then becomes Colors[0], so
+                // the lamp shows the first palette colour when lit.
+                _lampMaterial.color = LightObject.color = _lastColor = ElectricConsumerComponent.State ? Colors[0] : Color.gray;
                 _lastColor = Colors[0];
             }
             Initialized = true;

@@ -61,8 +61,11 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             _groundPlacementRuntimePlaceSelector = grabbedTransform.gameObject.AddComponent<GroundPlacementRuntimePlaceSelector>();
             // This is the pivot's height above the bottom of the collider bounds. For example,
             // pivot y 1.0, bounds centre 1.5 and size 2 give a bottom of 0.5, so 1.0 - 1.5 + 1.0 =
-            // 0.5.
-            _groundPlacementRuntimePlaceSelector.ObjectHeight = grabbedTransform.position.y - _grabbedItemCollider.bounds.center.y + _grabbedItemCollider.bounds.size.y / 2.0f;
+            // 0.5. An object without a collider keeps its pivot on the ground.
+            if (_grabbedItemCollider != null)
+            {
+                _groundPlacementRuntimePlaceSelector.ObjectHeight = grabbedTransform.position.y - _grabbedItemCollider.bounds.center.y + _grabbedItemCollider.bounds.size.y / 2.0f;
+            }
             _groundPlacementRuntimePlaceSelector.Init(Player);
             // The grid mode from the last toggle carries over to every newly grabbed object.
             _groundPlacementRuntimePlaceSelector.SetGridMode(_gridModeState);

@@ -56,7 +56,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             base.AttackClicked();
 
             ItemGroundPlaced item = SelectedItem.Item as ItemGroundPlaced;
-            if (!string.IsNullOrEmpty(item.TemplatePrefab))
+            if (!string.IsNullOrEmpty(item.TemplatePrefab) && !(item is ItemFarming))
             {
                 // When the selector rejects the spot, nothing is spawned and no item is consumed.
                 if (_groundPlacementRuntimePlaceSelector.CanPlaceHere())

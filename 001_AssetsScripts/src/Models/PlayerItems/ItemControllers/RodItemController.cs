@@ -200,6 +200,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
         {
             if (_rope != null)
             {
+                Destroy(_rope.material);
                 Destroy(_rope.gameObject);
             }
         }

@@ -71,7 +71,9 @@ namespace Assets.Scripts.UI.GameUi.HUD
         {
             Icon.color = LowColor;
             CurrentLevelLabel.color = LowColor;
-            // SetLoops(-1) repeats the punch until SetNormalStyle kills it.
+            // SetLoops(-1) repeats the punch until SetNormalStyle kills it. A punch already running,
+            // as when Low turns Critical, is killed first.
+            Icon.transform.DOKill();
             Icon.transform.DOPunchScale(PunchVector, 1f, 7, 0f).SetLoops(-1);
         }
     }

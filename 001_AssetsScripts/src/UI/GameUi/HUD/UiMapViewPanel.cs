@@ -98,15 +98,22 @@ namespace Assets.Scripts.UI.GameUi.HUD
                 mapGameRoot.Init(GameManager);
             }
 
-            // The island camera is turned off only after the map is initialized.
-            _mainIslandCamera.enabled = false;
+            // The island camera is turned off only after the map is initialized, and a map closed
+            // while it loaded is turned off again.
+            if (IsShowing)
+                _mainIslandCamera.enabled = false;
+            else
+                UnloadMapScene();
         }
 
         private void UnloadMapScene()
         {
-			var mapScene = FindObjectOfType<MapCloudsManager>().GetComponent<MapCloudsManager>(); 
-			mapScene.TurnOff();
+			// A map closed before its scene loaded has nothing to turn off yet.
+			var mapScene = FindObjectOfType<MapCloudsManager>();
+			if (mapScene != null)
+				mapScene.TurnOff();
             _mainIslandCamera.enabled = true;
+            SceneManager.SetActiveScene(SceneManager.GetSceneAt(0));
         }
     }
 }
