@@ -110,6 +110,7 @@ namespace Tests
             TestGame.Click(panel.SkipButton);
             Assert.Equal(0, game.GameMoney.GetMoneyAmount());
             Assert.Equal(string.Empty, TestGame.Text(panel.DestinationSlots));
+            Assert.Equal("item-iron_ore", panel.StatusLabel.text);
             Assert.Equal("6", panel.SkipPriceLabel.text);
             game.GameMoney.WriteMoney(6, 6);
             TestGame.Click(panel.SkipButton);
