@@ -31,8 +31,7 @@ namespace Assets.Scripts.Controllers
                 {
                     var bf = new BinaryFormatter();
                     bf.Binder = new SaveDataBundleBinder();
-                    var deserializedBundle = (SaveDataBundle)bf.Deserialize(stream);
-                    return deserializedBundle;
+                    return (SaveDataBundle)bf.Deserialize(stream);
                 }
                 catch (Exception e)
                 {
@@ -184,9 +183,7 @@ namespace Assets.Scripts.Controllers
 
         private void InitPlayerAndLevelFromWorldModel(bool restorePlayerPosition=true)
         {
-            Controllers.Characters.PlayerControllers.PlayerViewController player = _gameManager.LevelManager.Player;
-
-            player.DataSerializationController.RestoreDataFromSaveModel(GameWorldSaveModel.PlayerSaveModel, restorePlayerPosition);
+            _gameManager.LevelManager.Player.DataSerializationController.RestoreDataFromSaveModel(GameWorldSaveModel.PlayerSaveModel, restorePlayerPosition);
 
             _gameManager.LevelManager.RestoreFromModel(GameWorldSaveModel);
           
@@ -216,8 +213,7 @@ namespace Assets.Scripts.Controllers
         {
             // Собираем данные из игрового мира, и пишем их в модель данных.
 
-            Controllers.Characters.PlayerControllers.PlayerViewController player = _gameManager.LevelManager.Player;
-            GameWorldSaveModel.PlayerSaveModel = player.DataSerializationController.GetModel();           
+            GameWorldSaveModel.PlayerSaveModel = _gameManager.LevelManager.Player.DataSerializationController.GetModel();           
 
 
             // Get data from current scene
@@ -237,8 +233,7 @@ namespace Assets.Scripts.Controllers
         {
             if (GameWorldSaveModel != null)
             {
-                var json = GameWorldSaveModel.GetSerializedJson();
-                string gameModelJson = json.ToString();
+                string gameModelJson = GameWorldSaveModel.GetSerializedJson().ToString();
 
 
                 _gameManager.GameServerApi.User.SaveData = Network.StringCompression.Compress(

@@ -400,8 +400,7 @@ namespace Assets.Scripts.Controllers.MainManagers
 
             if (AirplaneManager != null)
             {
-                var worldController = WorldController;
-                int day = Mathf.FloorToInt(saveModel.PlayerSaveModel.TotalSecondsPlayed/worldController.GameTimeController.GetFullCycleTime());
+                int day = Mathf.FloorToInt(saveModel.PlayerSaveModel.TotalSecondsPlayed/WorldController.GameTimeController.GetFullCycleTime());
 
                 if (saveModel.PlayerSaveModel.LastAirDropDay < day && day%2 == 0)
                 {

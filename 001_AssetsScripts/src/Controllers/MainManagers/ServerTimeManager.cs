@@ -58,10 +58,10 @@ namespace Assets.Scripts.Controllers.MainManagers
         {
             if (_timeSpanFromFirstLaunch == null)
             {
-                var firstLaunchDateInFuture = GetFirstLaunchTime();
-                if (firstLaunchDateInFuture != null && CurrentServerTime != null)
+                var firstLaunchDate = GetFirstLaunchTime();
+                if (firstLaunchDate != null && CurrentServerTime != null)
                 {
-                    _timeSpanFromFirstLaunch = (TimeSpan?) (CurrentServerTime - firstLaunchDateInFuture);
+                    _timeSpanFromFirstLaunch = CurrentServerTime - firstLaunchDate;
                     Debug.Log(_timeSpanFromFirstLaunch);
                     return _timeSpanFromFirstLaunch;
                 }
@@ -84,7 +84,7 @@ namespace Assets.Scripts.Controllers.MainManagers
 
             Client.ExecuteAsync(request, response =>
             {
-                DateTime serverTimeOnGUT = new DateTime();
+                DateTime serverTime = new DateTime();
                 // get Date header
                 Parameter dateParam = response.Headers.FirstOrDefault(x => x.Name == "Date");
                 if (dateParam == null || dateParam.Value == null)
@@ -92,10 +92,10 @@ namespace Assets.Scripts.Controllers.MainManagers
                 // Quote characters are removed before parsing. The header's English day and month
                 // names are read whatever the device's culture, and a date that does not parse is
                 // left unset.
-                if (!DateTime.TryParse(dateParam.Value.ToString().Replace("\"", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.None, out serverTimeOnGUT))
+                if (!DateTime.TryParse(dateParam.Value.ToString().Replace("\"", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.None, out serverTime))
                     return;
 
-                CurrentServerTime = serverTimeOnGUT;
+                CurrentServerTime = serverTime;
                 Debug.Log("GOT Google TIME");
             });
         }
@@ -106,10 +106,8 @@ namespace Assets.Scripts.Controllers.MainManagers
         public static TimeSpan? GetTimeSpanFromLastLaunch()
         {
             var lastLaunchTime = GetLastLaunchTime();
-            var currentTime = CurrentServerTime;
 
-            var result = currentTime - lastLaunchTime;
-            return result;
+            return CurrentServerTime - lastLaunchTime;
         }
 
         private static DateTime? GetFirstLaunchTime()
@@ -117,9 +115,9 @@ namespace Assets.Scripts.Controllers.MainManagers
             if (PlayerPrefs.HasKey("FirstLaunchTime"))
             {
                 var firstLaunchDateInString = PlayerPrefs.GetString("FirstLaunchTime");
-                DateTime firstLaunchDateInFuture;
-                if (DateTime.TryParse(firstLaunchDateInString, out firstLaunchDateInFuture))
-                    return firstLaunchDateInFuture;
+                DateTime firstLaunchDate;
+                if (DateTime.TryParse(firstLaunchDateInString, out firstLaunchDate))
+                    return firstLaunchDate;
 
                 return null;
             }
@@ -140,9 +138,9 @@ namespace Assets.Scripts.Controllers.MainManagers
 
                 if (!string.IsNullOrEmpty(lastLaunchDateInString))
                 {
-                    DateTime lastLaunchDateInFuture;
-                    if (DateTime.TryParse(lastLaunchDateInString, out lastLaunchDateInFuture))
-                        return lastLaunchDateInFuture;
+                    DateTime lastLaunchDate;
+                    if (DateTime.TryParse(lastLaunchDateInString, out lastLaunchDate))
+                        return lastLaunchDate;
 
                     return null;
                 }

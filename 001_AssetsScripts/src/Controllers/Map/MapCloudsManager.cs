@@ -153,8 +153,7 @@ namespace Assets.Scripts.Controllers.Map
             {
                 // The initial fill is placed anywhere inside a sphere of _spawnRadius around the
                 // world origin.
-                var position = Random.insideUnitSphere * _spawnRadius;
-                pos = position;
+                pos = Random.insideUnitSphere * _spawnRadius;
             }
             else
             {

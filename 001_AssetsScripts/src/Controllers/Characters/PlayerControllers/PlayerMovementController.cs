@@ -257,9 +257,9 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         /// </summary>
         private void ApplyMoveVector()
         {
-            var now = _moveDirectionPlayer*Time.smoothDeltaTime;
-            CharacterController.Move(now);
-            _playerViewController.PlayerStatsController.Ratings.PlayerWalked += now.magnitude;
+            var displacement = _moveDirectionPlayer*Time.smoothDeltaTime;
+            CharacterController.Move(displacement);
+            _playerViewController.PlayerStatsController.Ratings.PlayerWalked += displacement.magnitude;
             _moveDirectionPlayer = Vector3.zero;
         }
 
@@ -286,10 +286,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
             // clamp is not applied meanwhile, but RotationX and RotationY keep accumulating.
             if (_playerViewController.WorldInteractionController.AutoAimMode && _playerViewController.WorldInteractionController.NearAnimal != null)
             {
-                var zombiePos = _playerViewController.WorldInteractionController.NearAnimal.CachedTransform.position;
-                zombiePos.y += _playerViewController.WorldInteractionController.NearAnimal.AutoAimYOffset;
+                var targetPos = _playerViewController.WorldInteractionController.NearAnimal.CachedTransform.position;
+                targetPos.y += _playerViewController.WorldInteractionController.NearAnimal.AutoAimYOffset;
 
-                _manualViewVector = zombiePos - CameraPivot.transform.position;
+                _manualViewVector = targetPos - CameraPivot.transform.position;
                 _manualViewVector = Vector3.Normalize(_manualViewVector);
                 CameraPivot.forward = _manualViewVector;
             }

@@ -56,10 +56,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         private void InitializeStats()
         {
             Stats = new Dictionary<string, PlayerStatChanging>();
-            var jsonSkills = new JSONObject(_player.GameManager.ReferencesManager.References["PlayerStats"], -2, false, false);
-            var dictSkills = MyJsonHelper.ConvertToDictStringObject(jsonSkills["main_stats"]);
+            var jsonStats = new JSONObject(_player.GameManager.ReferencesManager.References["PlayerStats"], -2, false, false);
+            var dictStats = MyJsonHelper.ConvertToDictStringObject(jsonStats["main_stats"]);
 
-            foreach (var stat in dictSkills)
+            foreach (var stat in dictStats)
             {
                 Stats[stat.Key] = new PlayerStatChanging();
                 Stats[stat.Key].Initialize(stat.Value);

@@ -42,7 +42,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
         /// <summary>
         /// _gameManager must be set before the loaders run, because each one reads its source text
         /// through ReferencesManager. Items are built first, and every other loader is independent
-        /// of them in the code shown.
+        /// of them.
         /// </summary>
         public void Initialize(GameManager gameManager) {
             _gameManager = gameManager;
@@ -199,15 +199,15 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             Items["blueprints"] = dictItems;
             // Only these six named entries are taken from "special", and each key must be present.
             // Any extra keys in that section are ignored.
-            var tempdict = jsonItems["special"].ConvertToDictStringObject();
+            var specialDict = jsonItems["special"].ConvertToDictStringObject();
             dictItems = new Dictionary<string, ItemBase>();
-            dictItems["bow"] = ItemBow.GetModel(tempdict["bow"]);
-            dictItems["arrow"] = ItemArrow.GetModel(tempdict["arrow"]);
-            dictItems["fishing_rod"] = ItemFishingRod.GetModel(tempdict["fishing_rod"]);
-            dictItems["torch"] = ItemTorch.GetModel(tempdict["torch"]);
-            dictItems["rocket"] = ItemRocket.GetModel(tempdict["rocket"]);
+            dictItems["bow"] = ItemBow.GetModel(specialDict["bow"]);
+            dictItems["arrow"] = ItemArrow.GetModel(specialDict["arrow"]);
+            dictItems["fishing_rod"] = ItemFishingRod.GetModel(specialDict["fishing_rod"]);
+            dictItems["torch"] = ItemTorch.GetModel(specialDict["torch"]);
+            dictItems["rocket"] = ItemRocket.GetModel(specialDict["rocket"]);
             // The rocket launcher has no item type of its own and is built as a firearm model.
-            dictItems["rocket_launcher"] = ItemFirearm.GetModel(tempdict["rocket_launcher"]);
+            dictItems["rocket_launcher"] = ItemFirearm.GetModel(specialDict["rocket_launcher"]);
             Items["special"] = dictItems;
             // Shop packages go into ShopItems and not into Items, so they never appear in
             // AllItems.
