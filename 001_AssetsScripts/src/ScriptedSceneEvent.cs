@@ -16,9 +16,9 @@ public abstract class ScriptedSceneEvent : MonoBehaviour
         get { return GetType().Name; }
     }
 
-    public void Init(ScriptedEventsController scritedEventsController)
+    public void Init(ScriptedEventsController scriptedEventsController)
     {
-        _scritedEventsController = scritedEventsController;
+        _scritedEventsController = scriptedEventsController;
     }
 
     public abstract void StartEvent();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive.Interfaces;
-using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Mechanics
@@ -26,7 +25,7 @@ namespace Assets.Scripts.Controllers.Mechanics
         {
             if (Initialized)
             {
-                var buildDialog = GameManager.DisplayManager.ShowDialogView("DoorWithCodeDialogView", new Dictionary<string, object>() { { "door", this }, {"ImTeleport", true } }) as DoorWithCodeDialogView;
+                GameManager.DisplayManager.ShowDialogView("DoorWithCodeDialogView", new Dictionary<string, object>() { { "door", this }, {"ImTeleport", true } });
             }
 
             return true;

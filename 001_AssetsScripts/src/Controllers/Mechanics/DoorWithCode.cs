@@ -5,7 +5,6 @@ using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem.StaticEnviroment;
-using Assets.Scripts.UI.GameUi.InteractiveItemDialogs.PasscodeDoor;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Mechanics
@@ -96,10 +95,9 @@ namespace Assets.Scripts.Controllers.Mechanics
         {
             if (Initialized)
             {
-                var buildDialog =
-                    GameManager.DisplayManager.ShowDialogView(
-                        "DoorWithCodeDialogView",
-                        new Dictionary<string, object>() { { "door", this } }) as DoorWithCodeDialogView;
+                GameManager.DisplayManager.ShowDialogView(
+                    "DoorWithCodeDialogView",
+                    new Dictionary<string, object>() { { "door", this } });
             }
 
             return true;

@@ -26,7 +26,7 @@ namespace Assets.Scripts.Controllers.World
         private bool _state = true;
         private bool _pressing;
         private DateTime _lastPressedTime;
-        private int _hourseToReset;
+        private int _hoursToReset;
         private GameManager _gameManager;
 
         public GameObject MainGameObject { get; set; }
@@ -52,10 +52,10 @@ namespace Assets.Scripts.Controllers.World
             }
             _pressing = true;
             // The start position is captured so the second tween returns exactly to it.
-            var worldNull = Button.position;
+            var startPosition = Button.position;
             Sequence buttonPressing = TweenManager.Sequence();
-            TweenManager.Add(buttonPressing, TweenManager.DoMove(Button, worldNull - Button.forward * ButtonShift, 0.25f, null, 0, DG.Tweening.Ease.InOutQuad));
-            TweenManager.Add(buttonPressing, TweenManager.DoMove(Button, worldNull, 0.25f, null, 0, DG.Tweening.Ease.InOutQuad));
+            TweenManager.Add(buttonPressing, TweenManager.DoMove(Button, startPosition - Button.forward * ButtonShift, 0.25f, null, 0, Ease.InOutQuad));
+            TweenManager.Add(buttonPressing, TweenManager.DoMove(Button, startPosition, 0.25f, null, 0, Ease.InOutQuad));
             buttonPressing.OnComplete(() =>
             {
                 _pressing = false;
@@ -63,7 +63,7 @@ namespace Assets.Scripts.Controllers.World
                 UpdateMaterialColor();
                 // Unity's integer Random.Range excludes the upper bound, so the reset delay is 4
                 // to 23 hours.
-                _hourseToReset = UnityEngine.Random.Range(4, 24);
+                _hoursToReset = UnityEngine.Random.Range(4, 24);
                 _lastPressedTime = DateTime.Now;
                 _gameManager.LevelManager.Player.PlayerStatsController.SetSpawnRocketState(true);
                 _gameManager.SoundManager.PlayGameFxForced("alarm_sound");
@@ -91,7 +91,7 @@ namespace Assets.Scripts.Controllers.World
             BunkerLootButtonSaveModel model = new BunkerLootButtonSaveModel();
             model.WorldId = GlobalIdComponent.WorldId;
             model.LastPressedTime = _lastPressedTime;
-            model.HoursToReset = _hourseToReset;
+            model.HoursToReset = _hoursToReset;
             return model;
         }
 
@@ -100,10 +100,10 @@ namespace Assets.Scripts.Controllers.World
             BunkerLootButtonSaveModel model = saveModels as BunkerLootButtonSaveModel;
             _lastPressedTime = model.LastPressedTime;
             TimeSpan dif = DateTime.Now - _lastPressedTime;
-            _hourseToReset = model.HoursToReset;
+            _hoursToReset = model.HoursToReset;
             // The button is re-enabled only when strictly more than HoursToReset hours have
             // passed. For example, pressed 6.5 hours ago with 6 to reset gives enabled.
-            _state = dif.TotalHours > _hourseToReset;
+            _state = dif.TotalHours > _hoursToReset;
             UpdateMaterialColor();
         }
     }

@@ -109,7 +109,7 @@ namespace Assets.Scripts.Controllers.World
                         // runs only the time controller.
                         if (UnityEngine.Random.Range(0f, 100f) < monthData.RainChance && !_gameManager.LevelManager.WorldController.IsOnlyTimeGameController())
                         {
-                            var rain = new Controllers.World.Wheather.NormalRainWeatherEvent();
+                            var rain = new Wheather.NormalRainWeatherEvent();
                             // The integer Range overloads exclude the upper bound, giving 30..59,
                             // 120..239 and 30..59.
                             rain.Initialize(_gameManager,

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Controllers.World
             Npc.AiBrain.PatrolWaypoints = new List<Vector3>();
 
             // The integer Range gives 5..14 waypoints.
-            var pointCount = UnityEngine.Random.Range(5, 15);
+            var pointCount = Random.Range(5, 15);
 
             for (int i = 0; i < pointCount; i++)
             {
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Controllers.World
             {
                 // Test mode places the NPC within 20 units of the player at terrain height and
                 // skips ValidatePoint.
-                var random2DPlayerCircle = UnityEngine.Random.insideUnitCircle * 20f;
+                var random2DPlayerCircle = Random.insideUnitCircle * 20f;
                 var localPoint =new Vector3(random2DPlayerCircle.x,0, random2DPlayerCircle.y) + Npc.Player.transform.position;
             
                 Npc.Initialize(GameManager, new Vector3(localPoint.x, Terrain.activeTerrain.SampleHeight(localPoint), localPoint.z));

@@ -40,14 +40,14 @@ namespace Assets.Scripts.Controllers.World
 
         public override void Hit(ItemBase weaponItem, float damageFactor)
         {
-            var toolSelect = weaponItem as ItemTool;
+            var tool = weaponItem as ItemTool;
             // Hits by non-tool items or on a producer with no products do nothing.
-            if (toolSelect != null && Products.Count > 0)
+            if (tool != null && Products.Count > 0)
             {
-                if (toolSelect.IsMining)
+                if (tool.IsMining)
                 {
                     // Each hit draws from a random product slot.
-                    int idx = UnityEngine.Random.Range(0, Products.Count);
+                    int idx = Random.Range(0, Products.Count);
                     var product = Products[idx];
 
                     float modifier;
@@ -56,11 +56,11 @@ namespace Assets.Scripts.Controllers.World
                     // factor.
                     if (ProducerType == ResourceProducerType.Tree || ProducerType == ResourceProducerType.WoodLogs)
                     {
-                        modifier = toolSelect.WoodMiningFactor;
+                        modifier = tool.WoodMiningFactor;
                     }
                     else
                     {
-                        modifier = toolSelect.StoneMiningFactor;
+                        modifier = tool.StoneMiningFactor;
                     }
 
                     // Example: ProductSize 4 and factor 1.5 give 6. Math.Round rounds halves to
@@ -125,7 +125,7 @@ namespace Assets.Scripts.Controllers.World
                 {
                     count = item.Value;
                     Products.RemoveAt(idx); // remove empty slot
-                    DestoroyEmptyIfNeeded();
+                    DestroyEmptyIfNeeded();
                 }
                 else
                 {
@@ -136,7 +136,7 @@ namespace Assets.Scripts.Controllers.World
             }
             else
             {
-                DestoroyEmptyIfNeeded();
+                DestroyEmptyIfNeeded();
                 return null;//no items 
             }
         }
@@ -146,7 +146,7 @@ namespace Assets.Scripts.Controllers.World
             Destroy(gameObject);
         }
 
-        private void DestoroyEmptyIfNeeded()
+        private void DestroyEmptyIfNeeded()
         {
             // The object stays if self-destroy is off or any product remains.
             if (SelfDestroyWhenEmpty == false || Products.Count > 0)

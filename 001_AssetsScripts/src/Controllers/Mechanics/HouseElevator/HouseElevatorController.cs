@@ -15,7 +15,7 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
     {
         public Dictionary<int, HouseElevatorFloor> Floors;
         public HouseElevatorState State;
-        private int _maxFoorId, _currentFloorId;
+        private int _maxFloorId, _currentFloorId;
         private ConstructionObject _elevatorFoundation;
         private HouseElevatorFloor _foundationFloor;
         private Transform _lastPlayerParent;
@@ -67,7 +67,7 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
             switch (State)
             {
                 case HouseElevatorState.MovingUp:
-                    SetState(_currentFloorId == _maxFoorId ? HouseElevatorState.Stop : HouseElevatorState.MovingUp);
+                    SetState(_currentFloorId == _maxFloorId ? HouseElevatorState.Stop : HouseElevatorState.MovingUp);
                     break;
                 case HouseElevatorState.MovingDown:
                     SetState(_currentFloorId == 0 ? HouseElevatorState.Stop : HouseElevatorState.MovingDown);
@@ -87,9 +87,9 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
             State = HouseElevatorState.MovingToFloor;
             MoveTo(targetFloor.WayPoint);
         }
-        public void ChangeStateByButton(HouseElevatorButtonType floorWayPoint)
+        public void ChangeStateByButton(HouseElevatorButtonType buttonType)
         {
-            switch (floorWayPoint)
+            switch (buttonType)
             {
                 case HouseElevatorButtonType.Up:
                     SetState(HouseElevatorState.MovingUp);
@@ -113,29 +113,29 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
         /// </summary>
         private void SetState(HouseElevatorState newState)
         {
-            var nextWayPointId = 0;
+            var nextFloorId = 0;
             switch (newState)
             {
                 case HouseElevatorState.MovingUp:
-                    nextWayPointId = _currentFloorId + 1;
-                    if (nextWayPointId <= _maxFoorId)
+                    nextFloorId = _currentFloorId + 1;
+                    if (nextFloorId <= _maxFloorId)
                     {
                         // If the id is missing, the state still changes but no move is started.
-                        if (Floors.ContainsKey(nextWayPointId))
+                        if (Floors.ContainsKey(nextFloorId))
                         {
-                            MoveTo(Floors[nextWayPointId].WayPoint);
+                            MoveTo(Floors[nextFloorId].WayPoint);
                         }
                         State = HouseElevatorState.MovingUp;
                     }
                     break;
 
                 case HouseElevatorState.MovingDown:
-                    nextWayPointId = _currentFloorId - 1;
-                    if (nextWayPointId >= 0)
+                    nextFloorId = _currentFloorId - 1;
+                    if (nextFloorId >= 0)
                     {
-                        if (Floors.ContainsKey(nextWayPointId))
+                        if (Floors.ContainsKey(nextFloorId))
                         {
-                            MoveTo(Floors[nextWayPointId].WayPoint);
+                            MoveTo(Floors[nextFloorId].WayPoint);
                         }
                         State = HouseElevatorState.MovingDown;
                     }
@@ -154,14 +154,14 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
         private void UpdateFloorsData()
         {
             Floors.Clear();
-            _maxFoorId = 0;
+            _maxFloorId = 0;
             if (_elevatorFoundation == null)
             {
                 var foundationObject = gameObject.GetComponent<ConstructionCustomObject>();
                 _elevatorFoundation = foundationObject.Parent;
                 _foundationFloor = GetFloor(_elevatorFoundation);
                 _foundationFloor.ElevatorController = this;
-                _foundationFloor.FloorId = _maxFoorId;
+                _foundationFloor.FloorId = _maxFloorId;
             }
             Floors.Add(_foundationFloor.FloorId, _foundationFloor);
             var parentFloor  = _elevatorFoundation;
@@ -173,10 +173,10 @@ namespace Assets.Scripts.Controllers.Mechanics.HouseElevator
                 childFloor = parentFloor.GetObjectInPlacerType(ConstructionObjectType.ElevatorShaft);
                 if (childFloor != null)
                 {
-                    _maxFoorId++;
+                    _maxFloorId++;
                     var floor = GetFloor(childFloor);
                     floor.ElevatorController = this;
-                    floor.FloorId = _maxFoorId;
+                    floor.FloorId = _maxFloorId;
                     Floors.Add(floor.FloorId, floor);
                     parentFloor = childFloor;
                 }

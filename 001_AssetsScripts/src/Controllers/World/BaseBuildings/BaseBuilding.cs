@@ -89,7 +89,7 @@ namespace Assets.Scripts.Controllers.World.BaseBuildings
             {
                 resourcesRemains += resource.Value;
             }
-            return (float)(totalResources - resourcesRemains) / (float)totalResources;
+            return (float)(totalResources - resourcesRemains) / totalResources;
         }
 
         #region IHitable implementation

@@ -41,15 +41,15 @@ namespace Assets.Scripts.Controllers.World.Farming
             string sceneName = _gameManager.LevelManager.SelectedScene;
             if (dataManager.GameWorldSaveModel.AllScenesSaveModel.ScenesData.ContainsKey(sceneName))
             {
-                SceneSaveModel gardenBedData =
+                SceneSaveModel sceneData =
                     dataManager.GameWorldSaveModel.AllScenesSaveModel.ScenesData[sceneName];
-                foreach (var bedModel in gardenBedData.GardenBeds)
+                foreach (var bedModel in sceneData.GardenBeds)
                 {
-                    GardenBedController currentWorkbench = PlaceGardenBed(bedModel.Position, bedModel.Rotation, bedModel.BaseItemName);
+                    GardenBedController gardenBed = PlaceGardenBed(bedModel.Position, bedModel.Rotation, bedModel.BaseItemName);
                     // Init creates fresh empty inventories, so it must run before the saved
                     // inventories are applied below, or they would be replaced.
-                    currentWorkbench.Init(_gameManager);
-                    var iInventoryThing = currentWorkbench.GetComponent<IInventoryThing>();
+                    gardenBed.Init(_gameManager);
+                    var iInventoryThing = gardenBed.GetComponent<IInventoryThing>();
                     if (bedModel.InventoryList != null && iInventoryThing != null)
                     {
                         var list = new List<Inventory>();
@@ -65,11 +65,11 @@ namespace Assets.Scripts.Controllers.World.Farming
                     // of true restores a finished crop without restarting the timer.
                     if (!string.IsNullOrEmpty(bedModel.CurrentPlant))
                     {
-                        currentWorkbench.AddPlantByName(bedModel.CurrentPlant, bedModel.StartTime, bedModel.GrowUp);
-                        currentWorkbench.IsGrowUpFinished |= bedModel.GrowUp;
+                        gardenBed.AddPlantByName(bedModel.CurrentPlant, bedModel.StartTime, bedModel.GrowUp);
+                        gardenBed.IsGrowUpFinished |= bedModel.GrowUp;
                     }
-                    currentWorkbench.BaseItemName = bedModel.BaseItemName;
-                    _gardenBeds.Add(currentWorkbench);
+                    gardenBed.BaseItemName = bedModel.BaseItemName;
+                    _gardenBeds.Add(gardenBed);
                 }
             }
         }
@@ -96,10 +96,10 @@ namespace Assets.Scripts.Controllers.World.Farming
         public GardenBedController PlaceGardenBed(Vector3 position, Vector3 rotation, string gardenBedPrefabName)
         {
             GameObject gardenBed = GetGardenBedByName(gardenBedPrefabName);
-            GameObject spawnedObservation = (GameObject)Instantiate(gardenBed);
-            spawnedObservation.transform.position = position;
-            spawnedObservation.transform.localEulerAngles = rotation;
-            return spawnedObservation.GetComponent<GardenBedController>();
+            GameObject spawnedGardenBed = Instantiate(gardenBed);
+            spawnedGardenBed.transform.position = position;
+            spawnedGardenBed.transform.localEulerAngles = rotation;
+            return spawnedGardenBed.GetComponent<GardenBedController>();
         }
 
         public void RemoveGardenBed(GardenBedController gardenBed)

@@ -118,8 +118,7 @@ namespace Assets.Scripts.Controllers.World.Farming
         {
             _processStatus.OnProgress = false;
             _gameManager.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed += 1;
-            ItemHolder newItem = ItemHolderFactory.GetItem(CurrentPlant.FinalItemName, CurrentPlant.FinalItemAmount, 1.0f);
-            DestinationInventory.Slots[0].PlacedItem = newItem;
+            DestinationInventory.Slots[0].PlacedItem = ItemHolderFactory.GetItem(CurrentPlant.FinalItemName, CurrentPlant.FinalItemAmount, 1.0f);
             DestinationInventory.Slots[1].PlacedItem = ItemHolderFactory.GetItem(CurrentPlant.SeedItemName, 1, 1.0f);
             // This flag stops later RefreshGrowTime ticks from finalizing the same crop again.
             IsGrowUpFinished = true;
@@ -184,8 +183,7 @@ namespace Assets.Scripts.Controllers.World.Farming
         public void AddPlantByName(string plantName, DateTime plantTime, bool growUp = false)
         {
             PlantTime = plantTime;
-            FarmingManager farmingManager = _gameManager.LevelManager.FarmingManager;
-            GameObject plant = farmingManager.GetPlantByName(plantName);
+            GameObject plant = _gameManager.LevelManager.FarmingManager.GetPlantByName(plantName);
             PlantModel plantModel = ModelsManager.ModelsData.PlantTemplates[plantName];
             CurrentPlant = plantModel;
             // The meshes of a finished crop still waiting in the output slots make way for the new
@@ -241,8 +239,7 @@ namespace Assets.Scripts.Controllers.World.Farming
             {
                 return;
             }
-            DateTime nowTime = DateTime.Now;
-            TimeSpan timeDiff = nowTime.Subtract(PlantTime);
+            TimeSpan timeDiff = DateTime.Now.Subtract(PlantTime);
             _processStatus.CurrentResourceConversionTime = (float)timeDiff.TotalSeconds;
             // The skip price falls with the remaining fraction and is rounded up. For example, 30
             // minutes into a 2-hour plant gives ceil(200 * 5400 / 7200) = 150. Past the grow time
@@ -254,9 +251,9 @@ namespace Assets.Scripts.Controllers.World.Farming
             if (coeff <= 1.0f)
             {
                 Vector3 currentScale = CurrentPlant.StartSize + ((CurrentPlant.EndSize - CurrentPlant.StartSize) * coeff);
-                foreach (GameObject gameObject in _plantsGameObjects)
+                foreach (GameObject go in _plantsGameObjects)
                 {
-                    gameObject.transform.localScale = currentScale;
+                    go.transform.localScale = currentScale;
                 }
                 // The flag can still be set from the previous crop when a new seed is planted.
                 // Clearing it lets the new crop finalize.

@@ -19,13 +19,13 @@ namespace Assets.Scripts.Controllers.World.Loot
         /// </summary>
         public int Cooldown = 120;
 
-        private Models.LootInventoryBox _lootInventory;
+        private LootInventoryBox _lootInventory;
 
         public void Init(GameManager gameManager)
         {
             GlobalId = GetComponent<GlobalIDComponent>();
 
-            _lootInventory = GetComponentInChildren<Models.LootInventoryBox>();
+            _lootInventory = GetComponentInChildren<LootInventoryBox>();
             if (_lootInventory != null)
             {
                 _lootInventory.Init(gameManager, this);

@@ -30,9 +30,9 @@ namespace Assets.Scripts.Controllers.World.ResourceMining.MiningTrees
 
             // Needs a "TreeBaseResSpawner" prefab in a Resources folder with a ResourceProducer
             // component.
-            var prefabResPlacer = Resources.Load<GameObject>("TreeBaseResSpawner");
+            var spawnerPrefab = Resources.Load<GameObject>("TreeBaseResSpawner");
 
-            _treeResSpawner = Instantiate(prefabResPlacer, Vector3.zero, Quaternion.identity).GetComponent<ResourceProducer>();
+            _treeResSpawner = Instantiate(spawnerPrefab, Vector3.zero, Quaternion.identity).GetComponent<ResourceProducer>();
             _defaultResSpawnerScale = _treeResSpawner.transform.localScale;
 
             _refreshTimer = 1f;
@@ -65,10 +65,10 @@ namespace Assets.Scripts.Controllers.World.ResourceMining.MiningTrees
 
             // Starts at 1e8 squared distance (10000 units), so trees farther than that are never
             // chosen.
-            var minLenght = 100000000f;
+            var minSqrLength = 100000000f;
             var clusters = _gameManager.LevelManager.GameSpaceManager.GetActiveClusters();
 
-            BasicTreeData res = null;
+            BasicTreeData nearestTree = null;
             bool validFound = false;
 
             foreach (var gameSpaceCluster in clusters)
@@ -76,12 +76,12 @@ namespace Assets.Scripts.Controllers.World.ResourceMining.MiningTrees
                 foreach (var tree in gameSpaceCluster.TreesInstances)
                 {
                 
-                    var sqrLenght = (tree.Position - _gameManager.LevelManager.Player.CachedTransform.position).sqrMagnitude;
-                    if (sqrLenght < minLenght)
+                    var sqrLength = (tree.Position - _gameManager.LevelManager.Player.CachedTransform.position).sqrMagnitude;
+                    if (sqrLength < minSqrLength)
                     {
                         validFound = true;
-                        minLenght = sqrLenght;
-                        res = tree;
+                        minSqrLength = sqrLength;
+                        nearestTree = tree;
                     }
                 }
             }
@@ -89,7 +89,7 @@ namespace Assets.Scripts.Controllers.World.ResourceMining.MiningTrees
 
             // If the nearest tree is within 0.5 units (0.25 = 0.5²) of the last one used, the
             // spawner stays put and keeps its remaining products.
-            if (res != null && (res.Position - _prevTreePosition).sqrMagnitude < 0.25f)
+            if (nearestTree != null && (nearestTree.Position - _prevTreePosition).sqrMagnitude < 0.25f)
             {
                 return;
             }
@@ -97,18 +97,18 @@ namespace Assets.Scripts.Controllers.World.ResourceMining.MiningTrees
 
             if (validFound)
             {
-                if ((res.Position - _treeResSpawner.transform.position).sqrMagnitude > 1f)
+                if ((nearestTree.Position - _treeResSpawner.transform.position).sqrMagnitude > 1f)
                 {
                     // Init rolls new products, so each newly chosen tree starts full.
                     _treeResSpawner.Init(_gameManager);
-                    _treeResSpawner.transform.localScale = _defaultResSpawnerScale*res.HeightScale;
-                    var validatedPointInfo = res.Position;
+                    _treeResSpawner.transform.localScale = _defaultResSpawnerScale*nearestTree.HeightScale;
+                    var spawnerPosition = nearestTree.Position;
                     // Raised by its scaled height. Example: default y scale 2 and HeightScale 1.5
                     // put it 3 units above the tree base.
-                    validatedPointInfo.y += _treeResSpawner.transform.localScale.y;
-                    _treeResSpawner.transform.position = validatedPointInfo;
+                    spawnerPosition.y += _treeResSpawner.transform.localScale.y;
+                    _treeResSpawner.transform.position = spawnerPosition;
 
-                    _prevTreePosition = res.Position;
+                    _prevTreePosition = nearestTree.Position;
                 }
             }
         }
