@@ -69,9 +69,8 @@ namespace Assets.Scripts.Models.Interactive
                 return;
             if (!_processStatus.OnProgress)
                 return;
-            var delta = Time.deltaTime;
             // The burn timer only advances while OnProgress is set.
-            _processStatus.CurrentFuelBurnTime += delta;
+            _processStatus.CurrentFuelBurnTime += Time.deltaTime;
 
             //finalize fuel
             if (_processStatus.CurrentFuelBurnTime >= _processStatus.FullFuelBurnTime)
@@ -222,8 +221,8 @@ namespace Assets.Scripts.Models.Interactive
             // Does nothing while a log is burning, so only one log is used at a time.
             if (_processStatus.ItemFuel != null)
                 return;
-            var w = FuelInventory.RemoveAmountResourceByName("wood", 1);
-            if (w)
+            var woodConsumed = FuelInventory.RemoveAmountResourceByName("wood", 1);
+            if (woodConsumed)
             {
                 _processStatus.ItemFuel = FactoryManager.ItemBasePool.GetItem("wood");
                 _processStatus.CurrentFuelBurnTime = 0;

@@ -221,11 +221,10 @@ namespace Assets.Scripts.Models.Interactive
         {
             // Results come from ItemHolderFactory. Space for them was checked when the item was
             // picked, not here.
-            var conv = _processStatus.ItemProcessing as ItemResource;
-            foreach (var kvp in conv.Conversion.ConvertResult)
+            var itemResource = _processStatus.ItemProcessing as ItemResource;
+            foreach (var kvp in itemResource.Conversion.ConvertResult)
             {
-                var it = FactoryManager.ItemHolderFactory.GetItem(kvp.Key, kvp.Value);
-                PlaceResult(it);
+                PlaceResult(FactoryManager.ItemHolderFactory.GetItem(kvp.Key, kvp.Value));
             }
             _processStatus.ItemProcessing = null;
             _processStatus.CurrentResourceConversionTime = 0;
@@ -364,8 +363,8 @@ namespace Assets.Scripts.Models.Interactive
         {
             if (_processStatus.ItemFuel != null)
                 return;
-            var w = FuelInventory.RemoveAmountResourceByName("wood", 1);
-            if (w)
+            var woodConsumed = FuelInventory.RemoveAmountResourceByName("wood", 1);
+            if (woodConsumed)
             {
                 _processStatus.ItemFuel = FactoryManager.ItemBasePool.GetItem("wood");
                 _processStatus.CurrentFuelBurnTime = 0;

@@ -222,9 +222,9 @@ namespace Assets.Scripts.Models.Interactive
                 }
 
                 bool canContinue = true;
-                foreach (KeyValuePair<string, int> recipeIngedient in recipe.Ingredients)
+                foreach (KeyValuePair<string, int> recipeIngredient in recipe.Ingredients)
                 {
-                    if (!slotItemsData.ContainsKey(recipeIngedient.Key) || slotItemsData[recipeIngedient.Key] < recipeIngedient.Value)
+                    if (!slotItemsData.ContainsKey(recipeIngredient.Key) || slotItemsData[recipeIngredient.Key] < recipeIngredient.Value)
                     {
                         canContinue = false;
                         break;
@@ -238,9 +238,9 @@ namespace Assets.Scripts.Models.Interactive
 
                     // Ingredients are taken only after every one has been confirmed, so a partial
                     // match consumes nothing.
-                    foreach (KeyValuePair<string, int> recipeIngedient in recipe.Ingredients)
+                    foreach (KeyValuePair<string, int> recipeIngredient in recipe.Ingredients)
                     {
-                        SourceInventory.RemoveAmountResourceByName(recipeIngedient.Key, recipeIngedient.Value);
+                        SourceInventory.RemoveAmountResourceByName(recipeIngredient.Key, recipeIngredient.Value);
                     }
 
                     break;

@@ -20,7 +20,7 @@ namespace Assets.Scripts.Models.Interactive
     /// </summary>
     public class RepairbenchController : MonoBehaviour, IInitializable, IBaseInteractive, IHitable, IInventoryThing, IMoveable, IStartable
     {
-        public UnityEngine.GameObject MainGameObject { get; set; }
+        public GameObject MainGameObject { get; set; }
         public int GlobalId { get; set; }
 
         public Inventory SourceInventory;
@@ -78,11 +78,10 @@ namespace Assets.Scripts.Models.Interactive
 
             if (_processStatus.OnProgress)
             {
-                float delta = UnityEngine.Time.deltaTime;
                 if (_processStatus.ItemProcessing != null)
                 {
-                    _processStatus.CurrentResourceConversionTime += delta;
-                    _processStatus.SkipPrice = UnityEngine.Mathf.CeilToInt((_processStatus.FullSkipPrice) * ((_processStatus.FullResourceConversionTime - _processStatus.CurrentResourceConversionTime) / _processStatus.FullResourceConversionTime));
+                    _processStatus.CurrentResourceConversionTime += Time.deltaTime;
+                    _processStatus.SkipPrice = Mathf.CeilToInt((_processStatus.FullSkipPrice) * ((_processStatus.FullResourceConversionTime - _processStatus.CurrentResourceConversionTime) / _processStatus.FullResourceConversionTime));
 
                     if (_processStatus.CurrentResourceConversionTime >= _processStatus.FullResourceConversionTime)
                     {
@@ -125,14 +124,14 @@ namespace Assets.Scripts.Models.Interactive
                     float condition = SourceInventory.Slots[0].PlacedItem.Condition;
                     if (condition < 1)
                     {
-                        List<string> indegridients = new List<string>(SourceInventory.Slots[0].PlacedItem.Item.Recipe.Keys);
-                        foreach (string ingedient in indegridients)
+                        List<string> ingredients = new List<string>(SourceInventory.Slots[0].PlacedItem.Item.Recipe.Keys);
+                        foreach (string ingredient in ingredients)
                         {
                             // Cost is 90% of the item's recipe, scaled by wear and truncated. For
                             // example, 10 × (1 − 0.4) × 0.9 = 5.4, which becomes 5.
-                            _currentRepairRecipe[ingedient] = (int)(SourceInventory.Slots[0].PlacedItem.Item.Recipe[ingedient] * (1 - condition) * 0.9);
+                            _currentRepairRecipe[ingredient] = (int)(SourceInventory.Slots[0].PlacedItem.Item.Recipe[ingredient] * (1 - condition) * 0.9);
                             // Truncation can give 0, so each ingredient always costs at least 1.
-                            _currentRepairRecipe[ingedient] = _currentRepairRecipe[ingedient] != 0 ? _currentRepairRecipe[ingedient] : 1;
+                            _currentRepairRecipe[ingredient] = _currentRepairRecipe[ingredient] != 0 ? _currentRepairRecipe[ingredient] : 1;
                         }
                         if (_panel != null)
                         {
@@ -147,16 +146,16 @@ namespace Assets.Scripts.Models.Interactive
         {
             _oldParentTransform = transform.parent;
             transform.parent = player.WorldInteractionController.CarryObjectPoint.transform;
-            transform.localPosition = UnityEngine.Vector3.zero;
-            transform.localRotation = UnityEngine.Quaternion.identity;
-            GetComponent<UnityEngine.Rigidbody>().isKinematic = true;
+            transform.localPosition = Vector3.zero;
+            transform.localRotation = Quaternion.identity;
+            GetComponent<Rigidbody>().isKinematic = true;
             return true;
         }
 
         public bool Place()
         {
             transform.parent = _oldParentTransform;
-            GetComponent<UnityEngine.Rigidbody>().isKinematic = false;
+            GetComponent<Rigidbody>().isKinematic = false;
             return true;
         }
 

@@ -32,7 +32,7 @@ namespace Assets.Scripts.Models.PlayerItems
 		BaseItemController _pistolItemController;
 		BaseItemController _rifleItemController;
 		BaseItemController _bowItemController;
-		BaseItemController _bzookaItemController;
+		BaseItemController _rocketLauncherItemController;
 		BaseItemController _rodItemController;
 		BaseItemController _groundplacedItemController;
 		BaseItemController _farmingItemController;
@@ -107,8 +107,8 @@ namespace Assets.Scripts.Models.PlayerItems
 			_bowItemController = _itemControllersCarrier.AddComponent<BowItemController>();
 			_bowItemController.Initialize(_gameManager, BowHands);
 
-			_bzookaItemController = _itemControllersCarrier.AddComponent<RocketLauncherItemController>();
-			_bzookaItemController.Initialize(_gameManager, NoHands);
+			_rocketLauncherItemController = _itemControllersCarrier.AddComponent<RocketLauncherItemController>();
+			_rocketLauncherItemController.Initialize(_gameManager, NoHands);
 
 			_rodItemController = _itemControllersCarrier.AddComponent<RodItemController>();
 			_rodItemController.Initialize(_gameManager, RodHands);
@@ -234,8 +234,8 @@ namespace Assets.Scripts.Models.PlayerItems
 							}
 							if (firearm.Category == WeaponCategory.RocketLauncher)
 							{
-								SetCurrentItemController(_bzookaItemController);
-								_bzookaItemController.ItemWasSelected(itemHolder);
+								SetCurrentItemController(_rocketLauncherItemController);
+								_rocketLauncherItemController.ItemWasSelected(itemHolder);
 							}
 						}
 						if (itemHandy is ItemTool)

@@ -64,9 +64,9 @@ namespace Assets.Scripts.Models.Interactive.Electricity
 
 	    public bool Use(PlayerViewController pvc = null)
 	    {
-            var producerDialog = GameManager.DisplayManager.ShowDialogView("ElectricConsumerDialogView") as ElectricConsumerDialogView;
-            if (producerDialog != null)
-                producerDialog.SetDataContext(ElectricConsumerComponent);
+            var consumerDialog = GameManager.DisplayManager.ShowDialogView("ElectricConsumerDialogView") as ElectricConsumerDialogView;
+            if (consumerDialog != null)
+                consumerDialog.SetDataContext(ElectricConsumerComponent);
             return true;
 	    }
 	}

@@ -54,7 +54,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             OnStateChanged(ElectricConsumerComponent.State);
             // Gray and transparent black (default Color) both count as "no stored colour". Any
             // other value, such as one given earlier through SetModel, is applied again.
-            if (_lastColor != Color.gray && _lastColor != new Color(0,0,0,0))
+            if (_lastColor != Color.gray && _lastColor != Color.clear)
             {
                 SetColor(_lastColor);
             }
@@ -94,8 +94,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             // _lampMaterial. Renderer.materials returns instances, so only this lamp is tinted.
             if (_lampMaterial == null)
             {
-                var rend = GetComponentInChildren<MeshRenderer>();
-                _lampMaterial = rend.materials[1];
+                _lampMaterial = GetComponentInChildren<MeshRenderer>().materials[1];
             }
             if (state)
             {

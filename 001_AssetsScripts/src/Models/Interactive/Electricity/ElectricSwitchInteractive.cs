@@ -47,9 +47,9 @@ namespace Assets.Scripts.Models.Interactive.Electricity
 
         public void ByLongTapUse()
         {
-            var productionPowerDialog = _gameManager.DisplayManager.ShowDialogView("ElectricSwitchDialogView") as ElectricSwitchDialogView;
-            if (productionPowerDialog != null)
-                productionPowerDialog.SetDataContext(_switchComponent);
+            var switchDialog = _gameManager.DisplayManager.ShowDialogView("ElectricSwitchDialogView") as ElectricSwitchDialogView;
+            if (switchDialog != null)
+                switchDialog.SetDataContext(_switchComponent);
         }
 
 		#endregion

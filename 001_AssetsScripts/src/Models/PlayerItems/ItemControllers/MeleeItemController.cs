@@ -95,8 +95,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
 
                                 if (hitableInterface != null)
                                 {
-                                    MaterialType matType = hitableInterface.GetMaterialType();
-                                    PlayHitSound(matType);
+                                    PlayHitSound(hitableInterface.GetMaterialType());
 
                                     // The hit multiplier is always 1.0 here.
                                     hitableInterface.Hit(SelectedItem.Item, 1.0f);

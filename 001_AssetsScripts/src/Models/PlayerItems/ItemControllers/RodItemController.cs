@@ -90,8 +90,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
         /// </summary>
         private IEnumerator ReleaseFish(FishController fish)
         {
-            FishSpawnController fishSpawnContr = GameManager.LevelManager.FishSpawnController;
-            Transform fishTransf = fishSpawnContr.NearFish.transform;
+            Transform fishTransf = GameManager.LevelManager.FishSpawnController.NearFish.transform;
             fishTransf.parent = _fishingRodEnd;
             fishTransf.localEulerAngles = new Vector3(-90.0f, 0.0f, 0.0f);
 
