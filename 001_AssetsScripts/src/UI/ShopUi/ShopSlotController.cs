@@ -41,19 +41,19 @@ namespace Assets.Scripts.UI.ShopUi
 
         private void InitItemInfo()
         {
-            string amountString = string.Empty;
+            string packageDescription = string.Empty;
             var shopPackage = SlotItem as ItemShopPackageOfItems;
 
             if (shopPackage != null)
             {
                 // For packages, the package description is appended to the name after a space.
-                amountString = " " + shopPackage.Description;
+                packageDescription = " " + shopPackage.Description;
             }
 
             IconSprite.spriteName = SlotItem.Icon;
             GameHelper.SetSpriteSizeByHeight(IconSprite, 132, 132);
 
-            NameLabel.text = Localization.Get(SlotItem.LocalizedName) + amountString;
+            NameLabel.text = Localization.Get(SlotItem.LocalizedName) + packageDescription;
 
             // Without a localized type, the label keeps whatever text the prefab holds.
             if (!string.IsNullOrEmpty(SlotItem.LocalizedType))

@@ -170,8 +170,7 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
 
             // ButtonMessage holds the category key, so IndexOf maps it back to its position in
             // both _categoryList and _categoryItems.
-            var categoryIndex = _categoryList.IndexOf(catName);
-            _selectedCategory = categoryIndex;
+            _selectedCategory = _categoryList.IndexOf(catName);
 
             ShowCategoryItems(_selectedCategory);
             BackButton.gameObject.SetActive(true);

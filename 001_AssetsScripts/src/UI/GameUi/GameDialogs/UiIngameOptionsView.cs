@@ -145,14 +145,12 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
 
         public void OnAchievementsClicked(GameObject go)
         {
-            var achievementsController = GameManager.DataManager.SocialManager.AchievementsController;
-            achievementsController.ShowUI();
+            GameManager.DataManager.SocialManager.AchievementsController.ShowUI();
         }
 
         private void OnRatingsClicked(GameObject go)
         {
-            var ratingsController = GameManager.DataManager.SocialManager.RatingsController;
-            ratingsController.ShowUI();
+            GameManager.DataManager.SocialManager.RatingsController.ShowUI();
         }
 
         private void OnCloseClicked(GameObject go)

@@ -114,12 +114,10 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
 
         private void LoadIsland(string islandName)
         {
-            var saveLoadManager = GameManager.DataManager.SaveLoadManager;
-
             GameManager.DisplayManager.LoaderScreen.Show();
             GameManager.DisplayManager.LoaderScreen.ShowPlayerId(GameManager.GameServerApi.User.UserName);
 
-            saveLoadManager.TravelToScene(islandName);
+            GameManager.DataManager.SaveLoadManager.TravelToScene(islandName);
         }
 
         public bool CanTravel()

@@ -49,8 +49,7 @@ namespace Assets.Scripts.UI.MainMenuUi.MainMenuDialogs
         void GetBonus(GameObject go)
         {
             var dailyBonusModel = _bonuses[_currentBonusId];
-            var bonusPanel = BonusPanels[_currentBonusId];
-            bonusPanel.StartGetBonusAnimation();
+            BonusPanels[_currentBonusId].StartGetBonusAnimation();
 
             dailyBonusModel.State = DailyBonusState.Taked;
 

@@ -159,8 +159,7 @@ namespace Assets.Scripts.UI.MainMenuUi.MainMenuDialogs
 
              // Reads the level back from the slider and applies it, so opening the dialog applies
              // the saved quality. The int cast truncates: 0.5 × 4 = 2.
-             float videoQuality = _videoQuality.ScrollBar.value;
-            _videoQualityValue = (int)(videoQuality * (QualitySettings.names.Length - 2));
+            _videoQualityValue = (int)(_videoQuality.ScrollBar.value * (QualitySettings.names.Length - 2));
             QualitySettings.SetQualityLevel(_videoQualityValue);
         }
 
@@ -169,8 +168,7 @@ namespace Assets.Scripts.UI.MainMenuUi.MainMenuDialogs
         /// </summary>
         void WriteSettings()
         {
-            float videoQuality = _videoQuality.ScrollBar.value;
-            _videoQualityValue = (int)(videoQuality * (QualitySettings.names.Length - 2));
+            _videoQualityValue = (int)(_videoQuality.ScrollBar.value * (QualitySettings.names.Length - 2));
             // Passing false defers the expensive changes, unlike the call in InitSettings.
             QualitySettings.SetQualityLevel(_videoQualityValue, false);
 
