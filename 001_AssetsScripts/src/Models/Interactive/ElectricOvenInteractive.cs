@@ -147,9 +147,9 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// Paying finishes the current item at once. The balance must be strictly greater than the
-        /// price, so holding exactly the price is not enough. WriteMoney gets the new total and the
-        /// negative change.
+        /// Paying finishes the current item at once. The balance must be at least the price, so
+        /// holding exactly the price is enough. WriteMoney gets the new total and the negative
+        /// change.
         /// </summary>
         public void SkipIteration()
         {

@@ -96,7 +96,7 @@ namespace Assets.Scripts.Models.Interactive
         public void SkipIteration()
         {
             // A skip is only possible while an item is processing and the price is above 0. Money
-            // must be strictly greater than the price, so money 10 at price 10 is refused.
+            // must be at least the price, so money 10 at price 10 is enough.
             // WriteMoney gets the new total and the change.
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
