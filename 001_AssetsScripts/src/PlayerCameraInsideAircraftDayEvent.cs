@@ -15,7 +15,7 @@ public class PlayerCameraInsideAircraftDayEvent : ScriptedSceneEvent
     public override void StartEvent()
     {
         DayLight.enabled = true;
-        _scritedEventsController.CurrentMainEvent = this;
+        _scriptedEventsController.CurrentMainEvent = this;
         _eventCoroutine = StartCoroutine(EventCoroutine());
     }
 
@@ -30,7 +30,7 @@ public class PlayerCameraInsideAircraftDayEvent : ScriptedSceneEvent
         GetComponent<Animation>().Play("AirportIntroDayFlightPlayerCameraInsideAircraftAnimation");
 
         yield return new WaitForSeconds(3.0f);
-        _scritedEventsController.SkipWidget.EnableSkipButton();
+        _scriptedEventsController.SkipWidget.EnableSkipButton();
         yield return new WaitForSeconds(5.5f);
 
         cameraController.FadeOut(0.2f);
@@ -41,7 +41,7 @@ public class PlayerCameraInsideAircraftDayEvent : ScriptedSceneEvent
         FindObjectOfType<FullScreenTextController>().ShowText("OCEAN IS HOME", 2.0f, 3.0f, 1.0f);
 
         yield return new WaitForSeconds(6.0f);
-        _scritedEventsController.SkipWidget.DisableSkipButton();
+        _scriptedEventsController.SkipWidget.DisableSkipButton();
 
         if (OnEventFinished != null)
         {
@@ -58,7 +58,7 @@ public class PlayerCameraInsideAircraftDayEvent : ScriptedSceneEvent
             StopCoroutine(_eventCoroutine);
             var cameraController = GetComponentInChildren<ScriptedCameraController>();
             cameraController.TurnOff();
-            _scritedEventsController.SkipWidget.DisableSkipButton();
+            _scriptedEventsController.SkipWidget.DisableSkipButton();
             FindObjectOfType<GameManager>().DataManager.SaveLoadManager.StartNewGame();
         }
     }

@@ -9,13 +9,13 @@ public class PlayerCameraInsideAircraftEvent : ScriptedSceneEvent
     
     public override void StartEvent()
     {
-        _scritedEventsController.CurrentMainEvent = this;
+        _scriptedEventsController.CurrentMainEvent = this;
         _eventCoroutine = StartCoroutine(EventCoroutine());
     }
 
     private IEnumerator EventCoroutine()
     {
-        _scritedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
+        _scriptedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
         var cameraController = GetComponentInChildren<ScriptedCameraController>();
         cameraController.TurnOn();
         cameraController.FadeIn(1.0f);
@@ -23,21 +23,21 @@ public class PlayerCameraInsideAircraftEvent : ScriptedSceneEvent
         GetComponent<Animation>().Play("AirportIntroPlayerCameraInsideAircraftAnimation");
 
         yield return new WaitForSeconds(3.0f);
-        _scritedEventsController.SkipWidget.EnableSkipButton();
+        _scriptedEventsController.SkipWidget.EnableSkipButton();
         yield return new WaitForSeconds(57f);
 
         cameraController.FadeOut(2.0f);
         yield return new WaitForSeconds(3.0f);
         cameraController.TurnOff();
 
-        _scritedEventsController.SkipWidget.DisableSkipButton();
+        _scriptedEventsController.SkipWidget.DisableSkipButton();
 
         if (OnEventFinished != null)
         {
             OnEventFinished();
         }
 
-        _scritedEventsController.StartEventById("PlayerCameraInsideAircraftDayEvent");
+        _scriptedEventsController.StartEventById("PlayerCameraInsideAircraftDayEvent");
 
     }
 
@@ -48,8 +48,8 @@ public class PlayerCameraInsideAircraftEvent : ScriptedSceneEvent
             StopCoroutine(_eventCoroutine);
             var cameraController = GetComponentInChildren<ScriptedCameraController>();
             cameraController.TurnOff();
-            _scritedEventsController.SkipWidget.DisableSkipButton();
-            _scritedEventsController.StartEventById("PlayerCameraInsideAircraftDayEvent");
+            _scriptedEventsController.SkipWidget.DisableSkipButton();
+            _scriptedEventsController.StartEventById("PlayerCameraInsideAircraftDayEvent");
         }
     }
 }

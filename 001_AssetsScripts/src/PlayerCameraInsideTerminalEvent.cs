@@ -20,15 +20,15 @@ public class PlayerCameraInsideTerminalEvent : ScriptedSceneEvent
         GetComponent<Animation>().Play("AirportIntroInsidePlayerCameraAnimation");
         
         yield return new WaitForSeconds(3.0f);
-        _scritedEventsController.SkipWidget.EnableSkipButton();
+        _scriptedEventsController.SkipWidget.EnableSkipButton();
         yield return new WaitForSeconds(24.0f);
 
         cameraController.FadeOut(2.0f);
         yield return new WaitForSeconds(3.0f);
         cameraController.TurnOff();
 
-        _scritedEventsController.SkipWidget.DisableSkipButton();
-        _scritedEventsController.StartEventById("PlayerCameraOutsideTerminalEvent");
+        _scriptedEventsController.SkipWidget.DisableSkipButton();
+        _scriptedEventsController.StartEventById("PlayerCameraOutsideTerminalEvent");
     }
 
     public override void SkipEvent()
@@ -38,8 +38,8 @@ public class PlayerCameraInsideTerminalEvent : ScriptedSceneEvent
             StopCoroutine(_eventCoroutine);
             var cameraController = GetComponentInChildren<ScriptedCameraController>();
             cameraController.TurnOff();
-            _scritedEventsController.SkipWidget.DisableSkipButton();
-            _scritedEventsController.StartEventById("PlayerCameraOutsideTerminalEvent");
+            _scriptedEventsController.SkipWidget.DisableSkipButton();
+            _scriptedEventsController.StartEventById("PlayerCameraOutsideTerminalEvent");
         }
     }
 }

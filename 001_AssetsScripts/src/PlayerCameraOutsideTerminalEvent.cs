@@ -8,14 +8,14 @@ public class PlayerCameraOutsideTerminalEvent : ScriptedSceneEvent
    
     public override void StartEvent()
     {
-        _scritedEventsController.CurrentMainEvent = this;
+        _scriptedEventsController.CurrentMainEvent = this;
         _eventCoroutine = StartCoroutine(EventCoroutine());
     }
 
     private IEnumerator EventCoroutine()
     {
-        _scritedEventsController.StartEventById("PreparePlayerPlaneEvent");
-        _scritedEventsController.StartEventById("PreparePlayerDayPlaneEvent");
+        _scriptedEventsController.StartEventById("PreparePlayerPlaneEvent");
+        _scriptedEventsController.StartEventById("PreparePlayerDayPlaneEvent");
 
         var cameraController = GetComponentInChildren<ScriptedCameraController>();
         cameraController.TurnOn();
@@ -24,17 +24,17 @@ public class PlayerCameraOutsideTerminalEvent : ScriptedSceneEvent
         GetComponent<Animation>().Play("AirportIntroOutsidePlayerCameraAnimation");
         
         yield return new WaitForSeconds(3.0f);
-        _scritedEventsController.SkipWidget.EnableSkipButton();
+        _scriptedEventsController.SkipWidget.EnableSkipButton();
         yield return new WaitForSeconds(33.0f);
 
         cameraController.FadeOut(1.0f);
         yield return new WaitForSeconds(1.0f);
         cameraController.TurnOff();
 
-        _scritedEventsController.SkipWidget.DisableSkipButton();
+        _scriptedEventsController.SkipWidget.DisableSkipButton();
 
-        _scritedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
-        _scritedEventsController.StartEventById("PlayerCameraInsideAircraftEvent");
+        _scriptedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
+        _scriptedEventsController.StartEventById("PlayerCameraInsideAircraftEvent");
 
         if (OnEventFinished != null)
         {
@@ -49,9 +49,9 @@ public class PlayerCameraOutsideTerminalEvent : ScriptedSceneEvent
             StopCoroutine(_eventCoroutine);
             var cameraController = GetComponentInChildren<ScriptedCameraController>();
             cameraController.TurnOff();
-            _scritedEventsController.SkipWidget.DisableSkipButton();
-            _scritedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
-            _scritedEventsController.StartEventById("PlayerCameraInsideAircraftEvent");
+            _scriptedEventsController.SkipWidget.DisableSkipButton();
+            _scriptedEventsController.StartEventById("StartTakeoffPlayerPlaneEvent");
+            _scriptedEventsController.StartEventById("PlayerCameraInsideAircraftEvent");
         }
     }
 }

@@ -9,7 +9,7 @@ public abstract class ScriptedSceneEvent : MonoBehaviour
 {
     public Action OnEventFinished;
 
-    protected ScriptedEventsController _scritedEventsController;
+    protected ScriptedEventsController _scriptedEventsController;
 
     public string EventId
     {
@@ -18,7 +18,7 @@ public abstract class ScriptedSceneEvent : MonoBehaviour
 
     public void Init(ScriptedEventsController scriptedEventsController)
     {
-        _scritedEventsController = scriptedEventsController;
+        _scriptedEventsController = scriptedEventsController;
     }
 
     public abstract void StartEvent();

@@ -87,7 +87,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
             }
         }
 
-        public void BButtonPresssed()
+        public void BButtonPressed()
         {
             InventoryButtonClicked(null);
         }

@@ -59,7 +59,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
 
             if (Input.GetKeyDown(KeyCode.I))
             {
-                inputPlayerBinder.BButtonPresssed();
+                inputPlayerBinder.BButtonPressed();
             }
 
             if (Input.GetKeyDown(KeyCode.F))

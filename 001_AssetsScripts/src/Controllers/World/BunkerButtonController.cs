@@ -95,9 +95,9 @@ namespace Assets.Scripts.Controllers.World
             return model;
         }
 
-        public override void SetModel(BaseSceneSaveModel saveModels)
+        public override void SetModel(BaseSceneSaveModel saveModel)
         {
-            BunkerLootButtonSaveModel model = saveModels as BunkerLootButtonSaveModel;
+            BunkerLootButtonSaveModel model = saveModel as BunkerLootButtonSaveModel;
             _lastPressedTime = model.LastPressedTime;
             TimeSpan dif = DateTime.Now - _lastPressedTime;
             _hoursToReset = model.HoursToReset;

@@ -163,7 +163,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
         /// <summary>
         /// Picks up the movable object at the screen centre and carries it until the grab item
-        /// controller puts it down through PlaceMoveblaObject. False when there is none.
+        /// controller puts it down through PlaceMoveableObject. False when there is none.
         /// </summary>
         public bool GrabObjectInFront()
         {
@@ -177,7 +177,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
             return true;
         }
 
-        public void PlaceMoveblaObject()
+        public void PlaceMoveableObject()
         {
             if (_carriedObject != null)
             {

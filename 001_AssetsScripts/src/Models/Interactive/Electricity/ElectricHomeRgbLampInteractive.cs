@@ -31,9 +31,9 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             return result;
         }
 
-        public override void SetModel(BaseSceneSaveModel saveModels)
+        public override void SetModel(BaseSceneSaveModel saveModel)
         {
-            var model = saveModels as RgbLampSaveModel;
+            var model = saveModel as RgbLampSaveModel;
             SetColor(model.LampColor);
         }
 

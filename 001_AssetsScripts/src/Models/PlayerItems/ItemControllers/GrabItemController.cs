@@ -124,7 +124,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             PlayerWorldInteractionController playerWorldInteractionController = GameManager.LevelManager.Player.WorldInteractionController;
             if (playerWorldInteractionController != null)
             {
-                playerWorldInteractionController.PlaceMoveblaObject();
+                playerWorldInteractionController.PlaceMoveableObject();
             }
         }
     }
